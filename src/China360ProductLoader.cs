@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class China360ProductLoader : ProductLoader
+{
+    protected override void Awake()
+    {
+    }
+}

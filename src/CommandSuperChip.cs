@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Same behaviour as CommandChip; only the type differs.
+/// </summary>
+public class CommandSuperChip : CommandChip {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Same behaviour as CommandCurveShot; only the type differs.
+/// </summary>
+public class CommandSuperCurveShot : CommandCurveShot {
+}

@@ -1,0 +1,15 @@
+using System;
+using UnityEngine;
+
+public class EventButton : EventBase 
+{
+	/// <summary>
+	/// Starts as an empty delegate, so raising needs no null check.
+	/// </summary>
+	public static event Action<string> onClick = delegate { };
+
+	void OnClick()
+	{
+		onClick(eventName);
+	}
+}

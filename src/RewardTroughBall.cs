@@ -1,0 +1,76 @@
+using UnityEngine;
+
+public class RewardTroughBall : FBReward
+{
+	Player m_Passer;
+	bool m_PassMade;
+	
+	public override void Awake()
+	{
+		base.Awake();
+		FBGameManager.instance.events.onGameFlowStateChange += OnStateChange;
+		// Three steps: "PassMade", "PassReceived" and "Scored".
+		m_StepsToComplete = 2+1;
+		m_PassMade = false;// not really neccessary but it is a just failsafe
+		m_Passer = null;// -------"-----------"----------
+	}
+	
+	public void OnPassMade( GameEvents.Args args ) {
+		m_PassMade = true;
+		
+		Player player = args.player;
+		CommandPass passCommand = player.currentCommand as CommandPass;
+		if (passCommand == null) {
+			Debug.LogError ("Last command was not a pass");
+			return;
+		}
+		
+		int opponentsUntouched = NumOpponentsInFront (player.transform.position);
+		int opponentsTouched = NumOpponentsInFront (passCommand.targetPosition);
+		
+		// The pass must clear at least two opponents. For example, 4 in front of the passer and 2
+		// in front of the target gives 2 ≤ 2, which counts.
+		if (opponentsTouched <= opponentsUntouched - 2) {
+			AddProgress ("PassMade");
+			m_Passer = args.player;
+		}
+	}
+	
+	public void OnBallAttach( GameEvents.Args args ) {
+		// Only the first attach after a pass is checked. The flag is then cleared either way.
+		if (!m_PassMade) { return; }
+		Player attacher = args.other_player;
+		m_PassMade = false;
+		if (m_Passer == attacher) {
+			AddProgress ("PassReceived");
+		}
+	}
+	
+	/// <summary>
+	/// Counts GridOpponents, excluding goalkeepers, whose x is greater than the given position.
+	/// </summary>
+	int NumOpponentsInFront(Vector3 playerPos) {
+		int count = 0;
+		foreach (var c in Character.opponents) {
+			var go = c as GridOpponent;
+			var goal = c as Goalkeeper;
+			bool infront = c.transform.position.x > playerPos.x;
+			// The Unity component check is false for a null or destroyed object.
+			if (go && infront && goal == null) {
+				count++;
+			}
+		}
+		return count;
+	}
+
+	void OnStateChange (GameEvents.Args args)
+	{
+		// 6 is taken as the idle game-flow state. Handlers are added on every entry.
+		int idleState = 6;
+		if (args.integer == idleState) {
+			FBGameManager.instance.events.onPassMade += OnPassMade;
+			FBGameManager.instance.events.onBallAttach += OnBallAttach;
+			FBGameManager.instance.events.onBallTriggerEnter += OnBallTriggerEnter;
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+using Facebook.MiniJSON;
+
+public class UIButtonResetProgress : UIButton 
+{
+	protected override void OnClick ()
+	{
+		base.OnClick ();
+		FBGameManager.instance.ResetProgress();
+		// Parents with a Refresh handler redraw after the reset; none is required.
+		SendMessageUpwards("Refresh", SendMessageOptions.DontRequireReceiver);
+	}
+}
