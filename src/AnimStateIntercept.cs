@@ -7,7 +7,7 @@ public class AnimStateIntercept : AnimStateTakeBall
 	
 	public AnimStateIntercept()
 	{
-		m_ID = (int)AnimStateType.Intercept;
+		m_ID = (int)Character.AnimStateID.Intercept;
 		m_AnimName = "Intercept_Ground";
 	}
 	

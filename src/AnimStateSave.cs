@@ -4,7 +4,7 @@ public class AnimStateSave : AnimStateTakeBall
 {
 	public AnimStateSave()
 	{
-		m_ID = (int)AnimStateType.Save;
+		m_ID = (int)Character.AnimStateID.Save;
 		m_AnimName = "Save_Up";	
 	}
 

@@ -4,7 +4,7 @@ public class AnimStateSaveFailed : AnimStateOneShot
 {		
 	public AnimStateSaveFailed()
 	{		
-		m_ID = (int)AnimStateType.SaveFailed;
+		m_ID = (int)Character.AnimStateID.SaveFailed;
 		m_AnimName = "Save_Up";
 	}
 	public override void Begin()

@@ -4,7 +4,7 @@ public class AnimStateTackle : AnimStateTakeBall
 {
 	public AnimStateTackle()
 	{
-		m_ID = (int)AnimStateType.Tackle;
+		m_ID = (int)Character.AnimStateID.Tackle;
 		m_AnimName = "Tackle";	
 	}
 	

@@ -7,7 +7,7 @@ public class AnimStateTackleFailed : AnimStateOneShot
 {
 	public AnimStateTackleFailed()
 	{
-		m_ID = (int)AnimStateType.TackleFailed;
+		m_ID = (int)Character.AnimStateID.TackleFailed;
 		m_AnimName = "Tackle_Fail";
 		m_StripAnimMotion = true;		
 	}

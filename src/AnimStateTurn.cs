@@ -52,12 +52,12 @@ public class AnimStateTurn : AnimStateOneShot
 		animSystem.character.transform.Rotate(new Vector3(0, m_TurnCompensation * Time.deltaTime, 0));
 		if(!animation.isPlaying)
 		{
-			int moveState = (int)AnimStateType.Move;
+			int moveState = (int)Character.AnimStateID.Move;
 			
 			var state = (animSystem.GetState(moveState) as AnimStateMove);
 			if(state != null)
 				state.ForcePreviousSpeedPercentage(1.0f);
-			return (int)AnimStateType.Move;
+			return (int)Character.AnimStateID.Move;
 		}
 		return -1;
 	}

@@ -6,7 +6,7 @@ public class ChinaMobileStore : OnlineStoreBase
     {
         if (ProductLoader.response == ProductLoader.ResponseType.Failed)
         {
-            m_StateMachine.SetState(PurchaseState.Failed);
+            m_StateMachine.SetState((int)IAPStateMachine.State.PurchaseFailed);
             return;
         }
         
@@ -18,12 +18,12 @@ public class ChinaMobileStore : OnlineStoreBase
             {
                 Debug.Log("MAPPED " + productID + " to " + chinaId);
                 ChinaMobile.PurchaseProduct(chinaId);
-                m_StateMachine.SetState(PurchaseState.Purchasing);
+                m_StateMachine.SetState((int)IAPStateMachine.State.PurchaseInProgress);
             }
         }
         else
         {
-            m_StateMachine.SetState(PurchaseState.PurchaseUnavailable);
+            m_StateMachine.SetState((int)IAPStateMachine.State.ParentalMode);
         }
     }
     

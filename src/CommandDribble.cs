@@ -36,7 +36,7 @@ public class CommandDribble : CommandRun
 	public override RecordResult UpdateRecord()
 	{
 		RecordResult result = base.UpdateRecord();
-		if (result == RecordResult.Continue)
+		if (result == RecordResult.NotDone)
 		{
 			if (timingElement)
 			{
@@ -100,7 +100,7 @@ public class CommandDribble : CommandRun
 			break;
 		case DribbleState.Dribble:
 			// When the dribble animation finishes, PerformRun goes back to the base run.
-			if (player.animSystem.CurrentState().ID != Character.AnimStateID.Dribble)
+			if (player.animSystem.CurrentState().ID != (int)Character.AnimStateID.Dribble)
 			{
 				m_DribbleState = DribbleState.EndRun;
 			}

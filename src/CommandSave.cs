@@ -114,7 +114,7 @@ public class CommandSave : CommandTakeBall
 
 	public override void StartExecute()
 	{
-		m_AnimState = ((!fail) ? Character.AnimStateID.Save : Character.AnimStateID.SaveFail);
+		m_AnimState = ((!fail) ? Character.AnimStateID.Save : Character.AnimStateID.SaveFailed);
 		base.StartExecute();
 	}
 

@@ -34,6 +34,6 @@ public class CommandTackle : CommandTakeBall
 	void Start()
 	{
 		// Start runs after TackleAt has set m_Outcome; a failing tackle plays TackleIdle.
-		m_AnimState = m_Outcome == Outcome.Fail ? Character.AnimStateID.TackleIdle : Character.AnimStateID.Tackle;	
+		m_AnimState = m_Outcome == Outcome.Fail ? Character.AnimStateID.TackleFailed : Character.AnimStateID.Tackle;	
 	}
 }

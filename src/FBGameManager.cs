@@ -385,7 +385,7 @@ public class FBGameManager
 			UIMenuPage.lastActive = menuPage;
 		}
 
-		LoadingScreen.LoadScene (m_MenuSceneName);
+		LoadScene (m_MenuSceneName);
 	}
 
 	public void LoadLevel(Level level)
@@ -404,7 +404,7 @@ public class FBGameManager
 		events.ResetEventHandlers ();
 		skipIntro = false;
 		m_Level = level;
-		LoadingScreen.LoadScene (levels [level].sceneName);
+		LoadScene (levels [level].sceneName);
 	}
 
 	public void LevelLoaded(string sceneName)
@@ -458,6 +458,7 @@ public class FBGameManager
 		return theLevels;
 	}
 
+	public enum GameFlowState { Loading = (int)GameFlow.State.LoadLevel, Prepare = (int)GameFlow.State.Intro, Play = (int)GameFlow.State.Record, Result = (int)GameFlow.State.Result }
 	public enum CreditType
 	{
 		Coins,

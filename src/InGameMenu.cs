@@ -59,7 +59,7 @@ public class InGameMenu : MonoBehaviour
 		m_LoadingIcon.SetActiveRecursively(true);
 		// Starts in the loading state so the HUD stays hidden until the Prepare state runs
 		// SetupUI.
-		OnStateChange(new GameEvents.Args(FBGameManager.GameFlowState.Loading));
+		OnStateChange(new GameEvents.Args((int)FBGameManager.GameFlowState.Loading));
 
 		// Order matters: ShiftTopRightButtons places the active buttons right to left in this
 		// order, starting at the restart button's position.
@@ -404,7 +404,7 @@ public class InGameMenu : MonoBehaviour
 		{
 			fader.GetComponent<ScreenFade>().SetBlack();
 		}
-		OnStateChange(new GameEvents.Args(FBGameManager.GameFlowState.Loading));
+		OnStateChange(new GameEvents.Args((int)FBGameManager.GameFlowState.Loading));
 		
 		TutorialSequence tutorial = (TutorialSequence)FindObjectOfType(typeof(TutorialSequence));
 		if (tutorial)

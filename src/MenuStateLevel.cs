@@ -1,5 +1,5 @@
 using UnityEngine;
-using Levels;
+using static Levels;
 using System.Linq;
 
 public class MenuStateLevel : MenuState 

@@ -54,7 +54,7 @@ public class OpponentIntroMovie : Intro
 		CameraScroll camScress = Camera.main.GetComponent<CameraScroll>();
 		if (camScress && camScress.enabled)
 		{
-			camScress.StartAnimation();
+			camScress.StartAnimation(null);
 		}
 		else
 		{

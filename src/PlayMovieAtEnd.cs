@@ -24,7 +24,7 @@ public class PlayMovieAtEnd : MonoBehaviour
 		switch((GameFlow.State)state)
 		{
 		
-		case GameFlow.State.End:
+		case GameFlow.State.EndMovie:
 		{
 			GameFlow flow = GameFlow.instance;
 			// The movie plays only when the game ended on a goal.

@@ -192,7 +192,7 @@ public class Recorder : MonoBehaviour
 				// confirm move
 				GetComponent<AudioSource>().Play();
 				m_CommandsAvailable[m_SelectedCommand.baseType]--;
-				m_SelectedCommand.EndRecord(firstTime: true);
+				m_SelectedCommand.EndRecord(previewMode: false);
 				m_SelectedPlayer.recordingCommand = null;
 				m_SelectedPlayer.AddCommand(m_SelectedCommand);
 				m_UndoStack.Push(m_SelectedCommand.player);
@@ -351,7 +351,7 @@ public class Recorder : MonoBehaviour
 			if (character is GridOpponent) {
 				GridOpponent opponent = character as GridOpponent;
 				IList<Player> selectedPlayers = GridAI.OpponentReaction(opponent, players);
-				Command command = GridAI.GetCommand(opponent, selectedPlayers, m_OpponentTurnTimer);
+				Command command = GridAI.GetCommand(opponent, selectedPlayers, m_OpponentTurnTimer, false, null);
 				command.transform.position = opponent.transform.position;
 				
 				CommandTakeBall takeAttemptCommand = command as CommandTakeBall;
@@ -416,7 +416,7 @@ public class Recorder : MonoBehaviour
 				Player player = character as Player;
 				Command command = player.LastCommand();
 				if (command) {
-					command.EndRecord(firstTime: false);
+					command.EndRecord(previewMode: true);
 				}
 			}
 		}
@@ -791,7 +791,7 @@ public class Recorder : MonoBehaviour
 		m_IsRecording = false;
 		if (m_SelectedCommand) {
 			m_CommandsAvailable[m_SelectedCommand.baseType]--;
-			m_SelectedCommand.EndRecord(firstTime: true);
+			m_SelectedCommand.EndRecord(previewMode: false);
 			m_SelectedPlayer.recordingCommand = null;
 			m_SelectedPlayer.AddCommand(m_SelectedCommand);
 			m_SelectedCommand = null;

@@ -92,7 +92,7 @@ public class UICreditShopItem : UIStoreItem
 	public static float CalculatePricePerUnit(FBGameManager.CreditType creditType)
 	{
 		Inventory.StoreItem smallestItem = creditType == FBGameManager.CreditType.Fame? 
-																Inventory.StoreItem.FewFame : Inventory.StoreItem.FewCoins;
+																Inventory.StoreItem.SoccerMoves_Fame_1 : Inventory.StoreItem.Credit_Coins;
 		
 		string smallestIDString = Inventory.instance.ItemToString(smallestItem);
 		float smallestPrice =  GetPriceValue(smallestIDString);

@@ -1,0 +1,34 @@
+// The host's stand-in for the game's scene files: one builder per scene name the game loads.
+using System;
+using System.Linq;
+using UnityEngine;
+
+public static partial class Scenes
+{
+	public const string First = "MainMenu2";
+
+	public static void Register()
+	{
+		Application.RegisterScene("MainMenu2", MainMenu2);
+	}
+
+	// A new object, under a parent when given.
+	static GameObject Make(string name, GameObject parent = null, string tag = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null)
+			go.transform.parent = parent.transform;
+		if (tag != null)
+			go.tag = tag;
+		return go;
+	}
+
+	// Adds a component and sets its inspector values before the scene wakes it.
+	static T Add<T>(GameObject go, Action<T> init = null) where T : Component
+	{
+		T c = go.AddComponent<T>();
+		if (init != null)
+			init(c);
+		return c;
+	}
+}

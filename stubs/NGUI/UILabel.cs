@@ -1,0 +1,27 @@
+// Stand-in for NGUI's UILabel: a widget holding the text it shows and its font.
+public class UILabel : UIWidget
+{
+	string m_Text = "";
+	UIFont m_Font;
+
+	public string text
+	{
+		get { return m_Text; }
+		set
+		{
+			if (value == null)
+				value = "";
+			if (m_Text != value)
+			{
+				m_Text = value;
+				MarkAsChanged();
+			}
+		}
+	}
+
+	public UIFont font
+	{
+		get { return m_Font; }
+		set { m_Font = value; MarkAsChanged(); }
+	}
+}

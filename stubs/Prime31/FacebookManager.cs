@@ -1,0 +1,20 @@
+// Stand-in for Prime31's FacebookManager: the Facebook plug-in's events.
+using System;
+
+namespace Prime31
+{
+	public static class FacebookManager
+	{
+		public static event Action<P31Error> dialogFailedEvent;
+		public static event Action<P31Error> shareDialogFailedEvent;
+		public static event Action<P31Error> loginFailedEvent;
+		public static event Action reauthorizationSucceededEvent;
+		public static event Action<string> dialogCompletedWithUrlEvent;
+
+		internal static void LoginFailed(P31Error error)
+		{
+			if (loginFailedEvent != null)
+				loginFailedEvent(error);
+		}
+	}
+}

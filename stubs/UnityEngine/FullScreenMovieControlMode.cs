@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.FullScreenMovieControlMode.
+namespace UnityEngine
+{
+	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+}

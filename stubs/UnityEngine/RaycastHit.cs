@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.RaycastHit: where a ray met a collider.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		internal float distance;
+
+		internal RaycastHit(Collider collider, Vector3 point, float distance)
+		{
+			this.collider = collider;
+			this.point = point;
+			this.distance = distance;
+		}
+
+		public Vector3 point { get; set; }
+		public Collider collider { get; }
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for UnityEngine.ScreenOrientation.
+namespace UnityEngine
+{
+	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+}

@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.TrailRenderer: a Renderer that can be switched on and off.
+namespace UnityEngine
+{
+	public class TrailRenderer : Renderer
+	{
+	}
+}
