@@ -14,6 +14,8 @@ public static partial class Scenes
 		GameObject settings = Page(ui, "Settings", true);
 		Toggle(settings, "Sound", "Audio");
 		Toggle(settings, "Vibration", "Vibrate");
+		MenuShop(ui);
+		MenuPlatform(ui);
 	}
 
 	// The NGUI root: the UI camera, the language (device or forced, with the fonts) and the default font.

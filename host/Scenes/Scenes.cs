@@ -10,7 +10,19 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Application.RegisterScene("MainMenu2", MainMenu2);
+		RegisterLevels();
+		RegisterPlatformScenes();
+		RegisterOldMenus();
 	}
+
+	// Each part of the game adds its own scenes and objects (one file each).
+	static partial void RegisterLevels();
+	static partial void RegisterPlatformScenes();
+	static partial void RegisterOldMenus();
+	static partial void MenuShop(GameObject ui);
+	static partial void MenuPlatform(GameObject ui);
+	static partial void LevelShop(GameObject level);
+	static partial void LevelPlatform(GameObject level);
 
 	// A new object, under a parent when given.
 	static GameObject Make(string name, GameObject parent = null, string tag = null)

@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
 		static int s_Pending = -1;
-		static bool s_Loading;
+		static bool s_Loading, s_Started;
 		static readonly List<AsyncOperation> s_Operations = new List<AsyncOperation>();
 
 		public static string loadedLevelName { get; private set; } = "";
@@ -114,14 +114,17 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.s_Objects.ToArray())
 				if (go.transform.m_Parent is null)
 					Engine.RefreshTree(go);
-			Engine.SendAll("OnLevelWasLoaded", index);
+			// The first scene of a run is not "loaded" later: it gets no OnLevelWasLoaded, as in the engine.
+			if (s_Started)
+				Engine.SendAll("OnLevelWasLoaded", index);
+			s_Started = true;
 			Engine.DestroyDue();
 		}
 
 		internal static void Reset()
 		{
 			s_Pending = -1;
-			s_Loading = false;
+			s_Loading = s_Started = false;
 			s_Operations.Clear();
 			loadedLevel = 0;
 			loadedLevelName = "";

@@ -54,6 +54,9 @@ namespace UnityEngine
 			PlayerPrefs.s_Data = null;
 			GUI.Reset();
 			Input.Reset();
+			Physics.Reset();
+			AudioListener.pause = false;
+			AudioListener.volume = 1f;
 			exceptions.Clear();
 		}
 

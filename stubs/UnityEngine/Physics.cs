@@ -46,6 +46,13 @@ namespace UnityEngine
 		}
 
 		// Called by the engine after each fixed step.
+		// Engine.Reset: no pairs touching.
+		internal static void Reset()
+		{
+			s_Triggers.Clear();
+			s_Contacts.Clear();
+		}
+
 		internal static void EngineStep(float dt)
 		{
 			List<Collider> live = Live();
