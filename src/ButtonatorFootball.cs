@@ -102,6 +102,7 @@ public class ButtonatorFootball : Buttonator
 
 	private GameObject AddButton(string label, ButtonAction.Action action, Vector3 position, bool active = true) {
 		GameObject go = CloneGameObject(m_TemplateButton, position);
+		go.SetActiveRecursively(true);
 		go.name = m_TemplateButton.name + label;
 
 		// Scaling runs before SetUIElements so label and background are already sized.

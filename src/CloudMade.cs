@@ -136,6 +136,7 @@ public class CloudMade : MonoBehaviour
     if (www.error == null)
     {
       www.LoadImageIntoTexture(tex);
+      SaveTexture(filename, tex);
       show();
     }
     else

@@ -56,6 +56,7 @@ public class FBButtonator : MonoBehaviour
 	private void AddButton(string label, FBButtonAction.Action action, Vector3 position, bool active = true)
 	{
 		GameObject go = CloneGameObject(m_TemplateButton, position);
+		go.SetActiveRecursively(true);
 		go.name = m_TemplateButton.name + label;
 		
 		SetButtonScale(ref go);

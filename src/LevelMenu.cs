@@ -39,7 +39,7 @@ public class LevelMenu : MonoBehaviour
 		foreach (string _l in lines)
 		{
 			string l = _l;
-			l.Replace(" ", string.Empty);
+			l = l.Replace(" ", string.Empty);
 			
 			if (l.Length == 0) continue;
 			

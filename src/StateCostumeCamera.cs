@@ -7,6 +7,8 @@ public class StateCostumeCamera : StateGameFlow {
 	
 	public override void Begin()
 	{
+		base.Begin();
+
 		// The costume is shown only when a new one is active; otherwise this state passes straight
 		// through.
 		if (UpgradePlayerTexture.hasNewActiveUpgrade)

@@ -52,11 +52,12 @@ public class StateRecord : StateGameFlow {
 	}
 
 	/// <summary>
-	/// Asked after each opponents' turn; false stops the recording.
+	/// Asked after each opponents' turn; false stops the recording. A take-ball move lets go of the
+	/// ball as it ends, so a loose ball counts as held by its last carrier.
 	/// </summary>
 	bool OnOpponentTurnEnded()
 	{
-		Character holder = Ball.instance.GetAttachedCharacter();
+		Character holder = Ball.instance.GetAttachedCharacter() ?? Ball.instance.lastBallCarier;
 		m_Failed = holder != null && !holder.isPlayer;
 		return !m_Failed;
 	}

@@ -26,7 +26,7 @@ public class UIButtonPreviousMenu : UIButton
 	{
 		Debug.Log("Last menu: " + UIMenuPage.lastActive + ", prev menu: " + UIMenuPage.prevActive);
 		string activemenu = m_UseLast? UIMenuPage.lastActive : UIMenuPage.prevActive;
-		if (!string.IsNullOrEmpty(activemenu) && !activemenu.Contains(m_IgnoreMenu))
+		if (!string.IsNullOrEmpty(activemenu) && (m_IgnoreMenu.Length == 0 || !activemenu.Contains(m_IgnoreMenu)))
 		{
 			UIMenuPage page = transform.parent.GetComponent<UIMenuPage>();
 			string parent = page != null ? page.name : string.Empty;

@@ -81,7 +81,7 @@ public class UICreditShopItem : UIStoreItem
 		float discount = (idealCost - cost)/idealCost;
 		
 		//hack to correct for rounding errors.
-		if (m_IdealDiscount - discount < 0.01f)
+		if (Mathf.Abs(m_IdealDiscount - discount) < 0.01f)
 		{
 			discount = m_IdealDiscount;
 		}

@@ -24,7 +24,7 @@ public class UILibraryItem : UIShopItem
 	public override bool canAfford
 	{
 		get {
-			return FBGameManager.instance.credit >= m_Price && unlocked;
+			return FBGameManager.instance.GetCredit(m_CreditType) >= m_Price && unlocked;
 		}
 	}
 	

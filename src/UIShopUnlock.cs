@@ -29,6 +29,7 @@ public class UIShopUnlock : UIShopItem
 			if(level.locked)
 				level.progress = FBGameManager.LevelProgress.Unlocked;
 		}
+		FBGameManager.instance.ReduceCredit(m_Price, FBGameManager.CreditType.Coins);
 		
 		// Parents redraw level state. DontRequireReceiver avoids an error when no parent handles
 		// Refresh.

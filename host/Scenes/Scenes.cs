@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	public const string First = "MainMenu2";
+	public const string First = "Boot";
 
 	public static void Register()
 	{

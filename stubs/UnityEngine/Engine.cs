@@ -130,6 +130,10 @@ namespace UnityEngine
 		public static void Quit()
 		{
 			SendAll("OnApplicationQuit", null);
+			// As the engine does on quit, every object is destroyed (OnDisable, OnDestroy).
+			foreach (GameObject go in s_Objects.ToArray())
+				if (go.transform.m_Parent is null)
+					DestroyNow(go);
 			PlayerPrefs.Save();
 		}
 

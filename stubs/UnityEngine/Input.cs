@@ -14,17 +14,20 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition { get; set; }
 		public static Vector3 acceleration { get; set; }
-		public static Gyroscope gyro { get; } = new Gyroscope();
-		public static Compass compass { get; } = new Compass();
-		public static LocationService location { get; } = new LocationService();
+		public static Gyroscope gyro { get; private set; } = new Gyroscope();
+		public static Compass compass { get; private set; } = new Compass();
+		public static LocationService location { get; private set; } = new LocationService();
 
-		// Engine.Reset: nothing pressed or touched, pointer at the origin.
+		// Engine.Reset: nothing pressed or touched, pointer at the origin, sensors off.
 		internal static void Reset()
 		{
 			s_Keys.Clear();
 			s_Touches = new Touch[0];
 			mousePosition = Vector3.zero;
 			acceleration = Vector3.zero;
+			gyro = new Gyroscope();
+			compass = new Compass();
+			location = new LocationService();
 		}
 
 		// A change made before a frame is that frame's edge.
@@ -64,8 +67,6 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) { Key k; return s_Keys.TryGetValue(key, out k) && IsThisFrame(k.upFrame); }
 
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 
 		// The default input buttons: Fire1..Fire3 are mouse buttons 0..2.
 		static KeyCode Button(string buttonName)
@@ -90,7 +91,7 @@ namespace UnityEngine
 				foreach (Key k in s_Keys.Values)
 					if (k.held)
 						return true;
-				return touchCount > 0;
+				return touches.Length > 0;
 			}
 		}
 
@@ -113,8 +114,5 @@ namespace UnityEngine
 				return now.ToArray();
 			}
 		}
-
-		public static int touchCount { get { return touches.Length; } }
-		public static Touch GetTouch(int index) { return touches[index]; }
 	}
 }

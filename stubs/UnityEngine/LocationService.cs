@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.LocationService, LocationInfo and LocationServiceStatus: the GPS fix the host sets.
 namespace UnityEngine
 {
-	public enum LocationServiceStatus { Stopped, Initializing, Running, Failed }
+	public enum LocationServiceStatus { Stopped, Initializing, Running }
 
 	public struct LocationInfo
 	{
@@ -12,9 +12,14 @@ namespace UnityEngine
 	public class LocationService
 	{
 		LocationInfo m_Fix;
+		bool m_Started;
 
 		public bool isEnabledByUser { get; set; }
-		public LocationServiceStatus status { get; private set; }
+		// Started, it waits for the host's fix.
+		public LocationServiceStatus status
+		{
+			get { return !m_Started ? LocationServiceStatus.Stopped : isEnabledByUser ? LocationServiceStatus.Running : LocationServiceStatus.Initializing; }
+		}
 		public LocationInfo lastData { get { return status == LocationServiceStatus.Running ? m_Fix : default(LocationInfo); } }
 
 		// Host: the device's position; it also turns location on in the settings.
@@ -25,7 +30,6 @@ namespace UnityEngine
 			isEnabledByUser = true;
 		}
 
-		public void Start() { status = isEnabledByUser ? LocationServiceStatus.Running : LocationServiceStatus.Failed; }
-		public void Stop() { status = LocationServiceStatus.Stopped; }
+		public void Start() { m_Started = true; }
 	}
 }

@@ -1,10 +1,10 @@
-// Stand-in for UnityEngine.WWW: fetches http:// and file:// addresses on a background task, loopback hosts only.
+// Stand-in for UnityEngine.WWW: fetches http:// and file:// addresses at once (the same frames on every run),
+// loopback hosts only.
 using System;
 using System.IO;
 using System.Net.Http;
 using System.Text;
 using System.Threading;
-using System.Threading.Tasks;
 
 namespace UnityEngine
 {
@@ -19,7 +19,7 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			Task.Run(() => Fetch(url));
+			Fetch(url);
 		}
 
 		// The bundle comes from the file itself; the version is not needed for that.
@@ -53,7 +53,7 @@ namespace UnityEngine
 			m_Done = true;
 		}
 
-		internal override bool keepWaiting => !m_Done;
+		internal override bool keepWaiting { get { return !m_Done; } }
 
 		public bool isDone { get { return m_Done; } }
 		public string error { get { return m_Done ? m_Error : null; } }
