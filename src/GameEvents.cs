@@ -74,12 +74,14 @@ public class GameEvents
 		onBallTriggerExit = null;
 		onShoot = null;
 		onPassMade = null;
+		onRunMade = null;
 		onBallAttach = null;
         onGameFlowStateChange = null;
         onStartRecordCommand = null;
         onEndRecordCommand = null;
         onStartPreviewCommand = null;
         onEndPreviewCommand = null;
+        onTackleFail = null;
     }
 	
 	/// <summary>

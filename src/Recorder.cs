@@ -203,6 +203,8 @@ public class Recorder : MonoBehaviour
 				// after EndOpponentTurn, so recording stops here whichever way the turn-ended
 				// handler answers.
 				if (m_SelectedCommand is CommandShoot || TotalCommandsLeft() == 0) {
+					// Already added, so FinishRecording must not count and add it again.
+					m_SelectedCommand = null;
 					// Removed first so ForcePlayerTurnEnd does not also give the acting player a
 					// wait command.
 					m_AvailablePlayers.Remove(m_SelectedPlayer);

@@ -4,9 +4,7 @@ public class RewardGoalHotSpot : FBReward {
 	
 	public override void Awake () {
 		base.Awake ();
-		// Binding through base takes the FBReward method non-virtually, so the override below is
-		// not what this event calls.
-		FBGameManager.instance.events.onBallTriggerEnter += base.OnBallTriggerEnter;
+		FBGameManager.instance.events.onBallTriggerEnter += OnBallTriggerEnter;
 		m_StepsToComplete = 1;
 	}
 	

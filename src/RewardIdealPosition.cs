@@ -7,8 +7,7 @@ public class RewardIdealPosition : FBReward {
 	{
 		base.Awake ();
 		FBGameManager.instance.events.onEndRecordCommand += OnShoot;
-		// Binding through base takes the FBReward method non-virtually, not the override below.
-		FBGameManager.instance.events.onBallTriggerEnter += base.OnBallTriggerEnter;
+		FBGameManager.instance.events.onBallTriggerEnter += OnBallTriggerEnter;
 		FBGameManager.instance.events.onBallTriggerExit += OnBallTriggerExit;
 		m_StepsToComplete = 2;
 	}

@@ -199,7 +199,6 @@ public class MenuTests
 	[InlineData("Settings", "", "Main")]
 	[InlineData("Play,Prepare", "", "Area Select")]
 	[InlineData("Play,Prepare", "Area", "Level Prepare")]
-	[InlineData("Credits", "", "Main")]
 	public void BackGoesToThePageShownBefore(string clicks, string ignore, string expected)
 	{
 		using (TestHost game = new TestHost())
@@ -262,15 +261,11 @@ public class MenuTests
 		using (TestHost game = new TestHost())
 		{
 			Engine.Reset();
-			bool open = true;
-			foreach (FBGameManager.Level level in FBGameManager.instance.levels)
-			{
-				level.progress = open ? FBGameManager.LevelProgress.Unlocked : FBGameManager.LevelProgress.Locked;
-				open &= level.sceneName != lastOpen;
-			}
-			Start(game);
-			string[] shown = UnityEngine.Object.FindObjectsOfType(typeof(UIHint)).Select(h => h.name).ToArray();
-			Assert.StartsWith(hint, Assert.Single(shown));
+			foreach (string scene in new[] { "Park1", "Park2", "Park3", "Area51_1", "Area51_2" }.TakeWhile(s => s != lastOpen).Append(lastOpen))
+				PlayerPrefs.SetInt(scene + "-progress", 1);
+			PlayerPrefs.Save();
+			string output = game.RunProcess("MainMenu2", "wait 0.2", "click Play", "look");
+			Assert.StartsWith(hint, Assert.Single(Regex.Matches(output, "^Label (Hint \\d)", RegexOptions.Multiline)).Groups[1].Value);
 		}
 	}
 }

@@ -3,6 +3,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
 using UnityEngine;
 using Xunit;
 
@@ -14,12 +16,15 @@ public sealed class TestHost : IDisposable
 	public readonly GameHost host = new GameHost();
 	readonly StringWriter m_Out = new StringWriter();
 	readonly TextWriter m_OldOut = Console.Out;
+	readonly bool m_Own;
 
 	// A new save folder, or the given one (a later run of the same player).
 	public TestHost(string save = null)
 	{
+		m_Own = save == null;
 		saveDir = save ?? Directory.CreateTempSubdirectory("game-test").FullName;
 		Environment.SetEnvironmentVariable("GAME_SAVE_DIR", saveDir);
+		ResetGameStatics();
 		Console.SetOut(m_Out);
 	}
 
@@ -38,9 +43,36 @@ public sealed class TestHost : IDisposable
 		return m_Out.ToString();
 	}
 
+	// The game keeps state in static fields (singletons, caches, first-start flags): each test starts as a new
+	// process would, with every static field of the game's classes back at its initial value.
+	static void ResetGameStatics()
+	{
+		Engine.Reset();
+		foreach (Type type in typeof(FBGameManager).Assembly.GetTypes())
+		{
+			if (type.ContainsGenericParameters)
+				continue;
+			foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				if (!field.IsLiteral && !field.IsInitOnly)
+					field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+			if (type.TypeInitializer != null)
+			{
+				// Reflection will not run a type initializer twice; a call from emitted code does.
+				DynamicMethod rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, typeof(TestHost).Module, true);
+				ILGenerator il = rerun.GetILGenerator();
+				il.Emit(OpCodes.Call, type.TypeInitializer);
+				il.Emit(OpCodes.Ret);
+				rerun.Invoke(null, null);
+			}
+		}
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(m_OldOut);
+		Engine.Reset();
+		if (m_Own)
+			Directory.Delete(saveDir, true);
 	}
 
 	// A new host process with this save folder, fed the actions on standard input; returns its output.

@@ -18,11 +18,12 @@ public static partial class Scenes
 		{
 			string scene = (string)levels[i]["sceneName"];
 			int kind = i;
-			Application.RegisterScene(scene, () => Level(scene, kind));
+			bool last = i == levels.Count - 1;
+			Application.RegisterScene(scene, () => Level(scene, kind, last));
 		}
 	}
 
-	static void Level(string scene, int kind)
+	static void Level(string scene, int kind, bool last = false)
 	{
 		// A level loaded by its name is the current one, as the menu's level button makes it.
 		FBGameManager.instance.ForceLastLevel(scene);
@@ -102,13 +103,16 @@ public static partial class Scenes
 		if (reward is RewardTriggerFail)
 			((RewardTriggerFail)reward).m_Opponents = new List<Player> { defender };
 		Spot("GoalHotSpot", new Vector3(13.8f, 1.9f, 2.8f), new Vector3(0.6f, 1, 1.4f));
-		Spot("IdealSpot", new Vector3(4, 0.5f, 6), new Vector3(4, 1, 4));
+		Spot("IdealSpot", new Vector3(-3, 0.5f, -5), new Vector3(3, 1, 3));
 
 		InGameMenu(ui);
 		if (s_Held[kind % s_Held.Length] != UpgradeFactory.UpgradeType.None)
 			Add<UpgradeTest>(Make("Held Upgrade"), u => u.m_Type = s_Held[kind % s_Held.Length]);
 		if (kind == 0)
 			Tutorial(ui);
+		// The game's last level ends with a movie, then the credits.
+		if (last)
+			Add<PlayMovieAtEnd>(Make("End Movie"), p => Add<MoviePlayer>(p.gameObject, m => m.m_MoviePath = "Ending.mp4"));
 		LevelShop(objective);
 		LevelPlatform(objective);
 	}

@@ -17,7 +17,7 @@ public static partial class Scenes
 		GameObject credits = Page(ui, "Info - Credits");
 
 		Text(main, "Title", "MenuUI_Page_Main");
-		Add<UIDebug>(Add<UILabel>(Make("Debug", main)).gameObject);
+		Add<UIDebug>(Add<UILabel>(Make("Debug", ui)).gameObject);
 		UISwipeActivator areas = Areas(areaSelect);
 		Add<UIButtonPlay>(Button(main, "Play", "Play"), b => { b.m_CurrentMenu = Collection(main); b.m_NextMenu = Collection(areaSelect); b.m_AreaSelectSwipe = areas; });
 		Add<ButtonLoadMenu>(Button(main, "Options", "Settings"), b => b.m_MenuPage = "Settings");
@@ -65,9 +65,6 @@ public static partial class Scenes
 
 		MenuShop(ui);
 		MenuPlatform(ui);
-		// The purchases that a reset keeps, unless the shop part brought its own store inventory.
-		if (!Object.FindObjectOfType(typeof(Inventory)))
-			Add<Inventory>(Make("Inventory"));
 	}
 
 	// The NGUI root (the language, device or forced, with the fonts), the main camera with UICamera and the panel

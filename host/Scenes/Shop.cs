@@ -67,8 +67,12 @@ public static partial class Scenes
 		InGameMenu menu = root != null ? root.GetComponent<InGameMenu>() : null;
 		if (menu == null)
 			return;
-		if (menu.m_GetEnergyDialog != null)
-			ShopGetEnergy(menu.m_GetEnergyDialog.gameObject, null, null);
+		UIWidgetCollection getEnergy = menu.m_GetEnergyDialog;
+		if (getEnergy != null)
+		{
+			ShopGetEnergy(getEnergy.gameObject, null, null);
+			ShopButton<UIButtonActivateMenu>(getEnergy.gameObject, "Close", "Close", b => b.m_CurrentMenu = getEnergy);
+		}
 		// Shown by the HUD (SetActiveRecursively): its state machine starts before the store opens, as it comes first.
 		GameObject offer = Make("Infinite Energy Offer", root.transform.parent.gameObject);
 		ShopIAP(offer);
