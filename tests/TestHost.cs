@@ -65,6 +65,9 @@ public sealed class TestHost : IDisposable
 				rerun.Invoke(null, null);
 			}
 		}
+		// A dropped game manager's finalizer clears the singleton: it runs now, not in the middle of the next test.
+		GC.Collect();
+		GC.WaitForPendingFinalizers();
 	}
 
 	public void Dispose()

@@ -1,6 +1,7 @@
 // The host's stand-in for the platform parts: the boot scene (expansion file), the map scene with the tilt look,
 // and the analytics, reminder, ad, Game Center and sharing objects of the menu and the level.
 using System;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using UnityEngine;
@@ -31,7 +32,7 @@ public static partial class Scenes
 	static void Map()
 	{
 		string[] at = (Environment.GetEnvironmentVariable("GAME_LOCATION") ?? "51.5074,-0.1278").Split(',');
-		Input.location.SetFix(float.Parse(at[0], System.Globalization.CultureInfo.InvariantCulture), float.Parse(at[1], System.Globalization.CultureInfo.InvariantCulture));
+		Input.location.SetFix(float.Parse(at[0], CultureInfo.InvariantCulture), float.Parse(at[1], CultureInfo.InvariantCulture));
 		string sensors = Environment.GetEnvironmentVariable("GAME_SENSORS") ?? "gyroscope,accelerometer";
 		SystemInfo.supportsGyroscope = sensors.Contains("gyroscope");
 		SystemInfo.supportsAccelerometer = sensors.Contains("accelerometer");
@@ -48,7 +49,7 @@ public static partial class Scenes
 		GameObject tile = Make("Tile");
 		Add<Renderer>(tile);
 		Add<Tile>(tile, t => t.tint = Color.white);
-		Resources.Register("Map/Tile", tile);
+		Resources.Register("Map/Tile", tile); // an asset, as a prefab is
 		Add<TileLayer>(map, l => l.m_TemplateTile = tile.GetComponent<Tile>());
 		GameObject pin = Make("Stadium Pin", map);
 		Add<UILabel>(pin, l => l.text = "Stadium");
@@ -69,7 +70,7 @@ public static partial class Scenes
 		GameObject ad = Button(main, "Show Ad", "Free coins");
 		Add<SetActivePlatform>(ad, p => p.m_ActivePlatforms = new[] { RuntimePlatform.Android, RuntimePlatform.IPhonePlayer });
 		Add<ShowAd>(ad);
-		Add<UIButtonShowAd>(ad, b => { b.m_ClickSound = new AudioClip(); b.m_Coins = 100; });
+		Add<UIButtonShowAd>(ad, b => b.m_ClickSound = new AudioClip());
 		GameObject gameCenter = Button(main, "Game Center", "Game Center");
 		Add<SetActivePlatform>(gameCenter, p => p.m_ActivePlatforms = new[] { RuntimePlatform.IPhonePlayer });
 		Add<UIGameCenterButton>(gameCenter);
@@ -99,7 +100,7 @@ public static partial class Scenes
 		UIWidgetCollection done = Dialog(dialogs, "Share Done", "Thanks for sharing!");
 		UIWidgetCollection failed = Dialog(dialogs, "Share Failed", "Sharing failed.");
 		string url = "http://www.example.com/soccer-moves";
-		Add<UIButtonFacebook>(Button(parent, "Facebook", "Facebook"), b =>
+		Action<UIButtonSocial> social = b =>
 		{
 			b.m_PostType = post;
 			b.m_Reward = UpgradeFactory.UpgradeType.UndoMove;
@@ -107,27 +108,16 @@ public static partial class Scenes
 			b.m_ErrorDialog = failed;
 			b.m_PostMessage = "I'm playing Soccer Moves!";
 			b.m_PostLinkURL = url;
+		};
+		Add<UIButtonFacebook>(Button(parent, "Facebook", "Facebook"), b =>
+		{
+			social(b);
 			b.m_PostTitle = "Soccer Moves";
 			b.m_PostCaption = "Plan the perfect goal";
 			b.m_PostImageURL = url + "/icon.png";
 		});
-		Add<UIButtonTwitter>(Button(parent, "Twitter", "Twitter"), b =>
-		{
-			b.m_PostType = post;
-			b.m_Reward = UpgradeFactory.UpgradeType.UndoMove;
-			b.m_SuccessDialog = done;
-			b.m_ErrorDialog = failed;
-			b.m_PostMessage = "I'm playing Soccer Moves!";
-			b.m_PostLinkURL = url;
-		});
-		Add<UIButtonWeibo>(Button(parent, "Weibo", "Weibo"), b =>
-		{
-			b.m_PostType = post;
-			b.m_Reward = UpgradeFactory.UpgradeType.UndoMove;
-			b.m_SuccessDialog = done;
-			b.m_ErrorDialog = failed;
-			b.m_PostMessage = "I'm playing Soccer Moves!";
-		});
+		Add<UIButtonTwitter>(Button(parent, "Twitter", "Twitter"), social);
+		Add<UIButtonWeibo>(Button(parent, "Weibo", "Weibo"), social);
 	}
 
 	static UIWidgetCollection Dialog(GameObject parent, string name, string text)

@@ -64,16 +64,11 @@ public static partial class Scenes
 	{
 		ShopServices();
 		GameObject root = GameObject.FindWithTag("InGameMenu");
-		InGameMenu menu = root != null ? root.GetComponent<InGameMenu>() : null;
-		if (menu == null)
-			return;
+		InGameMenu menu = root.GetComponent<InGameMenu>();
 		UIWidgetCollection getEnergy = menu.m_GetEnergyDialog;
-		if (getEnergy != null)
-		{
-			ShopGetEnergy(getEnergy.gameObject, null, null);
-			ShopButton<UIButtonActivateMenu>(getEnergy.gameObject, "Close", "Close", b => b.m_CurrentMenu = getEnergy);
-		}
-		// Shown by the HUD (SetActiveRecursively): its state machine starts before the store opens, as it comes first.
+		ShopGetEnergy(getEnergy.gameObject, null, null);
+		ShopButton<UIButtonActivateMenu>(getEnergy.gameObject, "Close", "Close", b => b.m_CurrentMenu = getEnergy);
+		// Shown by the HUD (SetActiveRecursively): its state machine, added first, starts before its store opens.
 		GameObject offer = Make("Infinite Energy Offer", root.transform.parent.gameObject);
 		ShopIAP(offer);
 		UIWidgetCollection window = Add<UIWidgetCollection>(offer, c => c.m_ShowOnStart = true);

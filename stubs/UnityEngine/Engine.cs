@@ -34,7 +34,7 @@ namespace UnityEngine
 			}
 		}
 
-		// Destroys every object (kept ones too) without messages; starts time, scenes, PlayerPrefs, GUI and Input afresh.
+		// Destroys every object (kept ones too) without messages; starts time, scenes, PlayerPrefs, GUI, Input and Random afresh.
 		public static void Reset()
 		{
 			foreach (GameObject go in s_Objects)
@@ -55,6 +55,7 @@ namespace UnityEngine
 			GUI.Reset();
 			Input.Reset();
 			Physics.Reset();
+			Random.seed = 0;
 			AudioListener.pause = false;
 			AudioListener.volume = 1f;
 			exceptions.Clear();
