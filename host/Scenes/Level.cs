@@ -80,16 +80,18 @@ public static partial class Scenes
 
 		Recorder(kind);
 		Add<GameFlow>(Make("GameFlow"));
-		Add<LevelAudio>(Make("Level Audio"), a => { a.m_SFXScore = Clips(3); a.m_SFXFail = new AudioClip(); });
-		Add<AudioSource>(GameObject.Find("Level Audio"));
+		GameObject audio = Make("Level Audio");
+		Add<AudioSource>(audio);
+		Add<LevelAudio>(audio, a => { a.m_SFXScore = Clips(3); a.m_SFXFail = new AudioClip(); });
 
 		GameObject ui = Make("UI Root");
 		Add<UIRoot>(ui);
 		GameObject uiCamera = Make("UI Camera", ui, "NGUICamera");
 		Add<Camera>(uiCamera, c => c.enabled = false);
 		Add<UICamera>(uiCamera);
-		Add<UISprite>(Make("Screen Fade", ui, "ScreenFade"), s => s.spriteName = "Black");
-		Add<ScreenFade>(GameObject.FindWithTag("ScreenFade"));
+		GameObject fade = Make("Screen Fade", ui, "ScreenFade");
+		Add<UISprite>(fade, s => s.spriteName = "Black");
+		Add<ScreenFade>(fade);
 		Add<UILabel>(Make("Result Text", ui, "GUIResult"), l => l.enabled = false);
 		GameObject hint = Make("Hint", ui);
 		Add<UILabel>(hint, l => l.text = "Hold a player and drag to run");
@@ -105,7 +107,7 @@ public static partial class Scenes
 		Spot("GoalHotSpot", new Vector3(13.8f, 1.9f, 2.8f), new Vector3(0.6f, 1, 1.4f));
 		Spot("IdealSpot", new Vector3(-3, 0.5f, -5), new Vector3(3, 1, 3));
 
-		InGameMenu(ui);
+		GameObject menu = InGameMenu(ui);
 		if (s_Held[kind % s_Held.Length] != UpgradeFactory.UpgradeType.None)
 			Add<UpgradeTest>(Make("Held Upgrade"), u => u.m_Type = s_Held[kind % s_Held.Length]);
 		if (kind == 0)
@@ -113,8 +115,8 @@ public static partial class Scenes
 		// The game's last level ends with a movie, then the credits.
 		if (last)
 			Add<PlayMovieAtEnd>(Make("End Movie"), p => Add<MoviePlayer>(p.gameObject, m => m.m_MoviePath = "Ending.mp4"));
-		LevelShop(objective);
-		LevelPlatform(objective);
+		LevelShop(menu);
+		LevelPlatform(menu);
 	}
 
 	// A player or grid opponent: tag, layer, controller (a trigger: the ball passes through characters), bones, FX.
@@ -291,7 +293,7 @@ public static partial class Scenes
 	}
 
 	// The HUD with its tools and buttons, the objective panel, the result screen and the dialogs.
-	static void InGameMenu(GameObject ui)
+	static GameObject InGameMenu(GameObject ui)
 	{
 		GameObject root = Make("In Game Menu", ui, "InGameMenu");
 		GameObject hud = Make("HUD", root);
@@ -375,6 +377,7 @@ public static partial class Scenes
 		GameObject after = Make("Command Done", hud);
 		Add<Animation>(after, a => a.playAutomatically = false);
 		Add<CommandToolEndRecord>(after, c => { c.m_CommandType = Command.BaseType.Run; c.m_Icon = Add<UISprite>(after); c.m_CountLabel = Label(after, "Runs Before", "").GetComponent<UILabel>(); c.m_CountLabelAfter = Label(after, "Runs After", "").GetComponent<UILabel>(); });
+		return root;
 	}
 
 	static GameObject Action(GameObject parent, string name)
