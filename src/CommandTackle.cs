@@ -33,7 +33,7 @@ public class CommandTackle : CommandTakeBall
 
 	void Start()
 	{
-		// Start runs after TackleAt has set m_Outcome; a failing tackle plays TackleIdle.
+		// Start runs after TackleAt has set m_Outcome; a failing tackle plays TackleFailed.
 		m_AnimState = m_Outcome == Outcome.Fail ? Character.AnimStateID.TackleFailed : Character.AnimStateID.Tackle;	
 	}
 }

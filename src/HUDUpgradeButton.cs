@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// HUD button that spends an upgrade, such as complete level. When the uses are gone it plays its
-/// animation, if it has one, and switches off.
+/// The upgrade of a HUD button, such as complete level. Once the uses are gone, Expire plays the
+/// button's animation, if it has one, and switches the button off.
 /// </summary>
 public class HUDUpgradeButton : MonoBehaviour
 {

@@ -29,7 +29,7 @@ public static class Trajectory
 	}
 
 	/// <summary>
-	/// As above, with constantYAcceleration the only acceleration, and only upwards.
+	/// As above, but the only acceleration is constantYAcceleration, along y.
 	/// </summary>
 	public static Vector3 VelocityFromTime(Vector3 start, Vector3 end, float time, float constantYAcceleration)
 	{

@@ -7,13 +7,9 @@ public class InvBaseItem
 	public enum Slot
 	{
 		None,
-		Weapon,
-		Shield,
 		Body,
-		Shoulders,
 		Bracers,
 		Boots,
-		Trinket,
 	}
 
 	public string name;

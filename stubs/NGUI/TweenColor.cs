@@ -9,7 +9,7 @@ public class TweenColor : MonoBehaviour
 
 	float m_Time;
 
-	// Starts (or restarts) a fade from the widget's current colour; with no duration the colour is set at once.
+	// Starts (or restarts) a fade from the widget's current colour.
 	public static TweenColor Begin(GameObject go, float duration, Color color)
 	{
 		TweenColor tween = go.GetComponent<TweenColor>();
@@ -20,9 +20,7 @@ public class TweenColor : MonoBehaviour
 		tween.to = color;
 		tween.duration = duration;
 		tween.m_Time = 0f;
-		tween.enabled = duration > 0f;
-		if (duration <= 0f)
-			tween.Sample(1f);
+		tween.enabled = true;
 		return tween;
 	}
 

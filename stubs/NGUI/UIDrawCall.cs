@@ -5,7 +5,5 @@ public static class UIDrawCall
 	{
 		None,
 		HardClip,
-		AlphaClip,
-		SoftClip,
 	}
 }

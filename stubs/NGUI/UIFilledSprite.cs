@@ -8,14 +8,6 @@ public class UIFilledSprite : UISprite
 	public float fillAmount
 	{
 		get { return m_FillAmount; }
-		set
-		{
-			float v = Mathf.Clamp01(value);
-			if (m_FillAmount != v)
-			{
-				m_FillAmount = v;
-				MarkAsChanged();
-			}
-		}
+		set { m_FillAmount = Mathf.Clamp01(value); }
 	}
 }

@@ -7,21 +7,12 @@ public class UILabel : UIWidget
 	public string text
 	{
 		get { return m_Text; }
-		set
-		{
-			if (value == null)
-				value = "";
-			if (m_Text != value)
-			{
-				m_Text = value;
-				MarkAsChanged();
-			}
-		}
+		set { m_Text = value ?? ""; }
 	}
 
 	public UIFont font
 	{
 		get { return m_Font; }
-		set { m_Font = value; MarkAsChanged(); }
+		set { m_Font = value; }
 	}
 }

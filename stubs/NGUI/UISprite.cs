@@ -6,13 +6,6 @@ public class UISprite : UIWidget
 	public string spriteName
 	{
 		get { return m_SpriteName; }
-		set
-		{
-			if (m_SpriteName != value)
-			{
-				m_SpriteName = value;
-				MarkAsChanged();
-			}
-		}
+		set { m_SpriteName = value; }
 	}
 }

@@ -14,6 +14,6 @@ public class UITexture : UIWidget
 				m_Material = new Material(Shader.Find("Unlit/Transparent Colored"));
 			return m_Material;
 		}
-		set { m_Material = value; MarkAsChanged(); }
+		set { m_Material = value; }
 	}
 }

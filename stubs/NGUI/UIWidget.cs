@@ -1,31 +1,25 @@
-// Stand-in for NGUI's UIWidget: base of the drawn UI elements; holds the colour and whether it changed since drawn.
+// Stand-in for NGUI's UIWidget: base of the drawn UI elements; holds the colour.
 using UnityEngine;
 
 public abstract class UIWidget : MonoBehaviour
 {
 	Color m_Color = Color.white;
 
-	// Set by every change; the host may clear it once it has shown the widget.
-	public bool changed;
-
 	public Color color
 	{
 		get { return m_Color; }
-		set { m_Color = value; MarkAsChanged(); }
+		set { m_Color = value; }
 	}
 
-	public virtual void MarkAsChanged()
-	{
-		changed = true;
-	}
+	// Nothing is drawn, so there is nothing to redraw.
+	public void MarkAsChanged() {}
 
 	// Puts the widget on whole pixels: its position is rounded, and its size rounded to at least one pixel.
-	public virtual void MakePixelPerfect()
+	public void MakePixelPerfect()
 	{
 		Vector3 p = transform.localPosition;
 		transform.localPosition = new Vector3(System.MathF.Round(p.x), System.MathF.Round(p.y), p.z);
 		Vector3 s = transform.localScale;
 		transform.localScale = new Vector3(Mathf.Max(1f, System.MathF.Round(s.x)), Mathf.Max(1f, System.MathF.Round(s.y)), s.z);
-		MarkAsChanged();
 	}
 }

@@ -9,8 +9,6 @@ public static class EtceteraAndroid
 	public class Notification
 	{
 		public int id;
-		public long secondsFromNow;
-		public string title, subtitle, tickerText, extraData;
 	}
 
 	// The pending notifications, in order of scheduling.
@@ -27,7 +25,7 @@ public static class EtceteraAndroid
 		string last = Path.Combine(Application.persistentDataPath, "NotificationId.txt");
 		int id = (File.Exists(last) ? int.Parse(File.ReadAllText(last)) : 0) + 1;
 		File.WriteAllText(last, id.ToString());
-		Notification n = new Notification { id = id, secondsFromNow = secondsFromNow, title = title, subtitle = subtitle, tickerText = tickerText, extraData = extraData };
+		Notification n = new Notification { id = id };
 		scheduled.Add(n);
 		Debug.Log("Notification scheduled: " + n.id + " in " + secondsFromNow + " s: " + title + " / " + subtitle + " / " + tickerText);
 		return n.id;

@@ -1,18 +1,13 @@
-// Stand-in for Prime31's FlurryAndroid (global namespace): analytics kept in `log` and printed, never sent.
+// Stand-in for Prime31's FlurryAndroid (global namespace): analytics printed, never sent.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 public static class FlurryAndroid
 {
-	// Every line printed, in order.
-	public static readonly List<string> log = new List<string>();
-
 	static void Write(string line)
 	{
-		line = "Flurry: " + line;
-		log.Add(line);
-		Debug.Log(line);
+		Debug.Log("Flurry: " + line);
 	}
 
 	public static void setUserID(string userId) { Write("user " + userId); }

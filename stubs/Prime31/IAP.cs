@@ -4,17 +4,14 @@ using UnityEngine;
 
 public static class IAP
 {
-	static bool g_Initialised;
-
 	public static void init(string androidPublicKey)
 	{
-		g_Initialised = true;
 		Debug.Log("IAP: init");
 	}
 
 	// The handler gets each restored product id: none here.
 	public static void restoreCompletedTransactions(Action<string> completionHandler)
 	{
-		Debug.Log(g_Initialised ? "IAP: restore: no purchases to restore" : "IAP: restore before init");
+		Debug.Log("IAP: restore: no purchases to restore");
 	}
 }

@@ -62,7 +62,6 @@ namespace UnityEngine
 				if (other != state)
 					other.Stop();
 			state.enabled = true;
-			state.weight = 1f;
 			return true;
 		}
 

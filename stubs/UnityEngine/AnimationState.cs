@@ -17,7 +17,7 @@ namespace UnityEngine
 			wrapMode = clip.wrapMode;
 		}
 
-		public string name { get; set; }
+		public string name { get; }
 		public float length { get { return clip.length; } }
 
 		internal AnimationState Copy()
@@ -45,11 +45,7 @@ namespace UnityEngine
 			{
 				for (; time > len; time -= len)
 					Fire(0f, Mathf.Min(time - len, len), target);
-				for (; time < 0f; time += len)
-					Fire(len, Mathf.Max(time + len, 0f), target);
 			}
-			else if (wrapMode == WrapMode.ClampForever)
-				time = to;
 			else if (time >= len && speed > 0f || time <= 0f && speed < 0f)
 				Stop();
 		}

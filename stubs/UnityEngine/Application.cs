@@ -10,7 +10,6 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<string, Action>> s_Scenes = new List<KeyValuePair<string, Action>>();
 		static int s_Pending = -1;
 		static bool s_Loading, s_Started;
-		static readonly List<AsyncOperation> s_Operations = new List<AsyncOperation>();
 
 		public static string loadedLevelName { get; private set; } = "";
 		public static int loadedLevel { get; private set; }
@@ -55,20 +54,12 @@ namespace UnityEngine
 		// At the end of the current frame, or at once outside a frame.
 		public static void LoadLevel(int index)
 		{
-			if (index < 0 || index >= s_Scenes.Count)
-				throw new ArgumentException("Scene #" + index + " couldn't be loaded: only " + s_Scenes.Count + " scenes are registered.");
 			s_Pending = index;
 			if (!Engine.s_InFrame)
 				RunPendingLoad();
 		}
 
-		public static AsyncOperation LoadLevelAsync(string levelName)
-		{
-			AsyncOperation op = new AsyncOperation();
-			s_Operations.Add(op);
-			LoadLevel(levelName);
-			return op;
-		}
+		public static void LoadLevelAsync(string levelName) { LoadLevel(levelName); }
 
 		internal static void RunPendingLoad()
 		{
@@ -85,9 +76,6 @@ namespace UnityEngine
 				{
 					s_Loading = false;
 				}
-				foreach (AsyncOperation op in s_Operations)
-					op.m_Done = true;
-				s_Operations.Clear();
 			}
 		}
 
@@ -125,7 +113,6 @@ namespace UnityEngine
 		{
 			s_Pending = -1;
 			s_Loading = s_Started = false;
-			s_Operations.Clear();
 			loadedLevel = 0;
 			loadedLevelName = "";
 		}

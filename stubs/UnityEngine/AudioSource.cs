@@ -6,8 +6,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		// The clip last given to PlayOneShot (for the host and tests).
-		public AudioClip lastOneShot;
 		bool m_Playing;
 		float m_Time;
 
@@ -24,11 +22,8 @@ namespace UnityEngine
 			m_Playing = false;
 		}
 
-		// Plays over the current clip without changing it.
-		public void PlayOneShot(AudioClip clip)
-		{
-			lastOneShot = clip;
-		}
+		// Plays over the current clip without changing it (nothing is heard).
+		public void PlayOneShot(AudioClip clip) {}
 
 		// A clip that does not loop ends once its length has played; a paused listener holds it.
 		internal override void EngineUpdate(float dt)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.CollisionFlags: where a CharacterController.Move touched something.
 namespace UnityEngine
 {
-	public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+	public enum CollisionFlags { None = 0, Below = 4 }
 }

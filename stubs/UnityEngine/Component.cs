@@ -36,7 +36,6 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 
 		// Hooks: called each fixed step / each frame while the object is active (and a Behaviour enabled), and on a new clone.
 		internal virtual void EngineFixedUpdate(float dt) {}

@@ -50,8 +50,6 @@ namespace UnityEngine
 				return;
 			}
 			object current = m_Routine.Current;
-			if (current is IEnumerator nested)
-				current = m_Owner.StartCoroutine(nested);
 			if (current is Coroutine c && !c.m_Done)
 				c.m_Waiter = this;
 			m_Wait = current as YieldInstruction;

@@ -240,8 +240,6 @@ namespace UnityEngine
 				c.m_Destroyed = true;
 				c.gameObject.m_Components.Remove(c);
 			}
-			else if (!(o is Component))
-				o.m_Destroyed = true;
 		}
 	}
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.ForceMode: how Rigidbody.AddForce applies its vector.
 namespace UnityEngine
 {
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { Force = 0, Acceleration = 5 }
 }

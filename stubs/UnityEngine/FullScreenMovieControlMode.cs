@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.FullScreenMovieControlMode.
 namespace UnityEngine
 {
-	public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+	public enum FullScreenMovieControlMode { CancelOnInput }
 }

@@ -1,5 +1,4 @@
 // Stand-in for UnityEngine.GUI: immediate-mode controls record what each frame's OnGUI shows; the host clicks and types.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +6,7 @@ namespace UnityEngine
 	public static class GUI
 	{
 		static readonly List<string> s_Drawn = new List<string>();
-		static int s_Frame = -1, s_Groups;
+		static int s_Frame = -1;
 		static string s_Click, s_Typed;
 		static int s_ClickFrame = -2, s_TypedFrame = -2;
 		static bool s_Enabled = true, s_Changed;
@@ -22,7 +21,7 @@ namespace UnityEngine
 		public static void Type(string text) { s_Typed = text; s_TypedFrame = Time.frameCount; }
 
 		public static bool enabled { get { Begin(); return s_Enabled; } set { Begin(); s_Enabled = value; } }
-		public static bool changed { get { Begin(); return s_Changed; } set { Begin(); s_Changed = value; } }
+		public static bool changed { get { Begin(); return s_Changed; } }
 
 		// Engine.Reset: nothing drawn, clicked or typed.
 		internal static void Reset()
@@ -38,7 +37,6 @@ namespace UnityEngine
 				return;
 			s_Frame = Time.frameCount;
 			s_Drawn.Clear();
-			s_Groups = 0;
 			s_Enabled = true;
 			s_Changed = false;
 		}
@@ -58,15 +56,9 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static void BeginGroup(Rect position) { Begin(); s_Groups++; }
+		public static void BeginGroup(Rect position) { Begin(); }
 
-		public static void EndGroup()
-		{
-			Begin();
-			if (s_Groups == 0)
-				throw new InvalidOperationException("GUI.EndGroup without GUI.BeginGroup");
-			s_Groups--;
-		}
+		public static void EndGroup() { Begin(); }
 
 		public static void Label(Rect position, string text) { Record("Label", text); }
 

@@ -60,24 +60,11 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
-		// A plain name, or a path of names separated by '/' (a leading '/' means from the root).
 		public static GameObject Find(string name)
 		{
-			string[] parts = name.Trim('/').Split('/');
 			foreach (GameObject go in Engine.s_Objects)
-			{
-				if (!go.activeInHierarchy)
-					continue;
-				Transform t = go.m_Transform;
-				int i = parts.Length - 1;
-				while (i >= 0 && t is not null && t.name == parts[i])
-				{
-					t = t.m_Parent;
-					i--;
-				}
-				if (i < 0 && (t is null || !name.StartsWith("/")))
+				if (go.name == name && go.activeInHierarchy)
 					return go;
-			}
 			return null;
 		}
 
@@ -177,11 +164,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessageUpwards(string methodName, SendMessageOptions options)
-		{
-			SendMessageUpwards(methodName, null, options);
-		}
-
 		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			bool any = false;
@@ -205,9 +187,5 @@ namespace UnityEngine
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 }

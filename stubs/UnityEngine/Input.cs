@@ -33,7 +33,7 @@ namespace UnityEngine
 		// A change made before a frame is that frame's edge.
 		internal static bool IsThisFrame(int stamp) { return stamp + 1 == Time.frameCount; }
 
-		// Host: press (down true) or release a key; mouse buttons are KeyCode.Mouse0..Mouse2.
+		// Host: press (down true) or release a key; mouse buttons are KeyCode.Mouse0 and Mouse1.
 		public static void SetKey(KeyCode key, bool down)
 		{
 			Key k;
@@ -55,7 +55,7 @@ namespace UnityEngine
 			SetKey(KeyCode.Mouse0, down);
 		}
 
-		// Host: the fingers now on the screen; later frames see Began/Moved as Stationary and drop Ended/Canceled.
+		// Host: the fingers on the screen in the next frame.
 		public static void SetTouches(params Touch[] touches)
 		{
 			s_Touches = touches;
@@ -68,14 +68,13 @@ namespace UnityEngine
 
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 
-		// The default input buttons: Fire1..Fire3 are mouse buttons 0..2.
+		// The default input buttons: Fire1 and Fire2 are mouse buttons 0 and 1.
 		static KeyCode Button(string buttonName)
 		{
 			switch (buttonName)
 			{
 			case "Fire1": return KeyCode.Mouse0;
 			case "Fire2": return KeyCode.Mouse1;
-			case "Fire3": return KeyCode.Mouse2;
 			}
 			throw new ArgumentException("Input Button " + buttonName + " is not setup.");
 		}
@@ -97,22 +96,7 @@ namespace UnityEngine
 
 		public static Touch[] touches
 		{
-			get
-			{
-				if (Time.frameCount <= s_TouchFrame + 1)
-					return (Touch[])s_Touches.Clone();
-				List<Touch> now = new List<Touch>();
-				foreach (Touch t in s_Touches)
-				{
-					if (t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled)
-						continue;
-					Touch s = t;
-					s.phase = TouchPhase.Stationary;
-					s.deltaPosition = Vector2.zero;
-					now.Add(s);
-				}
-				return now.ToArray();
-			}
+			get { return Time.frameCount <= s_TouchFrame + 1 ? (Touch[])s_Touches.Clone() : new Touch[0]; }
 		}
 	}
 }

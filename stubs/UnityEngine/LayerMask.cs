@@ -3,7 +3,7 @@ namespace UnityEngine
 {
 	public struct LayerMask
 	{
-		static readonly string[] s_Names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Characters", "Goal", "Pitch" };
+		static readonly string[] s_Names = { "", "", "", "", "", "", "", "", "Characters", "Goal", "Pitch" };
 
 		public static int NameToLayer(string layerName)
 		{

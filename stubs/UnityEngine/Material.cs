@@ -3,16 +3,14 @@ namespace UnityEngine
 {
 	public class Material : Object
 	{
-		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
 
-		public Material(Shader shader) { this.shader = shader; }
+		public Material(Shader shader) {}
 
 		internal Material(Material source)
 		{
 			name = source.name;
-			shader = source.shader;
 			color = source.color;
 			mainTexture = source.mainTexture;
 		}

@@ -76,12 +76,6 @@ namespace UnityEngine
 			if (Dead(original))
 				throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-			if (source is null)
-			{
-				Object copy = (Object)s_MemberwiseClone.Invoke(original, null);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			List<Component[]> pairs = new List<Component[]>();
 			GameObject clone;

@@ -3,14 +3,13 @@ namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
-		// Host-set: seconds the system runs (particles' lifetime included), and whether it repeats.
+		// Seconds the system runs (particles' lifetime included).
 		public float duration = 1f;
-		public bool loop;
 		float m_Time;
 
 		public bool IsAlive()
 		{
-			return loop || m_Time < duration;
+			return m_Time < duration;
 		}
 
 		internal override void EngineUpdate(float dt)

@@ -10,7 +10,7 @@ namespace UnityEngine
 		static HashSet<(Collider, Collider)> s_Triggers = new HashSet<(Collider, Collider)>();
 		static HashSet<(Collider, Collider)> s_Contacts = new HashSet<(Collider, Collider)>();
 
-		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
+		public static Vector3 gravity { get; } = new Vector3(0f, -9.81f, 0f);
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{

@@ -12,7 +12,7 @@ namespace UnityEngine
 			this.distance = distance;
 		}
 
-		public Vector3 point { get; set; }
+		public Vector3 point { get; }
 		public Collider collider { get; }
 	}
 }

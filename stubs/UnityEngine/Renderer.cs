@@ -17,7 +17,6 @@ namespace UnityEngine
 		public Material sharedMaterial
 		{
 			get { return Shared()[0]; }
-			set { Shared()[0] = value; }
 		}
 
 		public Material material

@@ -6,7 +6,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f;
 		Vector3 m_Velocity;
 		Vector3 m_Acceleration;
 		bool m_Sleeping;
@@ -26,14 +25,7 @@ namespace UnityEngine
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			if (mode == ForceMode.Force)
-				m_Acceleration += force / mass;
-			else if (mode == ForceMode.Acceleration)
-				m_Acceleration += force;
-			else if (mode == ForceMode.Impulse)
-				m_Velocity += force / mass;
-			else
-				m_Velocity += force;
+			m_Acceleration += force;
 			m_Sleeping = false;
 		}
 
@@ -42,7 +34,6 @@ namespace UnityEngine
 		{
 			m_Sleeping = true;
 			m_Velocity = Vector3.zero;
-			angularVelocity = Vector3.zero;
 		}
 
 		internal override void EngineFixedUpdate(float dt)

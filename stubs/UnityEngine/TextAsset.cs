@@ -13,8 +13,6 @@ namespace UnityEngine
 			m_Bytes = bytes;
 		}
 
-		public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
-
 		public string text
 		{
 			get

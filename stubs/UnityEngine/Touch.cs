@@ -7,15 +7,13 @@ namespace UnityEngine
 	{
 		public Touch(int fingerId, Vector2 position, Vector2 deltaPosition, TouchPhase phase)
 		{
-			this.fingerId = fingerId;
 			this.position = position;
 			this.deltaPosition = deltaPosition;
 			this.phase = phase;
 		}
 
-		public int fingerId { get; set; }
-		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
+		public Vector2 position { get; }
+		public Vector2 deltaPosition { get; }
+		public TouchPhase phase { get; }
 	}
 }

@@ -91,18 +91,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		// A child by name, or a path of names separated by '/'.
-		public Transform FindChild(string name)
-		{
-			Transform t = this;
-			foreach (string part in name.Split('/'))
-			{
-				t = t.m_Children.Find(c => c.name == part);
-				if (t is null)
-					return null;
-			}
-			return t;
-		}
+		public Transform FindChild(string name) { return m_Children.Find(c => c.name == name); }
 
 		public void Rotate(Vector3 eulerAngles) { m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulerAngles); }
 

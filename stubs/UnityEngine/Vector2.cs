@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Vector2: a 2D point or direction (screen positions, map coordinates).
-using System.Globalization;
-
 namespace UnityEngine
 {
 	public struct Vector2
@@ -18,10 +16,5 @@ namespace UnityEngine
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
 		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
-
-		public override string ToString()
-		{
-			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-		}
 	}
 }

@@ -4,15 +4,13 @@ using System;
 using System.IO;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 
 namespace UnityEngine
 {
 	public class WWW : YieldInstruction
 	{
 		static readonly HttpClient s_Http = new HttpClient();
-		readonly CancellationTokenSource m_Cancel = new CancellationTokenSource();
-		volatile bool m_Done;
+		bool m_Done;
 		byte[] m_Bytes;
 		string m_Error;
 		AssetBundle m_Bundle;
@@ -34,17 +32,15 @@ namespace UnityEngine
 					m_Error = "blocked: not loopback";
 				else if (uri.IsFile)
 					m_Bytes = File.ReadAllBytes(uri.LocalPath);
-				else if (uri.Scheme == "http" || uri.Scheme == "https")
+				else
 				{
-					using (HttpResponseMessage r = s_Http.GetAsync(uri, m_Cancel.Token).Result)
+					using (HttpResponseMessage r = s_Http.GetAsync(uri).Result)
 					{
-						m_Bytes = r.Content.ReadAsByteArrayAsync(m_Cancel.Token).Result;
+						m_Bytes = r.Content.ReadAsByteArrayAsync().Result;
 						if (!r.IsSuccessStatusCode)
 							m_Error = (int)r.StatusCode + " " + r.ReasonPhrase;
 					}
 				}
-				else
-					m_Error = "unsupported URL: " + url;
 			}
 			catch (Exception e)
 			{
@@ -52,8 +48,6 @@ namespace UnityEngine
 			}
 			m_Done = true;
 		}
-
-		internal override bool keepWaiting { get { return !m_Done; } }
 
 		public bool isDone { get { return m_Done; } }
 		public string error { get { return m_Done ? m_Error : null; } }
@@ -89,7 +83,6 @@ namespace UnityEngine
 
 		public void Dispose()
 		{
-			m_Cancel.Cancel();
 			m_Bytes = null;
 		}
 	}

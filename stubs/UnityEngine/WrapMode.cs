@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.WrapMode: what an animation state does at the end of its clip.
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 }
