@@ -115,6 +115,7 @@ namespace UnityEngine
 			s_Loading = s_Started = false;
 			loadedLevel = 0;
 			loadedLevelName = "";
+			systemLanguage = SystemLanguage.English;
 		}
 
 		public static void CaptureScreenshot(string filename)
