@@ -17,8 +17,12 @@ public class GameHost
 		if (!string.IsNullOrEmpty(language))
 			Application.systemLanguage = (SystemLanguage)Enum.Parse(typeof(SystemLanguage), language, true);
 		Scenes.Register();
-		// Loaded as the game loads its scenes, so that it knows which one is loaded.
-		FBGameManager.LoadScene(scene);
+		// Loaded as the game loads its scenes, so that it knows which one is loaded; a level is started as the game starts one.
+		FBGameManager.Level level = FBGameManager.instance.levels.FirstOrDefault(l => l.sceneName == scene);
+		if (level != null)
+			FBGameManager.instance.LoadLevel(level);
+		else
+			FBGameManager.LoadScene(scene);
 		Engine.Frame();
 		// The boot scene goes on to the menu in its first frame: the menu gets its first frame too.
 		if (Application.loadedLevelName != scene)

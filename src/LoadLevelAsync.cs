@@ -1,14 +1,16 @@
 using UnityEngine;
 
 /// <summary>
-/// Level button of the level select: it makes its level the current one and loads its scene in the
-/// background.
+/// Level button of the level select: it makes its level the current one and starts it as Level Prepare's play
+/// button starts the current level.
 /// </summary>
-public class LoadLevelAsync : UIButtonLoadScene
+public class LoadLevelAsync : UIButtonLoadLastLevel
 {
-	protected override void Load()
+	public string levelName;
+
+	protected override void OnClick()
 	{
 		FBGameManager.instance.ForceLastLevel(levelName);
-		FBGameManager.LoadScene(levelName, true);
+		base.OnClick();
 	}
 }

@@ -103,6 +103,20 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void C1_TwoLevelsStartedFromTheirButtonsInOneRunEachRecordAndJudgeTheirOwnPlay()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// Park 1's objective (a shot over half accuracy) is met; Park 2's (a goal through the hot spot) is not.
+			string output = FromMenu(game, "Park1", Plan(CornerShot, new[] { "wait 10", "click Menu", "wait 1", "click Park2", "wait 1" },
+				ToFirstTurn, WingerRun, CornerShot, new[] { "wait 12" }));
+			Assert.Contains("Level Result {Level=Park1, Goal=2, Objective=true", output);
+			Assert.Contains("Command Recorded {Command=CommandRun, Level=Park2}", output);
+			Assert.Contains("Level Result {Level=Park2, Goal=2, Objective=false", output);
+		}
+	}
+
+	[Fact]
 	public void C1_TheLastLevelEndsWithItsMovieThenTheCredits()
 	{
 		using (TestHost game = new TestHost())

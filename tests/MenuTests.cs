@@ -42,18 +42,14 @@ public class MenuTests
 			Assert.Contains("Movie Intro.mp4", first);
 			Assert.Equal(new[] { "", "Main" }, Pages(first));
 
-			// Back from a level (its own scene is not this job's) to the page its button names, then to none.
+			// Back from a level to the page its button names, then to the level's own page.
 			Start(game);
-			Application.RegisterScene("Area51_1", () => { });
-			int movies = Regex.Matches(game.Do("click Play", "click Area51_1"), "Movie ").Count;
-			Assert.Equal("Area51_1", FBGameManager.loadedSceneName);
-			FBGameManager.instance.LoadMenu("Settings");
-			game.Do("wait 0.2");
-			Assert.Equal("Settings", Pages(game.host.Look()).Single());
+			int movies = Regex.Matches(game.Do("click Play", "click Area51_1", "wait 1"), "Movie ").Count;
+			Assert.Equal("Area51_1", Application.loadedLevelName);
+			game.Do("wait 3", "click Objective Panel", "click Level Prepare", "wait 0.2");
+			Assert.Equal("Level Prepare", Pages(game.host.Look()).Single());
 			Assert.True(GameObject.FindWithTag("Music").audio.isPlaying);
-			FBGameManager.LoadScene("Area51_1");
-			FBGameManager.instance.LoadMenu();
-			string look = game.Do("wait 0.2") + game.host.Look();
+			string look = game.Do("click Kick Off", "wait 4", "click Exit", "wait 1") + game.host.Look();
 			Assert.Contains("Pages: Area Select" + Environment.NewLine + "Swiper Areas: Area51", look);
 			Assert.Equal(movies, Regex.Matches(look, "Movie ").Count);
 		}

@@ -45,7 +45,7 @@ public class ShopTests
 	{
 		using (TestHost game = new TestHost())
 		{
-			string first = game.RunProcess("MainMenu2", new[] { "wait 1", "click Play", "click Prepare", "click Kick Off", "wait 1", "look" });
+			string first = game.RunProcess("MainMenu2", new[] { "wait 1", "click Play", "click Park1", "wait 1", "look" });
 			Assert.Contains("Scene: Park1", first);
 			Assert.Matches("Notification scheduled: \\d+ in 1[78]\\d\\d s: .* / Your energy is full", first);
 			Assert.Contains("Energy Fill=EnergyBar 88%", game.RunProcess("MainMenu2", "wait 1", "look"));
@@ -61,7 +61,8 @@ public class ShopTests
 		using (TestHost game = NewPlayer())
 		{
 			Energy.ResetToZero();
-			string look = Look(game, "click Play", "click Prepare", "click Kick Off", "wait 1");
+			Assert.Contains("Label Out Title: Out of energy!", Look(game, "click Play", "click Park1", "wait 1"));
+			string look = Look(game, "click Close", "click Prepare", "click Kick Off", "wait 1");
 			Assert.Contains("Scene: MainMenu2", look);
 			Assert.Contains("Label Out Title: Out of energy!", look);
 			Assert.Contains("Label Fill Cost: 100", look);

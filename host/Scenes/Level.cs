@@ -25,9 +25,6 @@ public static partial class Scenes
 
 	static void Level(string scene, int kind, bool last = false)
 	{
-		// A level loaded by its name is the current one, as the menu's level button makes it.
-		FBGameManager.instance.ForceLastLevel(scene);
-
 		GameObject pitch = Make("Plane", null, "Pitch");
 		pitch.layer = LayerMask.NameToLayer("Pitch");
 		Add<BoxCollider>(pitch, c => { c.size = new Vector3(36, 1, 24); c.center = new Vector3(0, -0.61f, 0); });
