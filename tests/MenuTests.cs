@@ -69,6 +69,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void A2_AfterALevelBackReachesMainAndTheBackKeyLeavesTheResult()
+	{
+		using (TestHost game = new TestHost())
+		{
+			string[] shot = { "click Play", "click Park1", "wait 4", "click Objective Panel", "wait 0.5", "press 858 308", "wait 0.7", "release", "wait 10" };
+			Start(game);
+			game.Do(shot.Concat(new[] { "click Menu", "wait 1", "click Back" }).ToArray());
+			Assert.Equal("Main", Pages(game.host.Look()).Single());
+			game.Do(shot.Concat(new[] { "key Escape", "wait 1" }).ToArray());
+			Assert.Equal(("MainMenu2", "Area Select"), (Application.loadedLevelName, Pages(game.host.Look()).Single()));
+		}
+	}
+
+	[Fact]
 	public void A3_AreaIsRememberedAndLevelButtonsShowSavedProgressLocksAndHint()
 	{
 		using (TestHost game = new TestHost())
@@ -190,18 +204,17 @@ public class MenuTests
 		}
 	}
 
-	// A back button goes to the page shown before its own, else to its fallback; a page named in m_IgnoreMenu is skipped.
+	// A back button goes to the page shown before its own, else to its fallback; Area Select's Back goes to Main, also
+	// after the pages it opens.
 	[Theory]
-	[InlineData("Settings", "", "Main")]
-	[InlineData("Play,Prepare", "", "Area Select")]
-	[InlineData("Play,Prepare", "Area", "Level Prepare")]
-	public void BackGoesToThePageShownBefore(string clicks, string ignore, string expected)
+	[InlineData("Settings", "Main")]
+	[InlineData("Play,Prepare", "Area Select")]
+	[InlineData("Play,Prepare,Back", "Main")]
+	public void BackGoesToThePageShownBefore(string clicks, string expected)
 	{
 		using (TestHost game = new TestHost())
 		{
 			Start(game);
-			foreach (UIButtonPreviousMenu back in UnityEngine.Object.FindObjectsOfType(typeof(UIButtonPreviousMenu)))
-				back.m_IgnoreMenu = ignore;
 			game.Do(clicks.Replace("Settings", "Options").Split(',').Select(c => "click " + c).Append("click Back").ToArray());
 			Assert.Equal(expected, UIMenuPage.lastActive);
 		}

@@ -30,14 +30,7 @@ public class PlatformTests
 			Assert.Contains("Posting an image on Weibo", output);
 			Assert.Contains("Pages: Share Failed", output);
 			FacebookCombo.signedIn = true;
-			try
-			{
-				output = game.Do("click Facebook", "wait 0.1", "look");
-			}
-			finally
-			{
-				FacebookCombo.signedIn = false;
-			}
+			output = game.Do("click Facebook", "wait 0.1", "look");
 			int png = File.ReadAllBytes(Path.Combine(game.saveDir, "solution.png")).Length;
 			Assert.Contains(": \"My move in Soccer Moves!\" with an image of " + png + " bytes", output);
 			Assert.Contains("Pages: Share Done", output);
@@ -47,29 +40,21 @@ public class PlatformTests
 	[Fact]
 	public void SharingRewardIsGivenOnceWhateverTheNetwork()
 	{
-		FacebookCombo.signedIn = true;
-		TwitterCombo.signInAs = "player";
-		try
+		using (TestHost game = new TestHost())
 		{
-			using (TestHost game = new TestHost())
-			{
-				int before = UpgradeFactory.UsesLeft(UpgradeFactory.UpgradeType.UndoMove);
-				string output = Menu(game, "click Facebook", "wait 0.1");
-				int rewarded = UpgradeFactory.UsesLeft(UpgradeFactory.UpgradeType.UndoMove);
-				output = game.Do("click Twitter", "wait 0.1", "click Facebook", "wait 0.1", "look");
-				Assert.Contains("Facebook: posted", output);
-				Assert.Contains("Twitter: player posted", output);
-				Assert.Contains("Pages: Main, Share Done", output);
-				Assert.True(rewarded > before);
-				Assert.Equal(rewarded, UpgradeFactory.UsesLeft(UpgradeFactory.UpgradeType.UndoMove));
-				Assert.Equal("UndoMove", PlayerPrefs.GetString("socialnetwork-post", ""));
-			}
-		}
-		finally
-		{
-			FacebookCombo.signedIn = false;
-			TwitterCombo.signInAs = null;
-			TwitterCombo.logout();
+			Menu(game);
+			FacebookCombo.signedIn = true;
+			TwitterCombo.signInAs = "player";
+			int before = UpgradeFactory.UsesLeft(UpgradeFactory.UpgradeType.UndoMove);
+			string output = game.Do("click Facebook", "wait 0.1");
+			int rewarded = UpgradeFactory.UsesLeft(UpgradeFactory.UpgradeType.UndoMove);
+			output = game.Do("click Twitter", "wait 0.1", "click Facebook", "wait 0.1", "look");
+			Assert.Contains("Facebook: posted", output);
+			Assert.Contains("Twitter: player posted", output);
+			Assert.Contains("Pages: Main, Share Done", output);
+			Assert.True(rewarded > before);
+			Assert.Equal(rewarded, UpgradeFactory.UsesLeft(UpgradeFactory.UpgradeType.UndoMove));
+			Assert.Equal("UndoMove", PlayerPrefs.GetString("socialnetwork-post", ""));
 		}
 	}
 
@@ -168,6 +153,21 @@ public class PlatformTests
 			CloudMade.onRouteRecieved -= got;
 			Assert.Equal(-0.1278f, route.First().x, 4);
 			Assert.Equal(51.556f, route.Last().y, 4);
+		}
+	}
+
+	[Fact]
+	public void D5_ADragOnTheMapPansTheTilesAndThePin()
+	{
+		using (TestHost game = new TestHost())
+		{
+			game.Run("Map", "wait 1", "press 480 320", "drag 470 320", "release");
+			Func<int> east = () => UnityEngine.Object.FindObjectsOfType(typeof(Tile)).Cast<Tile>().Where(t => t.shown).Max(t => t.x);
+			int before = east();
+			Vector3 pin = GameObject.Find("Stadium Pin").transform.localPosition;
+			game.Do("press 480 320", "drag 180 320", "release");
+			Assert.Equal(pin.x - 300, GameObject.Find("Stadium Pin").transform.localPosition.x, 1);
+			Assert.True(east() > before);
 		}
 	}
 

@@ -85,7 +85,8 @@ public static partial class Scenes
 		Add<UIRoot>(ui);
 		GameObject uiCamera = Make("UI Camera", ui, "NGUICamera");
 		Add<Camera>(uiCamera, c => c.enabled = false);
-		Add<UICamera>(uiCamera);
+		// The HUD's buttons take clicks by name; a press on the screen goes past them to the pitch (the fall-through).
+		Add<UICamera>(uiCamera, u => u.eventReceiverMask = 0);
 		GameObject fade = Make("Screen Fade", ui, "ScreenFade");
 		Add<UISprite>(fade, s => s.spriteName = "Black");
 		Add<ScreenFade>(fade);
@@ -296,6 +297,7 @@ public static partial class Scenes
 		GameObject hud = Make("HUD", root);
 		GameObject result = Make("Result", root);
 		GameObject buttons = Make("Result Buttons", result);
+		Add<UIExitToMenuOnBack>(buttons);
 		Add<AudioSource>(result);
 		Add<Animation>(result);
 		UIResult screen = Add<UIResult>(result, r =>

@@ -25,7 +25,11 @@ public static partial class Scenes
 		Add<UIButtonURL>(Button(main, "Website", "More games"), b => b.m_URL = "http://www.example.com/soccer-moves");
 
 		Text(areaSelect, "Title", "MenuUI_Page_AreaSelect");
-		Add<UISimulateClickOnBack>(Back(areaSelect, "Main"));
+		// Area Select is entered from Main (or a level): its Back goes there, past the pages it opens itself (Level Prepare,
+		// the area unlocks), whose Back comes here.
+		GameObject areaBack = Button(areaSelect, "Back", "Back");
+		Add<ButtonLoadMenu>(areaBack, b => b.m_MenuPage = "Main");
+		Add<UISimulateClickOnBack>(areaBack);
 		Add<ButtonLoadMenu>(Button(areaSelect, "Prepare", "Prepare"));
 		GameObject hints = Make("Hints", areaSelect);
 		Add<UIHintSystem>(hints);
@@ -143,11 +147,12 @@ public static partial class Scenes
 		Add<UILocalize>(go);
 	}
 
-	// The page's back button: the page shown before (the last one when this page shows), else the fallback page.
+	// The page's back button: the page shown before (the last one when this page shows), else (after a level or another
+	// scene, which leaves no page history) the fallback page.
 	static GameObject Back(GameObject page, string fallBack)
 	{
 		GameObject b = Button(page, "Back", "Back");
-		Add<UIButtonPreviousMenu>(b, p => { p.m_UseLast = true; p.m_FallBackMenu = fallBack; });
+		Add<UIButtonPreviousMenu>(b, p => { p.m_UseLast = true; p.m_FallBackMenu = fallBack; p.m_HideIfNoPrevious = false; });
 		return b;
 	}
 

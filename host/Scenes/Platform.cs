@@ -54,6 +54,9 @@ public static partial class Scenes
 		GameObject pin = Make("Stadium Pin", map);
 		Add<UILabel>(pin, l => l.text = "Stadium");
 		Add<UIMapPin>(pin, p => { p.latitude = 51.556f; p.longitude = -0.2796f; });
+		// In front of the UI camera, where a unit is a pixel (the camera's 60 degrees over 640 pixels): the map's box
+		// takes the middle 384 x 256 pixels of the screen.
+		map.transform.localPosition = new Vector3(0, 0, 554);
 		Add<UIButtonLoadScene>(Button(ui, "Back", "Back"), b => b.levelName = "MainMenu2");
 
 		Add<FineOrientation>(Make("Orientation", null, "Orientation"));

@@ -9,6 +9,9 @@ public class UICamera : MonoBehaviour
 	// Gets the pointer events that hit no UI object.
 	public static GameObject fallThrough;
 
+	// The layers whose colliders take the pointer's events (all by default).
+	public int eventReceiverMask = -1;
+
 	static GameObject s_Pressed;
 
 	// The camera of the first UICamera in the scene.
@@ -36,12 +39,32 @@ public class UICamera : MonoBehaviour
 		return true;
 	}
 
-	// Host: the pointer goes down at pos (in pixels) on no UI object; the press and what follows go to fallThrough.
+	// Host: the pointer goes down at pos (in pixels); the press and what follows go to the collider under the pointer,
+	// else to fallThrough.
 	public static void Press(Vector2 pos)
 	{
 		Input.SetMouse(pos, true);
-		s_Pressed = fallThrough;
+		s_Pressed = Raycast(pos) ?? fallThrough;
 		Send(s_Pressed, "OnPress", true);
+	}
+
+	// NGUI's raycast: the nearest collider that an enabled UI camera sees under the pointer, or null.
+	static GameObject Raycast(Vector2 pos)
+	{
+		foreach (UICamera ui in FindObjectsOfType(typeof(UICamera)))
+		{
+			RaycastHit hit;
+			if (ui.enabled && ui.camera.enabled && Physics.Raycast(ui.camera.ScreenPointToRay(pos), out hit, float.MaxValue, ui.eventReceiverMask))
+				return hit.collider.gameObject;
+		}
+		return null;
+	}
+
+	// Engine.Reset: nothing pressed, no fall-through object.
+	internal static void Reset()
+	{
+		fallThrough = null;
+		s_Pressed = null;
 	}
 
 	// Host: the held pointer moves by delta pixels.

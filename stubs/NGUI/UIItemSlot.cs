@@ -8,6 +8,12 @@ public abstract class UIItemSlot : MonoBehaviour
 	// The item picked up by the last click, shared by all slots.
 	static InvGameItem s_Held;
 
+	// Engine.Reset: nothing in hand.
+	internal static void Reset()
+	{
+		s_Held = null;
+	}
+
 	protected abstract InvGameItem observedItem { get; }
 
 	// Puts the item in the slot and returns what it replaced (or the item itself when the slot refuses it).

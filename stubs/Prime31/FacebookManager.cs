@@ -11,6 +11,14 @@ namespace Prime31
 		public static event Action reauthorizationSucceededEvent;
 		public static event Action<string> dialogCompletedWithUrlEvent;
 
+		// Engine.Reset: no listeners.
+		internal static void Reset()
+		{
+			dialogFailedEvent = shareDialogFailedEvent = loginFailedEvent = null;
+			reauthorizationSucceededEvent = null;
+			dialogCompletedWithUrlEvent = null;
+		}
+
 		internal static void LoginFailed(P31Error error)
 		{
 			if (loginFailedEvent != null)

@@ -13,6 +13,14 @@ namespace Prime31
 		static string g_User;
 		static int g_Posts;
 
+		// Engine.Reset: nobody signs in, nobody is logged in, nothing posted.
+		internal static void Reset()
+		{
+			signInAs = null;
+			g_User = null;
+			g_Posts = 0;
+		}
+
 		public static void init(string consumerKey, string consumerSecret)
 		{
 			Debug.Log("Twitter: init");

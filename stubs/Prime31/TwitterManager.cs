@@ -11,6 +11,14 @@ namespace Prime31
 		public static event Action<string> requestDidFailEvent;
 		public static event Action<bool> tweetSheetCompletedEvent;
 
+		// Engine.Reset: no listeners.
+		internal static void Reset()
+		{
+			loginSucceededEvent = loginFailedEvent = requestDidFailEvent = null;
+			requestDidFinishEvent = null;
+			tweetSheetCompletedEvent = null;
+		}
+
 		internal static void LoginSucceeded(string username) { if (loginSucceededEvent != null) loginSucceededEvent(username); }
 		internal static void LoginFailed(string error) { if (loginFailedEvent != null) loginFailedEvent(error); }
 		internal static void RequestDidFinish(object result) { if (requestDidFinishEvent != null) requestDidFinishEvent(result); }

@@ -34,7 +34,8 @@ namespace UnityEngine
 			}
 		}
 
-		// Destroys every object (kept ones too) without messages; starts time, scenes, PlayerPrefs, GUI, Input and Random afresh.
+		// Destroys every object (kept ones too) without messages; starts time, scenes, PlayerPrefs, GUI, Input, Random and the
+		// other stand-ins' state afresh, as a new process has them.
 		public static void Reset()
 		{
 			foreach (GameObject go in s_Objects)
@@ -58,6 +59,16 @@ namespace UnityEngine
 			Random.seed = 0;
 			AudioListener.pause = false;
 			AudioListener.volume = 1f;
+			Screen.sleepTimeout = SleepTimeout.SystemSetting;
+			SystemInfo.supportsGyroscope = SystemInfo.supportsAccelerometer = false;
+			// The plug-in stand-ins' own state: not signed in, no listeners, nothing asked for, pressed or held.
+			Prime31.FacebookCombo.signedIn = false;
+			Prime31.FacebookManager.Reset();
+			Prime31.TwitterCombo.Reset();
+			Prime31.TwitterManager.Reset();
+			GooglePlayDownloader.fetchRequests = 0;
+			UICamera.Reset();
+			UIItemSlot.Reset();
 			exceptions.Clear();
 		}
 
