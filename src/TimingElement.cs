@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Timing meter of an upgraded move. While the move is recorded the needle sweeps 0 to 1 and back
-/// once every m_Period seconds; the move succeeds when the last update left it at m_SuccessLevel
-/// or above.
+/// once every m_Period seconds; the move is well timed when the last update left it at
+/// m_SuccessLevel or above. succeeds tells GridAI whether an opponent's take on the move succeeds,
+/// which it does against a badly timed move.
 /// </summary>
 public class TimingElement : MonoBehaviour
 {
@@ -14,7 +15,7 @@ public class TimingElement : MonoBehaviour
 	private float m_Timer;
 	private float m_Value;
 
-	public bool succeeds { get { return m_Value >= m_SuccessLevel; } }
+	public bool succeeds { get { return m_Value < m_SuccessLevel; } }
 
 	public void StartTiming()
 	{

@@ -146,18 +146,20 @@ public class LevelTests
 		}
 	}
 
-	[Fact]
-	public void C3_ARunPastADefenderBecomesTheUpgradedMoveTheLevelHolds()
+	// With Dribble owned, a run past the defender is a flick run; its meter decides the defender's tackle: released at the
+	// meter's top (0.5 s) the run keeps the ball, released half way up (0.25 s) it is tackled. Without it, a plain run.
+	[Theory]
+	[InlineData("FlickRun", "0.5", false)]
+	[InlineData("FlickRun", "0.25", true)]
+	[InlineData("", "0.5", true)]
+	public void C3_AWellTimedFlickRunPastTheDefenderKeepsTheBall(string owned, string hold, bool tackled)
 	{
 		using (TestHost game = new TestHost())
 		{
-			// The same run in Park 1, which holds no upgrade, stays a plain run.
-			string[] runPast = { "press 290 309", "drag 564 245", "wait 0.5", "release", "look" };
-			Assert.Contains("Command Recorded {Command=CommandRun", Run(game, "Park1", runPast));
-			string held = Run(game, "Park2", runPast);
-			Assert.Contains("Upgrade Used {Upgrade=Dribble, Level=Park2}", held);
-			Assert.Contains("Command Recorded {Command=CommandFlickRun", held);
-			Assert.Contains("Label Uses: 1", held);
+			Own(owned);
+			string output = Run(game, "Park1", "press 290 309", "drag 564 245", "wait " + hold, "release", "wait 3", "look");
+			Assert.Contains("Command Recorded {Command=" + (owned == "" ? "CommandRun" : "CommandFlickRun"), output);
+			Assert.Equal(tackled, output.Contains("Label Result Text: Oh no! Tackled!"));
 		}
 	}
 
@@ -180,7 +182,7 @@ public class LevelTests
 	[InlineData("Park1", "Hardman")]
 	[InlineData("Park2", "Journeyman")]
 	[InlineData("Park3", "Elegant")]
-	[InlineData("Area51_1", "Wingback")]
+	[InlineData("Park4", "Wingback")]
 	public void C5_TheFreeDefenderMovesInTheOpponentsTurn(string scene, string defender)
 	{
 		using (TestHost game = new TestHost())
@@ -189,6 +191,24 @@ public class LevelTests
 			Vector3 start = At(defender);
 			game.Do("wait 4");
 			Assert.True(Vector3.Distance(start, At(defender)) > 1);
+		}
+	}
+
+	[Fact]
+	public void C5_TheFreeDefenderTacklesACarrierInItsSight()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// The grid defender's tackle fails (No Skill): the striker runs on towards the Hardman, who takes the ball off him.
+			Play(game, "Park1", "NoSkill", "press 290 309", "drag 520 160", "wait 0.3", "release", "wait 2", "press 838 333", "wait 0.4",
+				"drag 639 274", "wait 0.5", "release");
+			Character holder = Ball.instance.GetAttachedCharacter();
+			for (int i = 0; i < 60 && holder && holder.name == "Striker"; i++)
+			{
+				game.Do("wait 0.1");
+				holder = Ball.instance.GetAttachedCharacter();
+			}
+			Assert.Equal("Hardman", holder ? holder.name : null);
 		}
 	}
 
@@ -220,12 +240,16 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void C8_UndoGivesTheMoveBackAndSuperCompleteScores()
+	public void C8_RewindAndSuperCompleteBoughtInLevelPrepareUndoAMoveAndScore()
 	{
 		using (TestHost game = new TestHost())
 		{
-			Own("UndoMove-CompleteLevel");
-			string output = Run(game, "Park1", Plan(WingerRun, new[] { "look", "wait 1", "click Undo", "wait 1", "look", "click Super Complete", "wait 8", "look" }));
+			Engine.Reset();
+			PlayerPrefs.SetInt("Player-Credit", 700);
+			PlayerPrefs.Save();
+			string output = game.RunProcess("MainMenu2", Plan(new[] { "wait 1", "click Play", "click Prepare", "click Rewind", "click Buy",
+				"click Super Complete", "click Buy", "wait 3", "click Kick Off", "wait 1" }, ToFirstTurn, WingerRun,
+				new[] { "look", "wait 1", "click Undo", "wait 1", "look", "click Super Complete", "wait 8", "look" }));
 			Assert.Equal(new[] { "0", "1" }, Labels(output, "Runs"));
 			Assert.Contains("Label Goal Coins: +200", output);
 			Own("UndoMove", 0);

@@ -101,7 +101,7 @@ public class ShopTests
 	{
 		using (TestHost game = NewPlayer(coins: 1000))
 		{
-			string look = Look(game, "click Play", "click Prepare", "click Buy", "wait 3");
+			string look = Look(game, "click Play", "click Prepare", "click Chill Drink", "click Buy", "wait 3");
 			Assert.Equal("900", Label(look, "Coins"));
 			Assert.Equal("2", Label(look, "Chill Drink Uses"));
 			look = Look(game, "click Dribble", "click Unlock");
@@ -140,6 +140,15 @@ public class ShopTests
 			}
 			Assert.InRange(nearest, 0, 3);
 			Assert.False(UpgradePlayerTexture.hasNewActiveUpgrade);
+		}
+		// The Gold kit is had by a Facebook share: not signed in, the share fails; signed in, the kit is the reward.
+		using (TestHost game = NewPlayer())
+		{
+			Assert.Contains("Share Failed", Pages(Look(game, "click Play", "click Prepare", "click Gold", "click Share For Gold", "wait 0.1")));
+			Assert.False(UpgradeFactory.HasUpgrade(UpgradeFactory.UpgradeType.CostumeGold));
+			Prime31.FacebookCombo.signedIn = true;
+			game.Do("click Share For Gold", "wait 0.1");
+			Assert.True(UpgradeFactory.HasUpgrade(UpgradeFactory.UpgradeType.CostumeGold));
 		}
 	}
 
@@ -245,17 +254,15 @@ public class ShopTests
 		}
 	}
 
+	// The area reached is the area of the last open level of the game's list: Park (area 0), then Area 51 (area 1).
 	[Theory]
-	[InlineData(5, 150, 100)]
-	[InlineData(15, 225, 175)]
-	[InlineData(35, 300, 250)]
-	public void UpgradeAndRefillPricesRiseWithTheAreaReached(int reached, int price, int refill)
+	[InlineData("Park10", 150, 100)]
+	[InlineData("Area51_1", 225, 175)]
+	public void UpgradeAndRefillPricesRiseWithTheAreaReached(string reached, int price, int refill)
 	{
 		using (TestHost game = NewPlayer())
 		{
-			// Levels numbered 1 to 60 as the game's own list is: twenty an area.
-			FBGameManager.instance.levels = Enumerable.Range(1, 60).Select(i => new FBGameManager.Level("Test", "Test" + i, i.ToString(), i)).ToList();
-			foreach (FBGameManager.Level level in FBGameManager.instance.levels.Take(reached))
+			foreach (FBGameManager.Level level in FBGameManager.instance.levels.TakeWhile(l => l.sceneName != reached).Append(FBGameManager.instance.levels.First(l => l.sceneName == reached)))
 				level.progress = FBGameManager.LevelProgress.Unlocked;
 			Energy.Use();
 			UIMenuPage.Get("Level Prepare").ShowUI();

@@ -6,10 +6,9 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// What differs between levels, by their order in Levels_json: the objective, the free defender and the upgrade the level holds.
+	// What differs between levels, by their order in Levels_json: the objective and the free defender.
 	static readonly Type[] s_Objectives = { typeof(RewardShotAccuracy), typeof(RewardGoalHotSpot), typeof(RewardIdealPosition), typeof(RewardOneTwo), typeof(RewardTriggerFail), typeof(RewardTeamWork), typeof(RewardBackToBasics) };
 	static readonly Type[] s_Defenders = { typeof(Hardman), typeof(Journeyman), typeof(Elegant), typeof(Wingback) };
-	static readonly UpgradeFactory.UpgradeType[] s_Held = { UpgradeFactory.UpgradeType.None, UpgradeFactory.UpgradeType.FlickRun, UpgradeFactory.UpgradeType.Chip, UpgradeFactory.UpgradeType.CurveShot };
 
 	static partial void RegisterLevels()
 	{
@@ -106,8 +105,6 @@ public static partial class Scenes
 		Spot("IdealSpot", new Vector3(-3, 0.5f, -5), new Vector3(3, 1, 3));
 
 		GameObject menu = InGameMenu(ui);
-		if (s_Held[kind % s_Held.Length] != UpgradeFactory.UpgradeType.None)
-			Add<UpgradeTest>(Make("Held Upgrade"), u => u.m_Type = s_Held[kind % s_Held.Length]);
 		if (kind == 0)
 			Tutorial(ui);
 		// The game's last level ends with a movie, then the credits.

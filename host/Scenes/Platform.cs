@@ -112,15 +112,20 @@ public static partial class Scenes
 			b.m_PostMessage = "I'm playing Soccer Moves!";
 			b.m_PostLinkURL = url;
 		};
-		Add<UIButtonFacebook>(Button(parent, "Facebook", "Facebook"), b =>
+		Action<UIButtonFacebook> facebook = b =>
 		{
 			social(b);
 			b.m_PostTitle = "Soccer Moves";
 			b.m_PostCaption = "Plan the perfect goal";
 			b.m_PostImageURL = url + "/icon.png";
-		});
+		};
+		Add<UIButtonFacebook>(Button(parent, "Facebook", "Facebook"), facebook);
 		Add<UIButtonTwitter>(Button(parent, "Twitter", "Twitter"), social);
 		Add<UIButtonWeibo>(Button(parent, "Weibo", "Weibo"), social);
+		// Level Prepare's Gold kit is had by a Facebook share, with the kit as its reward.
+		GameObject gold = GameObject.Find("Share For Gold");
+		if (gold != null)
+			Add<UIButtonFacebook>(gold, b => { facebook(b); b.m_Reward = UpgradeFactory.UpgradeType.CostumeGold; });
 	}
 
 	static UIWidgetCollection Dialog(GameObject parent, string name, string text)

@@ -24,12 +24,16 @@ public static partial class Scenes
 	static partial void LevelShop(GameObject level);
 	static partial void LevelPlatform(GameObject level);
 
-	// A new object, under a parent when given.
+	// A new object, at its parent's origin when given one (a scene file holds a child's place under its parent).
 	static GameObject Make(string name, GameObject parent = null, string tag = null)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null)
+		{
 			go.transform.parent = parent.transform;
+			go.transform.localPosition = Vector3.zero;
+			go.transform.localRotation = Quaternion.identity;
+		}
 		if (tag != null)
 			go.tag = tag;
 		return go;

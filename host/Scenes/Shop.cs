@@ -338,11 +338,21 @@ public static partial class Scenes
 			u.m_UnlocksAt = unlocksAt;
 			u.m_PlayButton = play;
 		};
+		// The upgrades that the game names for Level Prepare (UpgradeFactory's MenuUI_Upgrade_ titles), Rewind first.
+		ShopUpgrade<UIUpgrade>(upgrades, "Rewind", UpgradeFactory.UpgradeType.UndoMove, 200, shared, null);
+		ShopUpgrade<UIUpgrade>(upgrades, "Super Complete", UpgradeFactory.UpgradeType.CompleteLevel, 500, shared, null);
 		ShopUpgrade<UIUpgrade>(upgrades, "Chill Drink", UpgradeFactory.UpgradeType.PowerBoots, 100, shared, null);
+		ShopUpgrade<UIUpgrade>(upgrades, "Speed Boots", UpgradeFactory.UpgradeType.EnergyDrink, 100, shared, null);
+		ShopUpgrade<UIUpgrade>(upgrades, "Power Boots", UpgradeFactory.UpgradeType.ProKit, 150, shared, null);
 		ShopUpgrade<UIUpgrade>(upgrades, "Focus Drink", UpgradeFactory.UpgradeType.EasyGoal, 150, shared, u => u.m_IncreasePrice = true);
 		ShopUpgrade<UIUpgrade>(upgrades, "Dribble", UpgradeFactory.UpgradeType.FlickRun, 200, shared, null);
+		ShopUpgrade<UIUpgrade>(upgrades, "Pro Dribble", UpgradeFactory.UpgradeType.SuperFlickRun, 400, shared, null);
 		ShopUpgrade<UIUpgrade>(upgrades, "Chip", UpgradeFactory.UpgradeType.Chip, 200, shared, null);
+		ShopUpgrade<UIUpgrade>(upgrades, "Pro Chip", UpgradeFactory.UpgradeType.SuperChip, 400, shared, null);
 		ShopUpgrade<UIUpgrade>(upgrades, "Curve Shot", UpgradeFactory.UpgradeType.CurveShot, 300, shared, null);
+		ShopUpgrade<UIUpgrade>(upgrades, "Pro Shot", UpgradeFactory.UpgradeType.SuperCurveShot, 600, shared, null);
+		// Titled Pro Shot too, as the game names it.
+		ShopUpgrade<UIUpgrade>(upgrades, "Defeat Goalie", UpgradeFactory.UpgradeType.DefeatGoalie, 300, shared, null);
 		ShopUpgrade<UIUpgradeTexture>(costumes, "You", UpgradeFactory.UpgradeType.CostumeNormal, 0, shared, null);
 		ShopUpgrade<UIUpgradeTexture>(costumes, "Zombie", UpgradeFactory.UpgradeType.CostumeZombie, 300, shared, null);
 		ShopUpgrade<UIShopItemFacebook>(costumes, "Gold", UpgradeFactory.UpgradeType.CostumeGold, 500, shared, f => { f.m_Title = "Gold kit"; f.m_FacebookButton = Button(costumes, "Share For Gold", "Share"); });
@@ -362,7 +372,7 @@ public static partial class Scenes
 		{
 			u.m_Type = type;
 			u.m_Price = price;
-			u.m_Title = "MenuUI_Upgrade_" + name.Replace(" ", "");
+			u.m_Title = "MenuUI_Upgrade_" + UpgradeFactory.GetShortName(type);
 			u.m_Description = UpgradeFactory.GetNumUses(type) > 0 ? "Uses: " + UpgradeFactory.GetNumUses(type) : "A new look.";
 			u.m_Background = ShopSprite(go, name + " Box", "BOX_withRay");
 			u.m_Icon = ShopSprite(go, name + " Icon", icon);

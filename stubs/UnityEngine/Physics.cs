@@ -106,7 +106,8 @@ namespace UnityEngine
 			b.gameObject.SendMessage(message, a, SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Moves a body that entered the solid this step back out across the side it came in by, and stops its motion into it.
+		// Moves a body that entered the solid this step back out across the side it came in by (one that was already in it,
+		// such as a placed one, by the shortest way), and stops its motion into it.
 		static void PushOut(Rigidbody body, Collider mine, Collider other)
 		{
 			Bounds m = mine.bounds, o = other.bounds;
@@ -126,6 +127,24 @@ namespace UnityEngine
 				{
 					least = hi - olo;
 					best = -axis;
+				}
+			}
+			if (float.IsInfinity(least))
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					Vector3 axis = i == 0 ? Vector3.right : i == 1 ? Vector3.up : Vector3.forward;
+					float up = Vector3.Dot(o.max - m.min, axis), down = Vector3.Dot(m.max - o.min, axis);
+					if (up < least)
+					{
+						least = up;
+						best = axis;
+					}
+					if (down < least)
+					{
+						least = down;
+						best = -axis;
+					}
 				}
 			}
 			if (least <= 0f || float.IsInfinity(least))
