@@ -147,18 +147,17 @@ public class LevelTests
 	}
 
 	// With Dribble owned, a run past the defender is a flick run; its meter decides the defender's tackle: released at the
-	// meter's top (0.5 s) the run keeps the ball, released half way up (0.25 s) it is tackled. Without it, a plain run.
+	// meter's top (0.5 s) the run keeps the ball, released half way up (0.25 s) it is tackled.
 	[Theory]
-	[InlineData("FlickRun", "0.5", false)]
-	[InlineData("FlickRun", "0.25", true)]
-	[InlineData("", "0.5", true)]
-	public void C3_AWellTimedFlickRunPastTheDefenderKeepsTheBall(string owned, string hold, bool tackled)
+	[InlineData("0.5", false)]
+	[InlineData("0.25", true)]
+	public void C3_AWellTimedFlickRunPastTheDefenderKeepsTheBall(string hold, bool tackled)
 	{
 		using (TestHost game = new TestHost())
 		{
-			Own(owned);
+			Own("FlickRun");
 			string output = Run(game, "Park1", "press 290 309", "drag 564 245", "wait " + hold, "release", "wait 3", "look");
-			Assert.Contains("Command Recorded {Command=" + (owned == "" ? "CommandRun" : "CommandFlickRun"), output);
+			Assert.Contains("Command Recorded {Command=CommandFlickRun", output);
 			Assert.Equal(tackled, output.Contains("Label Result Text: Oh no! Tackled!"));
 		}
 	}

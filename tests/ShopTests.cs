@@ -262,8 +262,7 @@ public class ShopTests
 	{
 		using (TestHost game = NewPlayer())
 		{
-			foreach (FBGameManager.Level level in FBGameManager.instance.levels.TakeWhile(l => l.sceneName != reached).Append(FBGameManager.instance.levels.First(l => l.sceneName == reached)))
-				level.progress = FBGameManager.LevelProgress.Unlocked;
+			FBGameManager.instance.levels.First(l => l.sceneName == reached).progress = FBGameManager.LevelProgress.Unlocked;
 			Energy.Use();
 			UIMenuPage.Get("Level Prepare").ShowUI();
 			string look = Look(game, "click Focus Drink", "click More Energy");

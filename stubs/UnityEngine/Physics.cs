@@ -111,8 +111,8 @@ namespace UnityEngine
 		static void PushOut(Rigidbody body, Collider mine, Collider other)
 		{
 			Bounds m = mine.bounds, o = other.bounds;
-			Vector3 best = Vector3.zero;
-			float least = float.PositiveInfinity;
+			Vector3 best = Vector3.zero, shortestSide = Vector3.zero;
+			float least = float.PositiveInfinity, shortest = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
 			{
 				Vector3 axis = i == 0 ? Vector3.right : i == 1 ? Vector3.up : Vector3.forward;
@@ -128,24 +128,16 @@ namespace UnityEngine
 					least = hi - olo;
 					best = -axis;
 				}
+				if (Mathf.Min(ohi - lo, hi - olo) < shortest)
+				{
+					shortest = Mathf.Min(ohi - lo, hi - olo);
+					shortestSide = ohi - lo < hi - olo ? axis : -axis;
+				}
 			}
 			if (float.IsInfinity(least))
 			{
-				for (int i = 0; i < 3; i++)
-				{
-					Vector3 axis = i == 0 ? Vector3.right : i == 1 ? Vector3.up : Vector3.forward;
-					float up = Vector3.Dot(o.max - m.min, axis), down = Vector3.Dot(m.max - o.min, axis);
-					if (up < least)
-					{
-						least = up;
-						best = axis;
-					}
-					if (down < least)
-					{
-						least = down;
-						best = -axis;
-					}
-				}
+				least = shortest;
+				best = shortestSide;
 			}
 			if (least <= 0f || float.IsInfinity(least))
 				return;
