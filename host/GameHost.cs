@@ -135,6 +135,10 @@ public class GameHost
 			.Select(c => c.name + " " + Pixels(c.transform.position)).ToArray();
 		if (seen.Length > 0)
 			lines.Add("Seen: " + string.Join(", ", seen));
+		// The keeper's marker of the side he leaves open, while the game shows it.
+		foreach (Goalkeeper keeper in UnityEngine.Object.FindObjectsOfType(typeof(Goalkeeper)).Cast<Goalkeeper>())
+			foreach (GameObject open in keeper.m_DirectionIndicatorsInactive.Where(o => o.active))
+				lines.Add("Keeper " + keeper.name + " leaves open: " + open.name.Substring("Open ".Length));
 		foreach (UIMapPin pin in UnityEngine.Object.FindObjectsOfType(typeof(UIMapPin)).Cast<UIMapPin>())
 			lines.Add("Pin " + pin.name + ": " + pin.transform.localPosition);
 		foreach (MouseLookOrientation m in UnityEngine.Object.FindObjectsOfType(typeof(MouseLookOrientation)).Cast<MouseLookOrientation>())

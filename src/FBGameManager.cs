@@ -226,6 +226,8 @@ public class FBGameManager
 		m_LevelRewards[level] = 0;
 		// Restore runs before the snapshot so that a reload starts from the refunded counts.
 		RestoreUpgradesToStart ();
+		// A level left without the end hooks (replay, menu, failure) may still hold a spent upgrade.
+		upgrades.FindAll (u => u.uses == 0).ForEach (RemoveUpgrade);
 		StoreUpgradesAtStart ();
 
 		foreach (var upgrade in upgrades) {
@@ -510,11 +512,13 @@ public class FBGameManager
 		// End hooks run only when leaving a level that was just completed, and not from the menu
 		// scene.
 		if (loadedSceneName != "MainMenu2" && m_LastLevelCompleted == m_Level) {
-			// Goes backwards so the loop stays valid if OnLevelEnd takes the upgrade out of the
-			// list, as RemoveUpgrade does.
+			// Goes backwards so the loop stays valid when RemoveUpgrade takes a spent upgrade out of
+			// the list.
 			for (int i = (upgrades.Count - 1); i >= 0; i--) {
 				var u = upgrades [i];
-				u.OnLevelEnd();
+				if (!u.OnLevelEnd()) {
+					RemoveUpgrade (u);
+				}
 			}
 			onExitLevel ();
 		}

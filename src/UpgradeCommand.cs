@@ -21,7 +21,7 @@ public class UpgradeCommand<T> : Upgrade where T : Command
 	void OnStartRecordCommand( GameEvents.Args args )
 	{
 		T command = args.command as T;
-		if ( command != null && OnStart(command) )
+		if ( command != null && stillHasUses && OnStart(command) )
 		{
 			SetInUse(true);
 		}

@@ -231,7 +231,7 @@ public class LevelTests
 			string output = FromMenu(game, "Area51_1", "click End Turn", "wait 3", "look", "click Objective", "look", "click Objective Panel",
 				"click Level Prepare", "wait 1", "look");
 			Assert.Equal(new[] { "2", "2" }, Labels(output, "Runs").Take(2));
-			Assert.Contains("Label Objective Text: Score a goal", output);
+			Assert.Contains("Label Objective Text: Play a one-two and score", output);
 			Assert.Contains("Pages: Level Prepare", output);
 			string exit = Run(game, "Park1", "click Exit", "wait 1", "look");
 			Assert.Contains("Scene: MainMenu2", exit);
@@ -251,8 +251,8 @@ public class LevelTests
 				new[] { "look", "wait 1", "click Undo", "wait 1", "look", "click Super Complete", "wait 8", "look" }));
 			Assert.Equal(new[] { "0", "1" }, Labels(output, "Runs"));
 			Assert.Contains("Label Goal Coins: +200", output);
-			Own("UndoMove", 0);
-			Assert.Contains("Label No Rewinds Text: No rewinds left", Run(game, "Park1", Plan(WingerRun, new[] { "click Undo", "look" })));
+			Own("UndoMove", 1);
+			Assert.Contains("Label No Rewinds Text: No rewinds left", Run(game, "Park1", Plan(WingerRun, new[] { "wait 1", "click Undo", "wait 1" }, WingerRun, new[] { "wait 1", "click Undo", "look" })));
 		}
 	}
 
@@ -273,6 +273,21 @@ public class LevelTests
 			Play(game, "Park1", null, "wait 1");
 			Assert.Null(GameObject.Find("Upgrade Icon(Clone)"));
 			Assert.Null(GameObject.Find("Tutorial"));
+		}
+	}
+
+	[Fact]
+	public void C9_AnUpgradeUsedUpActsNoMoreOnReplayOrAtTheNextLevel()
+	{
+		foreach (string then in new[] { "Replay", "Next" })
+		{
+			using (TestHost game = new TestHost())
+			{
+				Own("PowerBoots", 1);
+				string output = Play(game, "Park1", null, Plan(CornerShot, new[] { "wait 10", "click " + then, "wait 3" }, ToFirstTurn, CornerShot, new[] { "wait 1" }));
+				Assert.Single(Regex.Matches(output, @"Upgrade Used \{Upgrade=ChillDrink"));
+				Assert.False(UpgradeFactory.HasUpgrade(UpgradeFactory.UpgradeType.PowerBoots));
+			}
 		}
 	}
 

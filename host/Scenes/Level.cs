@@ -8,6 +8,11 @@ public static partial class Scenes
 {
 	// What differs between levels, by their order in Levels_json: the objective and the free defender.
 	static readonly Type[] s_Objectives = { typeof(RewardShotAccuracy), typeof(RewardGoalHotSpot), typeof(RewardIdealPosition), typeof(RewardOneTwo), typeof(RewardTriggerFail), typeof(RewardTeamWork), typeof(RewardBackToBasics) };
+	// The inspector text of each objective kind: what its class judges.
+	static readonly string[] s_ObjectiveTexts = { "Shoot with over half accuracy", "Score through the hot spot in the top corner", "Shoot from the ideal spot and score",
+		"Play a one-two and score", "Make the defender's tackle fail, then score", "Get the ball to every player, then score", "Score with no upgraded move, Super Complete or costume" };
+	// Park's area count leaves two of its levels out (UIAreaStatBonus): these two hold no objective.
+	static readonly string[] s_NoObjective = { "Park9", "Park10" };
 	static readonly Type[] s_Defenders = { typeof(Hardman), typeof(Journeyman), typeof(Elegant), typeof(Wingback) };
 
 	static partial void RegisterLevels()
@@ -48,8 +53,9 @@ public static partial class Scenes
 		Moves(defender, GridMove.Type.Intercept, "0 1,0 -1,1 0,1 1,1 -1");
 		Goalkeeper keeper = Footballer<Goalkeeper>("Keeper", new Vector3(12, 0, 0), "Opponent");
 		keeper.m_CanSave = true;
-		keeper.m_DirectionIndicators = Children(keeper.gameObject, "Dive", 6);
-		keeper.m_DirectionIndicatorsInactive = Children(keeper.gameObject, "Open", 6);
+		// One marker a direction, named after it, in the enum's order: Visualise indexes them by CommandSave.openDirection.
+		keeper.m_DirectionIndicators = Children(keeper.gameObject, "Dive", Enum.GetNames(typeof(CommandSave.Direction)));
+		keeper.m_DirectionIndicatorsInactive = Children(keeper.gameObject, "Open", Enum.GetNames(typeof(CommandSave.Direction)));
 		Moves(keeper, GridMove.Type.Save, "0 0");
 		Moves(keeper, GridMove.Type.Run, "0 -1,0 1");
 		Defender(s_Defenders[kind % s_Defenders.Length], new Vector3(8, 0, -5));
@@ -95,12 +101,15 @@ public static partial class Scenes
 		Add<StaticGUI>(Make("Static GUI"), g => g.m_GUIElements = new[] { new StaticGUI.GUIState { m_Element = hint, m_StatesActive = new[] { GameFlow.State.Record } } });
 		Intro(ui);
 
-		GameObject objective = Make("Level Objective");
-		FBReward reward = (FBReward)objective.AddComponent(s_Objectives[kind % s_Objectives.Length].Name);
-		reward.m_RewardName = "Objective";
-		reward.m_Discription = "Score a goal";
-		if (reward is RewardTriggerFail)
-			((RewardTriggerFail)reward).m_Opponents = new List<Player> { defender };
+		if (Array.IndexOf(s_NoObjective, scene) < 0)
+		{
+			GameObject objective = Make("Level Objective");
+			FBReward reward = (FBReward)objective.AddComponent(s_Objectives[kind % s_Objectives.Length].Name);
+			reward.m_RewardName = "Objective";
+			reward.m_Discription = s_ObjectiveTexts[kind % s_Objectives.Length];
+			if (reward is RewardTriggerFail)
+				((RewardTriggerFail)reward).m_Opponents = new List<Player> { defender };
+		}
 		Spot("GoalHotSpot", new Vector3(13.8f, 1.9f, 2.8f), new Vector3(0.6f, 1, 1.4f));
 		Spot("IdealSpot", new Vector3(-3, 0.5f, -5), new Vector3(3, 1, 3));
 
@@ -172,11 +181,11 @@ public static partial class Scenes
 		Controller(go);
 	}
 
-	static GameObject[] Children(GameObject parent, string name, int count)
+	static GameObject[] Children(GameObject parent, string name, string[] names)
 	{
-		GameObject[] list = new GameObject[count];
-		for (int i = 0; i < count; i++)
-			list[i] = Make(name + " " + i, parent);
+		GameObject[] list = new GameObject[names.Length];
+		for (int i = 0; i < names.Length; i++)
+			list[i] = Make(name + " " + names[i], parent);
 		return list;
 	}
 
