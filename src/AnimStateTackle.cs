@@ -16,7 +16,7 @@ public class AnimStateTackle : AnimStateTakeBall
 		if(c == null)
 		{
 			Player p = Ball.instance.lastBallCarier;
-			if(p.currentCommand is CommandPass)
+			if(p != null && p.currentCommand is CommandPass)
 			{
 				var cp = p.currentCommand as CommandPass;
 				c = cp.passTarget;

@@ -88,6 +88,7 @@ public class Ball : MonoBehaviour
         // SetRealPhysics clears it.
         m_FakePhysics = collider.material; 
         additionalOffset = 0.0f;
+        m_PreviousPosition = transform.position;
 	}
 	
 	void OnDestroy()

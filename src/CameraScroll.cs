@@ -124,6 +124,7 @@ public class CameraScroll : CameraAnimate
 			// Restarts the transition from where the camera is now.
 			m_Begin.position = Camera.main.transform.position;
 			m_Begin.rotation = Camera.main.transform.rotation;
+			m_TimeTaken = 0;
 		}
 	}
 

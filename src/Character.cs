@@ -331,7 +331,7 @@ public class Character : MonoBehaviour
 				{
 					// Move may not interrupt ReceivePass or Turn; every other request goes to
 					// SetState.
-					var curStateID = (AnimStateID)CurrentState().ID;
+					var curStateID = CurrentState() != null ? (AnimStateID)CurrentState().ID : AnimStateID.None;
 					if (curStateID == AnimStateID.ReceivePass ||
 						curStateID == AnimStateID.Turn)
 					{

@@ -175,7 +175,7 @@ public class CommandRun : CommandTarget
 			return true;
 		}
 		// While receiving a pass the player does not move, but the ball point stays in sync.
-		if (player.CurrentState().ID == (int)Character.AnimStateID.ReceivePass)
+		if (player.CurrentState() != null && player.CurrentState().ID == (int)Character.AnimStateID.ReceivePass)
 		{
 			m_BallPosition = Ball.instance.transform.position;
 			return false;

@@ -19,6 +19,8 @@ public class CommandTackle : CommandTakeBall
 		command.m_StartDistance = tackleDistance;
 		command.m_Outcome = outCome;
 		command.m_FailTargetPosition = failTargetPosition;
+		// A reused template has had its Start already, so its animation follows the new outcome here.
+		command.m_AnimState = outCome == Outcome.Fail ? Character.AnimStateID.TackleFailed : Character.AnimStateID.Tackle;
 
 		// Return the command to interested parties
 		return command;

@@ -125,6 +125,8 @@ public class GridOpponent : Player
 		{
 			foreach( GridMove move in m_Moves )
 				move.UpdatePosition( Grid.instance );
+			
+			CalculateMoveBounds();
 		}
 	}
 	

@@ -200,7 +200,10 @@ public class Opponent : Character
 		SortedList<float, Vector3> sortedVectors = new SortedList<float, Vector3>();
 		foreach( Vector3 v in vectors)
 		{
-			sortedVectors.Add(Vector3.Distance(target, v), v);
+			float distance = Vector3.Distance(target, v);
+			// Of positions at the same distance, the first is kept.
+			if (!sortedVectors.ContainsKey(distance))
+				sortedVectors.Add(distance, v);
 		}
 		
 		return sortedVectors.Values[0];

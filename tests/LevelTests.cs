@@ -177,6 +177,21 @@ public class LevelTests
 		}
 	}
 
+	[Fact]
+	public void C4_ATackleOnALooseBallThatNoPlayerHeldLastOnlyWarns()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// The Hardman takes the ball off the striker and loses it; the defender's tackle then finds nobody to tackle.
+			Play(game, "Park1", "");
+			Character hardman = GameObject.Find("Hardman").GetComponent<Character>();
+			hardman.Tackle(Ball.instance.GetAttachedCharacter());
+			hardman.DetachBall();
+			GameObject.Find("Defender").GetComponent<Character>().SetState(Character.AnimStateID.Tackle);
+			Assert.Contains("Trying to tackle someone that doesn't have the ball!", game.Do("wait 0.5"));
+		}
+	}
+
 	[Theory]
 	[InlineData("Park1", "Hardman")]
 	[InlineData("Park2", "Journeyman")]
@@ -212,6 +227,21 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void C5_TwoCoverPositionsAtTheSameDistanceLeaveTheDefenderOneToTake()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// The winger stands on the striker's spot, so the Hardman's two cover positions are the same.
+			Play(game, "Park1", "");
+			GameObject.Find("Winger").transform.position = At("Striker");
+			Hardman hardman = GameObject.Find("Hardman").GetComponent<Hardman>();
+			Vector3 start = hardman.position;
+			hardman.AIUpdateNoBall(Ball.instance);
+			Assert.NotEqual(start, hardman.position);
+		}
+	}
+
+	[Fact]
 	public void C6_PlayBackScoresOnePlanAndMissesAnother()
 	{
 		using (TestHost game = new TestHost())
@@ -220,6 +250,24 @@ public class LevelTests
 			Assert.Contains("Label Result Text: GOAL!", scored);
 			string saved = Run(game, "Park1", Plan(CentreShot, new[] { "wait 3", "look" }));
 			Assert.Contains("Label Result Text: Oh no! Intercepted!", saved);
+		}
+	}
+
+	[Fact]
+	public void C6_CharactersWithoutAnimationsRunWhereTheyAreSent()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// A free defender heads for its cover position; a player plays a run.
+			Play(game, "Park1", "");
+			Hardman loner = new GameObject("Loner").AddComponent<Hardman>();
+			loner.AIUpdateNoBall(Ball.instance);
+			Player runner = new GameObject("Runner").AddComponent<Player>();
+			runner.AddCommand(CommandRun.RunBetween(runner, new Vector3(4, 0, 0), 1f));
+			runner.StartPlaying();
+			game.Do("wait 0.5");
+			Assert.NotEqual(Vector3.zero, loner.position);
+			Assert.NotEqual(Vector3.zero, runner.position);
 		}
 	}
 
