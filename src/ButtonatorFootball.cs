@@ -148,8 +148,8 @@ public class ButtonatorFootball : Buttonator
 		point.x			= panel.transform.position.x + (i * (x + paddingX)) - (w/2);	
 
 		float paddingY 	= y * 0.6f;				// padding between rows.
-		// Example: y 1, rows 3 gives h 2.6, so row 0 sits 1.3 above the panel and row 1 at -0.3.
-		float h 		= y * (rows - 1) + paddingY * (rows - 2);
+		// Example: y 1, rows 3 gives h 3.2, so row 0 sits 1.6 above the panel and row 1 on the panel.
+		float h 		= y * (rows - 1) + paddingY * (rows - 1);
 		point.y			= panel.transform.position.y - (j * (y + paddingY)) + (h/2);
 
 		point.z 		= m_TemplateButton.transform.position.z;

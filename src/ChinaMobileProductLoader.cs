@@ -71,6 +71,7 @@ public class ChinaMobileProductLoader : ProductLoader
         else
         {
             Debug.LogWarning(www.error);
+            www.Dispose();
             OnProductListRecieve(false);
         }
     }

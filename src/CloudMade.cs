@@ -136,12 +136,14 @@ public class CloudMade : MonoBehaviour
     if (www.error == null)
     {
       www.LoadImageIntoTexture(tex);
+      www.Dispose();
       SaveTexture(filename, tex);
       show();
     }
     else
     { 
       Debug.LogError("Texture failed to load: " + www.error + "\nRetrying in 10s");
+      www.Dispose();
       yield return new WaitForSeconds(10);
       // A failed tile is retried every 10 seconds with no limit, always into the same texture and
       // callback.
@@ -177,6 +179,7 @@ public class CloudMade : MonoBehaviour
 
         result.Add(point);
       }
+      www.Dispose();
       
       // The empty default delegate makes the call safe with no subscribers. An empty list is still
       // delivered.
@@ -185,6 +188,7 @@ public class CloudMade : MonoBehaviour
 	else
 	{
       Debug.LogError("Route requist failed: " + www.error);
+      www.Dispose();
 	}
     yield return null;
   }

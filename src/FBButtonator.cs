@@ -174,10 +174,10 @@ public class FBButtonator : MonoBehaviour
 		float panelWidth = width * (cols-1) + buttonShrinkSpace*(cols-1);
 		position.x = panel.transform.position.x + (col*(width + buttonShrinkSpace)) - panelWidth/2;
 		
-		// Rows step down by 1.6 times the height. With height 1 and 3 rows the y offsets are 1.3,
-		// -0.3 and -1.9.
+		// Rows step down by 1.6 times the height. With height 1 and 3 rows the y offsets are 1.6,
+		// 0 and -1.6.
 		float buttonShrinkSpaceVert = height * 0.6f;
-		float panelHeight = height * (rows-1) + buttonShrinkSpaceVert*(rows-2);
+		float panelHeight = height * (rows-1) + buttonShrinkSpaceVert*(rows-1);
 		position.y = panel.transform.position.y - (row*(height + buttonShrinkSpaceVert)) + panelHeight/2;
 		
 		m_TemplateButton.SetActiveRecursively(false);      

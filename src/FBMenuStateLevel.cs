@@ -39,12 +39,12 @@ public class FBMenuStateLevel : FBMenuState {
 		UpdateBackButton();
 	}
 	
-	// Makes all levels of this area unlocked
+	// Makes all locked levels of this area unlocked; rewarded ones stay rewarded
 	private void Unlock()
 	{
 		foreach (FBGameManager.Level lvl in FBGameManager.instance.levels)
 		{
-			if (lvl.area == m_Label)
+			if (lvl.area == m_Label && lvl.locked)
 			{
 				lvl.progress = FBGameManager.LevelProgress.Unlocked;
 			}

@@ -20,7 +20,7 @@ public class FineOrientation : MonoBehaviour
 	
 	#region Properties
 	static bool m_GyroAvailable = false;
-	Quaternion m_RotFix;
+	Quaternion m_RotFix = Quaternion.identity;
 	Vector3 m_Centre;
 	bool m_AccelAvailable;
 	Vector3 m_CompassReading;
@@ -59,7 +59,7 @@ public class FineOrientation : MonoBehaviour
 		camParent.transform.parent = currParent;
 		
 		// Only LandscapeLeft and Portrait get a tilt; other orientations leave the parent
-		// unrotated.
+		// unrotated and m_RotFix at identity.
 		if(Screen.orientation == ScreenOrientation.LandscapeLeft)
 		{
 			camParent.transform.eulerAngles = new Vector3(90, 90, 0);

@@ -40,7 +40,7 @@ public class Json
 					// Add the constructor argument if it was set in the other info
 					parameters.Add(JsonDataToObject(data[ index ][parameterInfo.Name]));
 				}
-				else if(parameterInfo.DefaultValue != null)
+				else if(parameterInfo.DefaultValue != DBNull.Value)
 				{
 					// If the constructor argument is not in the data, but the constructor has a default value set, use it.
 					parameters.Add(parameterInfo.RawDefaultValue);

@@ -52,6 +52,9 @@ public class MainMenu : MonoBehaviour {
 			m_SelectedOption = GUI.SelectionGrid(new Rect(100, 150, 100, 80), m_SelectedOption, Enum.GetNames(typeof(ExistingPlayerOptions)), 1);
 			if (GUI.changed){
 				switch(m_SelectedOption){
+				case (int)ExistingPlayerOptions.ContinueGame:
+					FBGameManager.instance.LoadNextLevel();
+					break;
 				case (int)ExistingPlayerOptions.CreateNewUser:
 					CreateNewUser();
 					// With m_NewUser now true, option 0 opens the name prompt straight away.

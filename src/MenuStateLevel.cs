@@ -66,7 +66,7 @@ public class MenuStateLevel : MenuState
 
   void Unlock()
   {
-    foreach (var lvl in App.instance.levels.Where(l => l.area == m_Area))
+    foreach (var lvl in App.instance.levels.Where(l => l.area == m_Area && l.progress == Progress.Locked))
   	{
 	  lvl.progress = Progress.Unlocked;
   	}

@@ -279,9 +279,12 @@ public class TileLayer : MonoBehaviour
 
     if (m_HiddenTiles.Count() > 0)
     {
-      // A pooled tile is reused. Show restarts its texture load for the new coordinates.
+      // A pooled tile is reused. Show restarts its texture load for the new coordinates, and it
+      // moves to their place at the current scale.
       new_tile = m_HiddenTiles.First();
       new_tile.Show(x, y, zoom);
+      new_tile.transform.localScale = new Vector3(m_TileScale, m_TileScale, 0);
+      new_tile.transform.localPosition = TileToScreenPos(x, y, zoom);
       m_HiddenTiles.Remove(new_tile);
     }
     else

@@ -16,10 +16,14 @@ public class UIButtonEnergyFill : UIButton
 	private void OnShow()
 	{
 		// With a no-credit dialog assigned, the button stays clickable so the click can open that
-		// dialog.
+		// dialog. Without one, it is clickable again once the fame covers the cost.
 		if (!canBuy && m_UINoCredit == null)
 		{
 			SetClickable(false);
+		}
+		else
+		{
+			SetClickable(true);
 		}
 		
 		m_LabelCost.text = GetCost().ToString();

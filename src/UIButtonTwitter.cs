@@ -54,9 +54,10 @@ public class UIButtonTwitter : UIButtonSocial {
     
     protected override void PostLoop () 
     {
-        // Removes the handler first so repeated clicks never stack more than one pending retry
-        // after login.
+        // Removes the handlers first so repeated clicks never stack more than one pending retry
+        // after login, nor more than one success handler for pending posts.
         TwitterManager.loginSucceededEvent -= PostLoop;
+        TwitterManager.requestDidFinishEvent -= OnSuccessfullPost;
         
         
         bool isLoggedIn = TwitterCombo.isLoggedIn();

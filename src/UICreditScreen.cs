@@ -11,7 +11,7 @@ public class UICreditScreen : UIComponent
 			GameObject.FindWithTag("Music").audio.Stop();
 			audio.Play();
 		}
-		else if (audio.isPlaying)
+		else if (!active && audio.isPlaying)
 		{
 			audio.Stop();
 			GameObject.FindWithTag("Music").audio.Play();

@@ -28,6 +28,12 @@ public class UIEnergy : MonoBehaviour
 	{
 		
 	}
+
+	// Deactivating stops the sequence, so Update may start a new one once the panel is back.
+	void OnDisable()
+	{
+		m_UpdatingDisplay = false;
+	}
 	
 	void Update()
 	{

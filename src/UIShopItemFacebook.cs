@@ -6,14 +6,15 @@ public class UIShopItemFacebook : UIUpgradeTexture
 	
 	bool m_IsSelected = false;
 	/// <summary>
-	/// Bought state at the previous selection. A change to bought between selections triggers the
-	/// one-time equip below.
+	/// Bought state at the previous selection, or at Start before the first one. A change to bought
+	/// between selections triggers the one-time equip below.
 	/// </summary>
 	bool m_WasBought;
 	
 	protected override void Start()
 	{
 		base.Start();
+		m_WasBought = isBought;
 		
 		Debug.Log("UIShopItemFacebook.Start(): hiding facebook button");
 		HideButtons();

@@ -47,6 +47,8 @@ public class OldMenuTests
 		{
 			string first = game.RunProcess("MainMenu", "click StartNewGame", "type Ann", "click OK", "look");
 			Assert.Contains("Scene: Park1", first);
+			game.Run("MainMenu", "click ContinueGame");
+			Assert.Equal("Park1", Application.loadedLevelName);
 			string second = game.RunProcess("MainMenu", "look", "click CreateNewUser", "type Bob", "look");
 			Assert.Contains("GUI Label: Welcome back, Ann!", second);
 			Assert.Contains("GUI TextField: Bob", second);

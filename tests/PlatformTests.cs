@@ -172,6 +172,19 @@ public class PlatformTests
 	}
 
 	[Fact]
+	public void AZoomStepShowsTheReusedTilesAtTheirNewPlaces()
+	{
+		using (TestHost game = new TestHost())
+		{
+			game.Run("Map", "wait 1", "pinch 300");
+			TileLayer layer = (TileLayer)UnityEngine.Object.FindObjectOfType(typeof(TileLayer));
+			Assert.Equal(13, layer.zoom);
+			foreach (Tile t in layer.GetComponentsInChildren<Tile>().Where(t => t.shown))
+				Assert.Equal(layer.TileToScreenPos(t.x, t.y, t.zoom), t.transform.localPosition);
+		}
+	}
+
+	[Fact]
 	public void TilesAreCachedByTheirNameAndNotFetchedAgain()
 	{
 		using (TestHost game = new TestHost())

@@ -96,6 +96,44 @@ public class ShopTests
 		}
 	}
 
+	// Without a no-credit dialog, the refill is off while the fame is short and on again once the fame covers it.
+	[Fact]
+	public void TheRefillComesBackOnceTheFameCoversIt()
+	{
+		using (TestHost game = NewPlayer(fame: 50))
+		{
+			UIButtonEnergyFill fill = GameObject.Find("Fill Energy").GetComponent<UIButtonEnergyFill>();
+			fill.m_UINoCredit = null;
+			Energy.Use();
+			game.Do("click More Energy", "click Close");
+			Assert.Equal(fill.m_DisabledColor, fill.sprite.color);
+			FBGameManager.instance.AddCredit(50, Fame);
+			game.Do("click More Energy");
+			Assert.Equal(fill.m_EnabledColor, fill.sprite.color);
+			game.Do("click Fill Energy");
+			Assert.Equal(Energy.g_Max, Energy.g_Current);
+			Assert.Equal(0, FBGameManager.instance.fame);
+		}
+	}
+
+	// The bar, deactivated while it steps to a new energy, follows the energy once it is back.
+	[Fact]
+	public void TheEnergyBarFollowsTheEnergyAfterBeingDeactivatedMidway()
+	{
+		using (TestHost game = NewPlayer())
+		{
+			UIEnergy bar = GameObject.Find("Energy Bar").GetComponent<UIEnergy>();
+			Energy.Use();
+			Energy.Use();
+			game.Do("wait 0.05");
+			bar.gameObject.active = false;
+			game.Do("wait 0.5");
+			bar.gameObject.active = true;
+			game.Do("wait 0.5");
+			Assert.Equal((Energy.g_Max - 2) / 8f, bar.m_BarUI.fillAmount);
+		}
+	}
+
 	[Fact]
 	public void B2_UpgradesAreBoughtWithCoinsOrUnlockedEarlyForThreeTimesThePrice()
 	{
@@ -149,6 +187,22 @@ public class ShopTests
 			Prime31.FacebookCombo.signedIn = true;
 			game.Do("click Share For Gold", "wait 0.1");
 			Assert.True(UpgradeFactory.HasUpgrade(UpgradeFactory.UpgradeType.CostumeGold));
+		}
+	}
+
+	// The Gold kit had in an earlier run is not put on again when selected: the costume worn stays.
+	[Fact]
+	public void B3_ACostumeHadInAnEarlierRunIsNotPutOnAgainWhenSelected()
+	{
+		using (TestHost game = NewPlayer())
+		{
+			Prime31.FacebookCombo.signedIn = true;
+			game.Do("click Play", "click Prepare", "click Gold", "click Share For Gold", "wait 0.1", "click Gold", "click You", "click Buy", "wait 1");
+			Assert.Equal(UpgradeFactory.UpgradeType.CostumeNormal, UpgradePlayerTexture.activeType);
+			game.host.Quit();
+			string later = game.RunProcess("MainMenu2", "wait 1", "click Play", "click Prepare", "click Gold", "look");
+			Assert.DoesNotContain("Saving costume", later);
+			Assert.DoesNotContain("Gold Equipped=Equipped", later);
 		}
 	}
 
