@@ -352,8 +352,8 @@ public class FBGameManager
 
 	public void LoadNextLevel()
 	{
-		// Replays the current level when the next one is still locked.
-		if (!levels [m_Level + 1].locked) {
+		// Replays the current level when the next one is still locked, or after the last level.
+		if (nextLevel != null && !nextLevel.locked) {
 			LoadLevel (m_Level + 1);
 			return;
 		}
@@ -470,9 +470,11 @@ public class FBGameManager
 	public void GotoMenuFromResult()
 	{
 		Save ();
+		// The end hooks run for the level just completed, before the counter moves on.
+		OnExitLevel ();
 		// Moves to the next level so the menu treats it as current.
 		m_Level++;
-		LoadMenu(String.Empty, true);
+		LoadMenu(String.Empty, false);
 	}
 
 	public void ProceedToNextLevel()
@@ -484,9 +486,10 @@ public class FBGameManager
 			onProceedNextLevel (out toScene);
 			if (!string.IsNullOrEmpty (toScene)) {
 				// The handler's non-empty scene name is used as the menu page to open, and the
-				// level moves on.
+				// level moves on once the end hooks have run for the level just completed.
+				OnExitLevel ();
 				m_Level += 1;
-				LoadMenu(toScene, true);
+				LoadMenu(toScene, false);
 				return;
 			}
 		}

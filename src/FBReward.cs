@@ -105,8 +105,8 @@ public class FBReward : MonoBehaviour {
 	void Complete() {
 		m_Completed = true;
 		
-		// With m_DontDoIt set, completing only marks the state, and Award has to be called
-		// separately.
+		// With m_DontDoIt set, completing only marks the state, and the award waits for a goal
+		// (or a separate call to Award).
 		if (!m_DontDoIt) {
 			Award ();
 		}
@@ -126,11 +126,12 @@ public class FBReward : MonoBehaviour {
 
 	virtual public void OnBallTriggerEnter( GameEvents.Args args ) { 
 		Collider other = args.collider;
-		// A goal adds both the "Scored" step and one counter step.
+		// A goal adds both the "Scored" step and one counter step, and awards a reward that
+		// completed with m_DontDoIt set.
 		if( other.gameObject.name == "Goal" ) {
 			AddProgress("Scored");
 			AddProgress();
-			if( !m_Completed && m_DontDoIt) {
+			if( m_Completed && m_DontDoIt) {
 				Award();
 			}
 		}

@@ -83,7 +83,11 @@ public class GameFlow : MonoBehaviour {
 	
 	void Update () 
 	{
-		m_StateMachine.Update();
+		// A duplicate has no state machine of its own.
+		if (m_StateMachine != null)
+		{
+			m_StateMachine.Update();
+		}
 	}
 
 	public void LogGameEvent(GameEvent gameEvent)

@@ -93,7 +93,8 @@ public class GameManager
 	}
 
 	~GameManager() {
-		m_Instance = null;
+		// A dropped second manager leaves the current one in place.
+		if (m_Instance == this) m_Instance = null;
 	}
 
 	/// <summary>

@@ -198,11 +198,12 @@ public class InGameMenu : MonoBehaviour
 		List<HUDUpgrade> upgradeList = new List<HUDUpgrade>(m_Upgrades);
 		foreach (HUDUpgrade upgrade in upgradeList)
 		{
-			if (!upgrade.upgrade.stillHasUses)
+			// Taken out of m_Upgrades before its expiry plays, so a pass started meanwhile leaves it
+			// (and the icons it moves) to this one.
+			if (!upgrade.upgrade.stillHasUses && m_Upgrades.Remove(upgrade))
 			{
 				float columnPos = upgrade.transform.position.x;
 				yield return StartCoroutine(upgrade.Expire());
-				m_Upgrades.Remove(upgrade);
 				// Looks only at icons after index i of the copy; i counts every entry, removed or
 				// not.
 				foreach (HUDUpgrade upg in upgradeList.GetRange(i+1, upgradeList.Count - 1 - i))
@@ -250,6 +251,11 @@ public class InGameMenu : MonoBehaviour
 					HUDUpgrade thisUpgrade = m_Upgrades.FirstOrDefault(u => u.upgrade.upgradeType == upgrade.upgradeType);
 					if (!thisUpgrade)
 					{
+						// Icons that its expiry moved down into this slot go back up.
+						foreach (HUDUpgrade upg in m_Upgrades.Where(u => u.transform.localPosition.x == columnPos && u.transform.localPosition.y >= rowPos))
+						{
+							upg.transform.localPosition += new Vector3(0, 52, 0);
+						}
 						thisUpgrade = Instantiate(m_UpgradeTemplate) as HUDUpgrade;
 						thisUpgrade.SetType(upgrade.upgradeType);
 						thisUpgrade.transform.parent        = m_UpgradesRoot.transform;

@@ -61,7 +61,7 @@ public class RewardMoveSequence : FBReward {
 
 	bool SameCommand (Command c1, Command c2)
 	{
-		// True when c2 is of c1's runtime type or derives from it.
-		return c1.GetType().IsInstanceOfType(c2);
+		// True when c1 is of c2's runtime type or derives from it.
+		return c2.GetType().IsInstanceOfType(c1);
 	}
 }

@@ -8,8 +8,8 @@ public class RewardOneTwo : FBReward
 	public override void Awake()
 	{
 		base.Awake();
-		// Pass, run and attach handlers are added each time state 6 is entered, and are not
-		// removed here.
+		// Pass, run and attach handlers are added when state 6 is entered (once, however often it
+		// is entered), and removed in OnDestroy.
 		FBGameManager.instance.events.onGameFlowStateChange += OnStateChange;
 		m_StepsToComplete = 2;
 		
@@ -67,10 +67,25 @@ public class RewardOneTwo : FBReward
 			m_One = null;
 			m_Two = null;
 			
+			RemoveHandlers();
 			FBGameManager.instance.events.onPassMade += OnPassMade;
 			FBGameManager.instance.events.onRunMade += OnRunMade;
 			FBGameManager.instance.events.onBallAttach += OnBallAttach;
 			FBGameManager.instance.events.onBallTriggerEnter += OnBallTriggerEnter;
 		}
+	}
+	
+	void OnDestroy ()
+	{
+		FBGameManager.instance.events.onGameFlowStateChange -= OnStateChange;
+		RemoveHandlers();
+	}
+	
+	void RemoveHandlers ()
+	{
+		FBGameManager.instance.events.onPassMade -= OnPassMade;
+		FBGameManager.instance.events.onRunMade -= OnRunMade;
+		FBGameManager.instance.events.onBallAttach -= OnBallAttach;
+		FBGameManager.instance.events.onBallTriggerEnter -= OnBallTriggerEnter;
 	}
 }

@@ -56,10 +56,26 @@ public class RewardOneTwoFixed : FBReward
 		if (args.integer == idleState) {
 			m_One = null;
 			m_Two = null;
+			// Taken off first, so each handler is on once however often the state is entered.
+			RemoveHandlers();
 			FBGameManager.instance.events.onPassMade += OnPassMade;
 			FBGameManager.instance.events.onRunMade += OnRunMade;
 			FBGameManager.instance.events.onBallAttach += OnBallAttach;
 			FBGameManager.instance.events.onBallTriggerEnter += OnBallTriggerEnter;
 		}
+	}
+	
+	void OnDestroy ()
+	{
+		FBGameManager.instance.events.onGameFlowStateChange -= OnStateChange;
+		RemoveHandlers();
+	}
+	
+	void RemoveHandlers ()
+	{
+		FBGameManager.instance.events.onPassMade -= OnPassMade;
+		FBGameManager.instance.events.onRunMade -= OnRunMade;
+		FBGameManager.instance.events.onBallAttach -= OnBallAttach;
+		FBGameManager.instance.events.onBallTriggerEnter -= OnBallTriggerEnter;
 	}
 }

@@ -24,8 +24,9 @@ public class RewardTeamWork : FBReward
 	}
 	
 	public void OnBallAttach( GameEvents.Args args ) {
-		// The set ignores repeat receivers. The step counts once every counted player has had the
-		// ball.
+		// The set ignores repeat receivers, and opponents are not counted. The step counts once
+		// every counted player has had the ball.
+		if (args.player is GridOpponent) { return; }
 		m_PassedTo.Add(args.player);
 
 		if (m_PassedTo.Count == m_PlayerCount) {

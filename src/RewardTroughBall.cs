@@ -16,8 +16,6 @@ public class RewardTroughBall : FBReward
 	}
 	
 	public void OnPassMade( GameEvents.Args args ) {
-		m_PassMade = true;
-		
 		Player player = args.player;
 		CommandPass passCommand = player.currentCommand as CommandPass;
 		if (passCommand == null) {
@@ -31,13 +29,15 @@ public class RewardTroughBall : FBReward
 		// The pass must clear at least two opponents. For example, 4 in front of the passer and 2
 		// in front of the target gives 2 ≤ 2, which counts.
 		if (opponentsTouched <= opponentsUntouched - 2) {
+			m_PassMade = true;
 			AddProgress ("PassMade");
 			m_Passer = args.player;
 		}
 	}
 	
 	public void OnBallAttach( GameEvents.Args args ) {
-		// Only the first attach after a pass is checked. The flag is then cleared either way.
+		// Only the first attach after a qualifying pass is checked. The flag is then cleared either
+		// way.
 		if (!m_PassMade) { return; }
 		Player attacher = args.other_player;
 		m_PassMade = false;
@@ -65,12 +65,27 @@ public class RewardTroughBall : FBReward
 
 	void OnStateChange (GameEvents.Args args)
 	{
-		// 6 is taken as the idle game-flow state. Handlers are added on every entry.
+		// 6 is taken as the idle game-flow state. Handlers are taken off first, so each is on once
+		// however often the state is entered.
 		int idleState = 6;
 		if (args.integer == idleState) {
+			RemoveHandlers();
 			FBGameManager.instance.events.onPassMade += OnPassMade;
 			FBGameManager.instance.events.onBallAttach += OnBallAttach;
 			FBGameManager.instance.events.onBallTriggerEnter += OnBallTriggerEnter;
 		}
+	}
+	
+	void OnDestroy ()
+	{
+		FBGameManager.instance.events.onGameFlowStateChange -= OnStateChange;
+		RemoveHandlers();
+	}
+	
+	void RemoveHandlers ()
+	{
+		FBGameManager.instance.events.onPassMade -= OnPassMade;
+		FBGameManager.instance.events.onBallAttach -= OnBallAttach;
+		FBGameManager.instance.events.onBallTriggerEnter -= OnBallTriggerEnter;
 	}
 }

@@ -147,7 +147,7 @@ public class StateLevelEnd : StateGameFlow {
 	private void PlaySuccessSequence(bool doCloseUp) {
 		// celebrate!
 		
-		var ball = CommandShoot.lastShootCommand.player;
+		var ball = CommandShoot.lastShootCommand ? CommandShoot.lastShootCommand.player : null;
 		if (ball)
 		{
 			// Tier 1 gives the bronze celebration and tier 2 the silver; any other tier keeps the
@@ -164,6 +164,8 @@ public class StateLevelEnd : StateGameFlow {
 			}
 			ball.QueueOrSetState(winAnim);
 		}
+		// A goal with no shot (or no shooter) has no celebrator to follow or opponents to place.
+		if (!ball) return;
 		
 		// zoom in to celebrator
 		

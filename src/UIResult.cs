@@ -105,7 +105,8 @@ public class UIResult : MonoBehaviour
 		var level = FBGameManager.instance.currentLevel;
 		
 		int goalTierBefore = m_PrevGoalCreditTier;
-		int goalTierNow = FBGameManager.instance.ShotAccuracyToTier(CommandShoot.lastShootCommand.shotAccuracy);
+		// A goal with no shot counts as accuracy 0.
+		int goalTierNow = FBGameManager.instance.ShotAccuracyToTier(CommandShoot.lastShootCommand ? CommandShoot.lastShootCommand.shotAccuracy : 0f);
 		bool scoreImproved = goalTierNow > goalTierBefore;
 		// When the score improves, only the difference between the two tiers' credit is paid.
 		int addedCredit = level.CreditFromTier(goalTierNow) - level.CreditFromTier(goalTierBefore);

@@ -529,4 +529,70 @@ public class LevelTests
 			Assert.Equal(new[] { 1, 9 }, new[] { uses(UpgradeFactory.UpgradeType.EnergyDrink), uses(UpgradeFactory.UpgradeType.UndoMove) });
 		}
 	}
+
+	[Fact]
+	public void C1_ASecondGameFlowLeavesTheLevelToTheFirst()
+	{
+		using (TestHost game = new TestHost())
+		{
+			Play(game, "Park1", "");
+			GameFlow flow = GameFlow.instance;
+			new GameObject("Second GameFlow").AddComponent<GameFlow>();
+			Assert.Contains("Label Result Text: GOAL!", game.Do(Plan(CornerShot, new[] { "wait 3", "look" })));
+			Assert.Same(flow, GameFlow.instance);
+		}
+	}
+
+	[Fact]
+	public void C11_AnObjectiveHeldBackForAGoalIsNotAwardedBeforeItIsMet()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// Park 4's one-two is not played: the goal alone does not meet it.
+			Play(game, "Park4", "");
+			GameObject.Find("Level Objective").GetComponent<FBReward>().m_DontDoIt = true;
+			Assert.Contains("Level Result {Level=Park4, Goal=2, Objective=false", game.Do(Plan(CornerShot, new[] { "wait 10" })));
+		}
+	}
+
+	[Fact]
+	public void C11_OneTwoObjectivesLeftForTheMenuHearNoMoreEvents()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// Area 51's objective is a one-two; the other one-two objective is placed beside it.
+			Play(game, "Area51_1", "");
+			FBReward[] rewards = { GameObject.Find("Level Objective").GetComponent<FBReward>(), (FBReward)new GameObject("One-Two").AddComponent("RewardOneTwoFixed") };
+			game.Do(Plan(CornerShot, new[] { "wait 12", "click Menu", "wait 1" }));
+			foreach (string name in new[] { "onPassMade", "onRunMade", "onBallAttach", "onBallTriggerEnter", "onGameFlowStateChange" })
+			{
+				Delegate handlers = (Delegate)typeof(GameEvents).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(FBGameManager.instance.events);
+				Assert.DoesNotContain(handlers?.GetInvocationList() ?? new Delegate[0], h => rewards.Contains(h.Target));
+			}
+		}
+	}
+
+	[Fact]
+	public void C12_MenuFromTheResultTakesOutAnUpgradeSpentInTheLevel()
+	{
+		using (TestHost game = new TestHost())
+		{
+			Own("PowerBoots", 1);
+			Play(game, "Park1", null, Plan(CornerShot, new[] { "wait 10", "click Menu", "wait 1" }));
+			Assert.False(UpgradeFactory.HasUpgrade(UpgradeFactory.UpgradeType.PowerBoots));
+		}
+	}
+
+	[Fact]
+	public void C12_GoingOnFromTheLastLevelPlaysItAgain()
+	{
+		using (TestHost game = new TestHost())
+		{
+			// The level intro goes on to the level after the current one; the last level has none after it.
+			game.Run("LevelIntro");
+			FBGameManager.instance.ForceLastLevel("Emerald1");
+			game.Do("wait 3.5");
+			Assert.Equal("Emerald1", Application.loadedLevelName);
+		}
+	}
 }

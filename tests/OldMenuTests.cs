@@ -183,4 +183,18 @@ public class OldMenuTests
 		IList<Levels.Scene> levels = LevelSceneMapper.ParseLevelNames(new List<string> { "# list", "Intro", "   ", "area:Park", "Park1:First:x", "Park2" });
 		Assert.Equal(new[] { "Default/Intro/Intro", "Park/Park1/First", "Park/Park2/Park2" }, levels.Select(l => l.area + "/" + l.sceneName + "/" + l.displayName));
 	}
+
+	// A second game manager only logs an error; dropped and finalized, it leaves the first one current.
+	[Fact]
+	public void ADroppedSecondGameManagerLeavesTheFirstCurrent()
+	{
+		using (TestHost game = new TestHost())
+		{
+			GameManager manager = GameManager.instance;
+			new System.Action(() => new GameManager())();
+			System.GC.Collect();
+			System.GC.WaitForPendingFinalizers();
+			Assert.Same(manager, GameManager.instance);
+		}
+	}
 }
