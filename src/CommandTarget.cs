@@ -353,8 +353,7 @@ public class CommandTarget : Command
 	{
 		Vector3 part1Start 									= player.transform.position;		
 		
-        // Keys are distances, and SortedList.Add throws if two opponents are at exactly the same
-        // distance.
+        // Keys are distances; of opponents at exactly the same distance, the first is kept.
         SortedList<float, GridOpponent> opponents           = new SortedList<float, GridOpponent>();
 		
         foreach(var character in Character.instances)
@@ -362,7 +361,8 @@ public class CommandTarget : Command
             if (character is GridOpponent)
             {
                 float newSortedDistance                     = FZMath.DistanceToLineSegment(character.transform.position, part1Start, m_TargetPosition);
-                opponents.Add(newSortedDistance, character as GridOpponent);
+                if (!opponents.ContainsKey(newSortedDistance))
+                    opponents.Add(newSortedDistance, character as GridOpponent);
             }
         }
 		

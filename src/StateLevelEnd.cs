@@ -189,7 +189,9 @@ public class StateLevelEnd : StateGameFlow {
 		foreach (var character in Character.instances) {
 			if (character is GridOpponent) {
 				float distance = Vector3.Distance(ball.transform.position, character.transform.position);
-				closestOpponents.Add(distance, character as GridOpponent);
+				// Of opponents at the same distance, the first is kept.
+				if (!closestOpponents.ContainsKey(distance))
+					closestOpponents.Add(distance, character as GridOpponent);
 
 				if( doCloseUp ) { // avoid player
 					var opPos = character.position;
