@@ -12,10 +12,10 @@ public class UIAreaStatBonus : UIAreaStat
 			select lvl
 		);
 		
-		int enumerateCount = areaLevels.Count();
+		int levelCount = areaLevels.Count();
 		
 		// Don't refresh based on all the levels being loaded... data exists in the account.
-		if (enumerateCount > 0)
+		if (levelCount > 0)
 		{
 			// Park's bonus total leaves out two levels: 12 Park levels give a maximum of 10. If no
 			// levels are loaded, the previous values stay.
@@ -27,7 +27,7 @@ public class UIAreaStatBonus : UIAreaStat
 				where lvl.rewardCredit > 0
 				select lvl
 			).Count();
-			m_Max = enumerateCount - areaAdjust;
+			m_Max = levelCount - areaAdjust;
 		}
 	}
 }

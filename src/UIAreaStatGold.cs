@@ -12,8 +12,8 @@ public class UIAreaStatGold : UIAreaStat
 			select lvl
 		);
 		
-		int enumerateCount = areaLevels.Count();
-		if (enumerateCount > 0)
+		int levelCount = areaLevels.Count();
+		if (levelCount > 0)
 		{
 			// A level counts as gold at goal tier 3 or above; 5 such levels out of 8 read 5/8.
 			m_Count = 
@@ -22,7 +22,7 @@ public class UIAreaStatGold : UIAreaStat
 				where lvl.goalCreditTier >= 3
 				select lvl
 			).Count();
-			m_Max = enumerateCount;
+			m_Max = levelCount;
 		}
 		else
 		{

@@ -93,30 +93,30 @@ public class UIAreaStats : UIComponent
 		{
 			if (m_UIGoldCount != null)
 			{
-				int enumerateCount =  
+				int goldCount =  
 				(
 					from FBGameManager.Level lvl in areaLevels
 					where lvl.goalCreditTier >= 3
 					select lvl
 				).Count();
-				m_UIGoldCount.text = enumerateCount.ToString() + "/" + levelCount.ToString();
+				m_UIGoldCount.text = goldCount.ToString() + "/" + levelCount.ToString();
 				// The max sprite shows only when every level in the area is gold.
-				if (m_UIGoldMax != null) {m_UIGoldMax.enabled = m_WidgetCollectionActive && enumerateCount >= levelCount;}
+				if (m_UIGoldMax != null) {m_UIGoldMax.enabled = m_WidgetCollectionActive && goldCount >= levelCount;}
 			}
 			if (m_UIBonusCount != null)
 			{
 				// Uses the same Park adjustment as UIAreaStatBonus, so both displays agree: 12
 				// Park levels read x/10.
 				int areaAdjust = thisArea == "Park" ? 2 : 0;
-				int enumerateCount =  
+				int bonusCount =  
 				(
 					from FBGameManager.Level lvl in areaLevels
 					where lvl.rewardCredit > 0
 					select lvl
 				).Count();
-				int discoverCount = levelCount - areaAdjust;
-				m_UIBonusCount.text = enumerateCount.ToString() + "/" + discoverCount.ToString();
-				if (m_UIBonusMax != null) {m_UIBonusMax.enabled = m_WidgetCollectionActive && enumerateCount >= discoverCount;}
+				int bonusMax = levelCount - areaAdjust;
+				m_UIBonusCount.text = bonusCount.ToString() + "/" + bonusMax.ToString();
+				if (m_UIBonusMax != null) {m_UIBonusMax.enabled = m_WidgetCollectionActive && bonusCount >= bonusMax;}
 			}
 		}
 	}
