@@ -31,13 +31,13 @@ public class UIButtonEnergy : UIButton
 		// Clickable only below 8 energy; changes made while hidden are picked up again in OnShow.
 		if (this.IsVisible())
 		{
-			SetClickable(Energy.g_Current < 8);
+			SetClickable(Energy.g_Current < Energy.g_Max);
 		}
 	}
 	
 	protected override void OnClick()
 	{
-		if (Energy.g_Current < 8)
+		if (Energy.g_Current < Energy.g_Max)
 		{
 			m_EnergyDialog.ShowUI();
 		}

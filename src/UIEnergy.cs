@@ -70,7 +70,7 @@ public class UIEnergy : MonoBehaviour
 	{
 		bool visible = this.IsVisible();
 		// The bar treats 8 energy as full; 4 fills half.
-		m_BarUI.fillAmount = m_Energy / 8.0f;
+		m_BarUI.fillAmount = m_Energy / (float)Energy.g_Max;
 		if (visible && diff != 0)
 		{
 			GameObject fx = diff > 0? m_FXIncrease : m_FXDecrease;
