@@ -146,7 +146,7 @@ public class UIButtonTwitter : UIButtonSocial {
     /// <summary>
     /// Grants the one-time reward and fires onSuccess before the success dialog appears.
     /// </summary>
-    private void OnSuccessfullPost(object obj)
+    private void OnSuccessfullPost(object result)
     {
         GiveSharingReward();
 

@@ -130,11 +130,11 @@ public class UICreditShopItem : UIStoreItem
 
 	protected override void OnClick ()
 	{
-		UICreditShopItem uiCreditShopItem = currentSelection as UICreditShopItem;
-		if (uiCreditShopItem != null)
+		UICreditShopItem previous = currentSelection as UICreditShopItem;
+		if (previous != null)
 		{			
 			// Hides the previously selected item's description before the selection changes.
-			uiCreditShopItem.m_DescriptionUI.SetActiveRecursively(false);
+			previous.m_DescriptionUI.SetActiveRecursively(false);
 		}
 		base.OnClick ();
 		UpdateDisplay();
@@ -147,8 +147,8 @@ public class UICreditShopItem : UIStoreItem
 	
 	void OnShow()
 	{
-		UICreditShopItem uiCreditShopItem = currentSelection as UICreditShopItem;
-		if (uiCreditShopItem != this)
+		UICreditShopItem selected = currentSelection as UICreditShopItem;
+		if (selected != this)
 		{
 			m_DescriptionUI.SetActiveRecursively(false);			
 		}

@@ -120,14 +120,14 @@ public class UIMenuPage : UIWidgetCollection
 	/// </summary>
 	static UIMenuPage GetPageWithSlider<T>(string name, System.Func<T, bool> selector) where T : MonoBehaviour {
 		var panel = Camera.main.GetComponentInChildren<UIPanel>();
-		IList<T> levelListItems = panel.GetComponentsInChildren<T>();
-		T target = levelListItems.Where(selector).First();
+		IList<T> candidates = panel.GetComponentsInChildren<T>();
+		T target = candidates.Where(selector).First();
 		UIMenuPage targetPage = null;
 			
 		// The target itself is checked first, then each ancestor. The loop stops at the first page
 		// found or past the root, leaving null if there is none.
-		for (var x = target.transform; targetPage == null && x != null; targetPage = x.GetComponent<UIMenuPage>(), x = x.parent)
-			Debug.Log(x.gameObject.name);
+		for (var current = target.transform; targetPage == null && current != null; targetPage = current.GetComponent<UIMenuPage>(), current = current.parent)
+			Debug.Log(current.gameObject.name);
 			
 		if (targetPage)
 		{

@@ -37,10 +37,10 @@ public class UIShopBase : MonoBehaviour
 		}
 	}
 	
-	protected void SetRender(GameObject obj, bool state)
+	protected void SetRender(GameObject root, bool state)
 	{
-		foreach (UIWidget item in obj.GetComponentsInChildren<UIWidget>()) {
-			item.enabled = state;
+		foreach (UIWidget widget in root.GetComponentsInChildren<UIWidget>()) {
+			widget.enabled = state;
 		}
 	}
 	
