@@ -135,7 +135,7 @@ public class Energy : MonoBehaviour
 			int chargesNeeded = g_Max - g_Current;
 			// 1801 s per missing charge, matching Update; e.g. 3 missing, 600 s elapsed: 5403 -
 			// 600 = 4803 s.
-			int secondsTillFull = (int)((g_RechargeEvery + 1) * chargesNeeded);
+			int secondsTillFull = (g_RechargeEvery + 1) * chargesNeeded;
 			var timeTillFull = TimeSpan.FromSeconds(secondsTillFull) - elapsed;
 
 			string energyTitle = Localization.TryGet("Notification_Week_2_Title");

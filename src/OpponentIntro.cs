@@ -53,6 +53,6 @@ public class OpponentIntro : Intro {
 	/// The counter is one-based out of three, so frame 0 shows "1/3".
 	/// </summary>
 	void SetCardNo( int no ) {
-		(m_CardNo.GetComponent<UILabel>() as UILabel).text = no+"/3";
+		m_CardNo.GetComponent<UILabel>().text = no+"/3";
 	}
 }

@@ -14,6 +14,6 @@ public class StateResult : StateGameFlow {
 	{
 		base.Begin();
 
-		Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 }
