@@ -8,8 +8,8 @@ public class RewardOneTwo : FBReward
 	public override void Awake()
 	{
 		base.Awake();
-		// Pass, run and attach handlers are added when state 6 is entered (once, however often it
-		// is entered), and removed in OnDestroy.
+		// Pass, run and attach handlers are added when the Play state is entered (once, however
+		// often it is entered), and removed in OnDestroy.
 		FBGameManager.instance.events.onGameFlowStateChange += OnStateChange;
 		m_StepsToComplete = 2;
 		
@@ -61,9 +61,7 @@ public class RewardOneTwo : FBReward
 	
 	void OnStateChange (GameEvents.Args args)
 	{
-		// 6 is taken as the idle game-flow state.
-		int idleState = 6;
-		if (args.integer == idleState) {
+		if (args.integer == (int)GameFlow.State.Play) {
 			m_One = null;
 			m_Two = null;
 			

@@ -51,9 +51,7 @@ public class RewardOneTwoFixed : FBReward
 	
 	void OnStateChange (GameEvents.Args args)
 	{
-		// 6 is taken as the idle game-flow state.
-		int idleState = 6;
-		if (args.integer == idleState) {
+		if (args.integer == (int)GameFlow.State.Play) {
 			m_One = null;
 			m_Two = null;
 			// Taken off first, so each handler is on once however often the state is entered.

@@ -23,12 +23,12 @@ public class RewardTroughBall : FBReward
 			return;
 		}
 		
-		int opponentsUntouched = NumOpponentsInFront (player.transform.position);
-		int opponentsTouched = NumOpponentsInFront (passCommand.targetPosition);
+		int opponentsAheadOfPasser = NumOpponentsInFront (player.transform.position);
+		int opponentsAheadOfTarget = NumOpponentsInFront (passCommand.targetPosition);
 		
 		// The pass must clear at least two opponents. For example, 4 in front of the passer and 2
 		// in front of the target gives 2 ≤ 2, which counts.
-		if (opponentsTouched <= opponentsUntouched - 2) {
+		if (opponentsAheadOfTarget <= opponentsAheadOfPasser - 2) {
 			m_PassMade = true;
 			AddProgress ("PassMade");
 			m_Passer = args.player;
@@ -52,11 +52,11 @@ public class RewardTroughBall : FBReward
 	int NumOpponentsInFront(Vector3 playerPos) {
 		int count = 0;
 		foreach (var c in Character.opponents) {
-			var go = c as GridOpponent;
-			var goal = c as Goalkeeper;
+			var gridOpponent = c as GridOpponent;
+			var goalkeeper = c as Goalkeeper;
 			bool infront = c.transform.position.x > playerPos.x;
 			// The Unity component check is false for a null or destroyed object.
-			if (go && infront && goal == null) {
+			if (gridOpponent && infront && goalkeeper == null) {
 				count++;
 			}
 		}
@@ -65,10 +65,8 @@ public class RewardTroughBall : FBReward
 
 	void OnStateChange (GameEvents.Args args)
 	{
-		// 6 is taken as the idle game-flow state. Handlers are taken off first, so each is on once
-		// however often the state is entered.
-		int idleState = 6;
-		if (args.integer == idleState) {
+		// Handlers are taken off first, so each is on once however often the Play state is entered.
+		if (args.integer == (int)GameFlow.State.Play) {
 			RemoveHandlers();
 			FBGameManager.instance.events.onPassMade += OnPassMade;
 			FBGameManager.instance.events.onBallAttach += OnBallAttach;
