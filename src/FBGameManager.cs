@@ -285,9 +285,9 @@ public class FBGameManager
 		// stored.
 		int additional = tier - currentLevel.goalCreditTier;
 		if (additional > 0) {
-			int diff1 = currentLevel.CreditFromTier (currentLevel.goalCreditTier);
-			int diff2 = currentLevel.CreditFromTier (tier);
-			AddCredit (diff2 - diff1, CreditType.Coins);
+			int paidCredit = currentLevel.CreditFromTier (currentLevel.goalCreditTier);
+			int tierCredit = currentLevel.CreditFromTier (tier);
+			AddCredit (tierCredit - paidCredit, CreditType.Coins);
 
 			currentLevel.goalCreditTier = tier;
 		}
@@ -777,10 +777,10 @@ public class FBGameManager
 		float timeSinceAd = PlayerPrefs.GetFloat("TimeSinceAd");
 		var language = PlayerPrefs.GetString ("Language");
 		//comeback messages
-		var cb1 = PlayerPrefs.GetInt("comeback_notification_w2");
-		var cb2 = PlayerPrefs.GetInt("comeback_notification_w3");
-		var cb3 = PlayerPrefs.GetInt("comeback_notification_w4");
-		var cb4 = PlayerPrefs.GetInt("comeback_notification_w6");
+		var comebackW2 = PlayerPrefs.GetInt("comeback_notification_w2");
+		var comebackW3 = PlayerPrefs.GetInt("comeback_notification_w3");
+		var comebackW4 = PlayerPrefs.GetInt("comeback_notification_w4");
+		var comebackW6 = PlayerPrefs.GetInt("comeback_notification_w6");
 		
 		bool purchase = Inventory.instance.IsPurchased(Inventory.StoreItem.GamePurchase);
 		bool multiplePurchase = Inventory.instance.IsPurchased(Inventory.StoreItem.SoccerMoves_CoinMultiplier);
@@ -797,10 +797,10 @@ public class FBGameManager
 		PlayerPrefs.SetString ("Language", language);
 		
 		//restore comeback messages
-		PlayerPrefs.SetInt("comeback_notification_w2", cb1);
-		PlayerPrefs.SetInt("comeback_notification_w3", cb2);
-		PlayerPrefs.SetInt("comeback_notification_w4", cb3);
-		PlayerPrefs.SetInt("comeback_notification_w6", cb4);
+		PlayerPrefs.SetInt("comeback_notification_w2", comebackW2);
+		PlayerPrefs.SetInt("comeback_notification_w3", comebackW3);
+		PlayerPrefs.SetInt("comeback_notification_w4", comebackW4);
+		PlayerPrefs.SetInt("comeback_notification_w6", comebackW6);
 		
 		//Reset inventory
 		Inventory.instance.Reset();

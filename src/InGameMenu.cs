@@ -182,9 +182,9 @@ public class InGameMenu : MonoBehaviour
 	
 	void SetLabel(ref GameObject go, string label)
 	{
-		UILabel button = go.GetComponent<UILabel>();
-		if (button == null) button = go.GetComponentInChildren<UILabel>();
-		button.text = label;
+		UILabel labelWidget = go.GetComponent<UILabel>();
+		if (labelWidget == null) labelWidget = go.GetComponentInChildren<UILabel>();
+		labelWidget.text = label;
 	}
 
 	/// <summary>

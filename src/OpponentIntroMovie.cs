@@ -51,10 +51,10 @@ public class OpponentIntroMovie : Intro
 	{
 		base.Resume();
 		
-		CameraScroll camScress = Camera.main.GetComponent<CameraScroll>();
-		if (camScress && camScress.enabled)
+		CameraScroll scrollScript = Camera.main.GetComponent<CameraScroll>();
+		if (scrollScript && scrollScript.enabled)
 		{
-			camScress.StartAnimation(null);
+			scrollScript.StartAnimation(null);
 		}
 		else
 		{

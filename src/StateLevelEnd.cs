@@ -147,8 +147,8 @@ public class StateLevelEnd : StateGameFlow {
 	private void PlaySuccessSequence(bool doCloseUp) {
 		// celebrate!
 		
-		var ball = CommandShoot.lastShootCommand ? CommandShoot.lastShootCommand.player : null;
-		if (ball)
+		var shooter = CommandShoot.lastShootCommand ? CommandShoot.lastShootCommand.player : null;
+		if (shooter)
 		{
 			// Tier 1 gives the bronze celebration and tier 2 the silver; any other tier keeps the
 			// plain one.
@@ -158,27 +158,27 @@ public class StateLevelEnd : StateGameFlow {
 				case 1:		winAnim = Character.AnimStateID.CelebrateBronze;	break;
 				case 2:		winAnim = Character.AnimStateID.CelebrateSilver;	break;
 			}
-			AnimStateCelebrate cele = ball.GetState(Character.AnimStateID.Celebrate) as AnimStateCelebrate;
-			if( cele != null ) {
-				cele.rotateToCorner = true;
+			AnimStateCelebrate celebrate = shooter.GetState(Character.AnimStateID.Celebrate) as AnimStateCelebrate;
+			if( celebrate != null ) {
+				celebrate.rotateToCorner = true;
 			}
-			ball.QueueOrSetState(winAnim);
+			shooter.QueueOrSetState(winAnim);
 		}
 		// A goal with no shot (or no shooter) has no celebrator to follow or opponents to place.
-		if (!ball) return;
+		if (!shooter) return;
 		
 		// zoom in to celebrator
 		
 		if (doCloseUp) {
 			CameraCloseUp camera = Camera.main.GetComponent<CameraCloseUp>();		
 			if (camera) {
-				camera.StartAnimation(ball.m_RootBone.gameObject);	
+				camera.StartAnimation(shooter.m_RootBone.gameObject);	
 			}
 		}
 		else {
 			CameraPlay camera = Camera.main.GetComponent<CameraPlay>();		
 			if (camera) {
-				camera.SetTarget(ball.m_RootBone.gameObject);	
+				camera.SetTarget(shooter.m_RootBone.gameObject);	
 			}
 		}
 		
@@ -188,14 +188,14 @@ public class StateLevelEnd : StateGameFlow {
 		// SortedList keeps keys in ascending order, so Values[0] below is the nearest opponent.
 		foreach (var character in Character.instances) {
 			if (character is GridOpponent) {
-				float distance = Vector3.Distance(ball.transform.position, character.transform.position);
+				float distance = Vector3.Distance(shooter.transform.position, character.transform.position);
 				// Of opponents at the same distance, the first is kept.
 				if (!closestOpponents.ContainsKey(distance))
 					closestOpponents.Add(distance, character as GridOpponent);
 
 				if( doCloseUp ) { // avoid player
 					var opPos = character.position;
-					var playerPos = ball.position;
+					var playerPos = shooter.position;
 
 					// Facing is fixed at 135° yaw with a 3-unit segment ahead. An opponent 1.5
 					// units from that segment is pushed 2 units away from its nearest point and

@@ -350,9 +350,9 @@ public class UIResult : MonoBehaviour
 		const float duration = 1;
 		
 		float startCredit = m_PrevCredit[(int)creditType];
-		var speed_ = (targetCredit - startCredit) / duration;
+		var speed = (targetCredit - startCredit) / duration;
 		while (targetCredit - startCredit > 0.1f) {
-			startCredit = Mathf.MoveTowards(startCredit, targetCredit, speed_ * Time.deltaTime);
+			startCredit = Mathf.MoveTowards(startCredit, targetCredit, speed * Time.deltaTime);
 			m_Credit[(int)creditType].text = startCredit.ToString("F0");
 			yield return null;
 		}
@@ -387,13 +387,13 @@ public class UIResult : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// The start wait is m_FireworksDelay. The delay argument is how long emission lasts.
+	/// The start wait is m_FireworksDelay. The duration argument is how long emission lasts.
 	/// </summary>
-	IEnumerator PlayFireworksAfter(float delay)
+	IEnumerator PlayFireworksAfter(float duration)
 	{
 		yield return new WaitForSeconds(m_FireworksDelay);
 		m_Fireworks.emit = true;
-		yield return new WaitForSeconds(delay);
+		yield return new WaitForSeconds(duration);
 		m_Fireworks.emit = false;
 	}
 }
