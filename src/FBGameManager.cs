@@ -752,8 +752,8 @@ public class FBGameManager
 
 	private void SaveHashSet(string key, HashSet<string> hash)
 	{
-		string tuts = hash.Aggregate((acc, next) => acc + '|' + next);
-		PlayerPrefs.SetString(key, tuts);
+		string data = hash.Aggregate((acc, next) => acc + '|' + next);
+		PlayerPrefs.SetString(key, data);
 		PlayerPrefs.Save();
 	}
 

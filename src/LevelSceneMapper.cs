@@ -37,12 +37,12 @@ public class LevelSceneMapper : MonoBehaviour {
 	}
 
 	// StringReader fixes some deployment issues but I really don't know why.
-	public static IList<Levels.Scene> ParseLevelNames(List<string> text) {
+	public static IList<Levels.Scene> ParseLevelNames(List<string> lines) {
 		
 		// Scenes before any AREA line fall into "Default".
-		string defaultArea = "Default";
+		string currentArea = "Default";
 		IList<Levels.Scene> levels = new List<Levels.Scene>();
-		foreach( string line in text ) {
+		foreach( string line in lines ) {
 			// Only lines of nothing but spaces count as empty.
 			if (line.Replace(" ", string.Empty).Length == 0 ) {
 				// Skip empty lines
@@ -68,12 +68,12 @@ public class LevelSceneMapper : MonoBehaviour {
 			string[] strings = line.Split(':');
 			// AREA matches case-insensitively and sets the area of every following scene.
 			if (strings[0].ToUpper() == "AREA") {
-				defaultArea = strings[1];
+				currentArea = strings[1];
 				continue;
 			}
 			// "Level1:Intro" gives scene Level1 labelled Intro; "Level1" alone reuses the scene
 			// name. Text after a second colon is dropped.
-			levels.Add( new Levels.Scene(defaultArea, strings[0], strings.Length >= 2 ? strings[1] : strings[0] ) );
+			levels.Add( new Levels.Scene(currentArea, strings[0], strings.Length >= 2 ? strings[1] : strings[0] ) );
 		}
 
 		return levels;
@@ -85,15 +85,15 @@ public class LevelSceneMapper : MonoBehaviour {
 		try {
 			// 2.3 Android platform doesn't like TextReader.
 			TextAsset asset = Resources.Load(filename, typeof(TextAsset)) as TextAsset;
-			var items = new List<string>();
+			var lines = new List<string>();
 
 			using (var reader = new StringReader(asset.text)) {    
 				string line; 
 				while ((line = reader.ReadLine()) != null) {  
-					items.Add(line);
+					lines.Add(line);
 				}
 			}
-			return ParseLevelNames(items);
+			return ParseLevelNames(lines);
 		} catch (System.Exception e) {
 			Debug.LogWarning(string.Format("The file '{0}' could not be read.", filename));
 			Debug.LogWarning(e.Message);
