@@ -42,30 +42,30 @@ public class CommandDribble : CommandRun
 			{
 				timingElement.UpdateTiming();
 			}
-			if ((bool)m_CurvedLine)
+			if (m_CurvedLine)
 			{
 				// The preview is a 20-point line whose step is m_Time/19, so it spans the whole
 				// run from the player to the target.
-				int num = 20;
-				int num2 = 0;
-				float num3 = m_Time / (float)(num - 1);
-				Vector3 vector = CurveDir();
-				float num4 = OnWhichSideOfOpponent();
-				Vector3 vector2 = m_TargetPosition - player.transform.position;
-				m_CurvedLine.SetPointCount(num);
-				for (float num5 = 0f; num5 <= m_Time; num5 += num3)
+				int numPositions = 20;
+				int i = 0;
+				float tIncrement = m_Time / (numPositions - 1);
+				Vector3 curveDir = CurveDir();
+				float side = OnWhichSideOfOpponent();
+				Vector3 toTarget = m_TargetPosition - player.transform.position;
+				m_CurvedLine.SetPointCount(numPositions);
+				for (float t = 0f; t <= m_Time; t += tIncrement)
 				{
-					float num6 = num5 / m_Time;
-					Vector3 position = player.transform.position + vector2 * num6;
+					float progress = t / m_Time;
+					Vector3 position = player.transform.position + toTarget * progress;
 					// Maps progress 0..1 onto -4..4, so the bell-shaped bulge peaks mid-run. At
 					// the middle the offset factor is sqrt(2π) ≈ 2.51. At the ends it is
 					// sqrt(2π·e^-8) ≈ 0.046, so the curve meets the straight path.
-					float num7 = num6 * 2f - 1f;
-					num7 *= 4f;
-					float num8 = Mathf.Sqrt(2f * Mathf.PI * Mathf.Exp(num7 * num7 / -2f));
-					position += vector * num8 * num4;
-					m_CurvedLine.SetPosition(num2, position);
-					num2++;
+					float x = progress * 2f - 1f;
+					x *= 4f;
+					float bulge = Mathf.Sqrt(2f * Mathf.PI * Mathf.Exp(x * x / -2f));
+					position += curveDir * bulge * side;
+					m_CurvedLine.SetPosition(i, position);
+					i++;
 				}
 			}
 		}
@@ -124,12 +124,12 @@ public class CommandDribble : CommandRun
 
 	protected virtual Vector3 CurveDir()
 	{
-		Vector3 vector = m_TargetPosition - player.transform.position;
-		vector.y = 0f;
+		Vector3 toTarget = m_TargetPosition - player.transform.position;
+		toTarget.y = 0f;
 		// The horizontal perpendicular to the run direction, at half length. The side sign from
 		// OnWhichSideOfOpponent picks which way it bends.
-		Vector3 vector2 = Vector3.Cross(vector.normalized, Vector3.up);
-		return vector2 * 0.5f;
+		Vector3 perpendicular = Vector3.Cross(toTarget.normalized, Vector3.up);
+		return perpendicular * 0.5f;
 	}
 
 	protected virtual Character.AnimStateID AnimStateID()
@@ -142,9 +142,9 @@ public class CommandDribble : CommandRun
 		AnimStateSided animStateSided = player.GetState(Character.AnimStateID.Dribble) as AnimStateSided;
 		if (animStateSided != null)
 		{
-			float num = OnWhichSideOfOpponent();
+			float side = OnWhichSideOfOpponent();
 			// A negative side plays "Left"; zero or positive plays "Right".
-			animStateSided.SetSide((!(num < 0f)) ? "Right" : "Left");
+			animStateSided.SetSide((side < 0f) ? "Left" : "Right");
 		}
 		player.SetState(Character.AnimStateID.Dribble);
 	}

@@ -6,7 +6,7 @@ public class CommandIntercept : CommandTakeBall
 	/// Reuses templateCommand when given, otherwise makes a new command object. The values set here
 	/// override the defaults from Awake.
 	/// </summary>
-	public static CommandIntercept InterceptAt(Player start, Vector3 stop, float time, GridMove.Type moveType, float startAnimDistance, Outcome outCome, CommandIntercept templateCommand)
+	public static CommandIntercept InterceptAt(Player start, Vector3 stop, float time, GridMove.Type moveType, float startAnimDistance, Outcome outcome, CommandIntercept templateCommand)
 	{
 		CommandIntercept commandIntercept = templateCommand;
 		if (commandIntercept == null)
@@ -16,7 +16,7 @@ public class CommandIntercept : CommandTakeBall
 		commandIntercept.Setup(start, stop, time);
 		commandIntercept.m_GridMoveType = moveType;
 		commandIntercept.m_StartDistance = startAnimDistance;
-		commandIntercept.m_Outcome = outCome;
+		commandIntercept.m_Outcome = outcome;
 		return commandIntercept;
 	}
 

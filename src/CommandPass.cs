@@ -36,7 +36,7 @@ public class CommandPass : CommandTarget
 				Color color = m_TargetIndicator.renderer.material.color;
 				// The indicator and line are faded to alpha 0.3 while no receiver is found, and
 				// fully opaque with one.
-				color.a = ((!(value != null)) ? 0.3f : 1f);
+				color.a = ((value != null) ? 1f : 0.3f);
 				m_TargetIndicator.renderer.material.color = color;
 				mainLineRenderer.renderer.material.color = color;
 			}
@@ -113,10 +113,10 @@ public class CommandPass : CommandTarget
 		else if (!ball.IsAttached())
 		{
 			ball.Stop();
-			GameFlow instance = GameFlow.instance;
-			if ((bool)instance)
+			GameFlow flow = GameFlow.instance;
+			if (flow)
 			{
-				instance.LogGameEvent(GameFlow.GameEvent.BallMissed);
+				flow.LogGameEvent(GameFlow.GameEvent.BallMissed);
 			}
 		}
 	}
@@ -140,7 +140,7 @@ public class CommandPass : CommandTarget
 		{
 			// Outside preview, the ball is placed at the target right away when recording ends.
 			Ball ball = player.DetachBall();
-			if ((bool)ball)
+			if (ball)
 			{
 				ball.transform.position = m_TargetPosition;
 			}
@@ -154,22 +154,22 @@ public class CommandPass : CommandTarget
 		// target. Candidates are limited to those within range of the passer.
 		passTarget = null;
 		targetPos = base.ConstrainTargetPosition(targetPos);
-		IEnumerable<Player> enumerable = Enumerable.Select(Character.players, (Character p) => p as Player);
-		if (enumerable != null)
+		IEnumerable<Player> players = Enumerable.Select(Character.players, (Character p) => p as Player);
+		if (players != null)
 		{
-			float num = float.PositiveInfinity;
-			foreach (Player item in enumerable)
+			float closestDistance = float.PositiveInfinity;
+			foreach (Player receiver in players)
 			{
-				if (item != player)
+				if (receiver != player)
 				{
-					Vector3 position = item.PositionAfterRound();
+					Vector3 position = receiver.PositionAfterRound();
 					if (FZMath.HorizontalDistance(position, base.transform.position) <= totalMaxDistance + player.m_BallReachHorizontal)
 					{
-						float num2 = FZMath.HorizontalDistance(position, targetPos);
-						if (num2 < item.m_BallReachHorizontal && num2 < num)
+						float distance = FZMath.HorizontalDistance(position, targetPos);
+						if (distance < receiver.m_BallReachHorizontal && distance < closestDistance)
 						{
-							num = num2;
-							passTarget = item;
+							closestDistance = distance;
+							passTarget = receiver;
 						}
 					}
 				}
@@ -181,22 +181,21 @@ public class CommandPass : CommandTarget
 	protected virtual Vector3 RecalculateVelocity()
 	{
 		Vector3 position = Ball.instance.transform.position;
-		Vector3 vector = m_TargetPosition - position;
+		Vector3 displacement = m_TargetPosition - position;
 		// A constant deceleration of 8 against the pass direction. Solving d = v·t + ½a·t² gives v
 		// = (d - ½a·t²)/t. For d=10 and t=1: v = 14, and the ball covers 10 in 1 s.
-		Vector3 vector2 = -8f * vector.normalized;
+		Vector3 acceleration = -8f * displacement.normalized;
 		if (passTarget == null)
 		{
 			// With no receiver the ball aims for 80% of the distance: d=8 gives v=12.
-			vector *= 0.8f;
+			displacement *= 0.8f;
 		}
 		else
 		{
-			vector2 *= 1f;
+			acceleration *= 1f;
 		}
-		float num = m_Timer;
-		m_Velocity = (vector - 0.5f * vector2 * num * num) / num;
-		return vector2;
+		m_Velocity = (displacement - 0.5f * acceleration * m_Timer * m_Timer) / m_Timer;
+		return acceleration;
 	}
 
 	protected virtual void PerformShot()
@@ -210,7 +209,7 @@ public class CommandPass : CommandTarget
 			// The deceleration is applied only if the ball was actually shot.
 			Ball.instance.acceleration = acceleration;
 		}
-		if ((bool)audio)
+		if (audio)
 		{
 			audio.Play();
 		}
@@ -240,7 +239,7 @@ public class CommandPass : CommandTarget
 		{
 			animStatePass.target = targetPosition;
 		}
-		animStatePass = (player.SetState(Character.AnimStateID.Pass) as AnimStatePass);
+		animStatePass = player.SetState(Character.AnimStateID.Pass) as AnimStatePass;
 		if (animStatePass != null)
 		{
 			m_ShootDelay = animStatePass.shotDelay;
@@ -252,10 +251,10 @@ public class CommandPass : CommandTarget
 		// Undo takes the ball from whoever holds it and gives it back to the passer.
 		yield return StartCoroutine(UndoSequence(false, player.m_UndoPassFX));
 		Ball ball = Ball.instance;
-		if ((bool)ball)
+		if (ball)
 		{
 			Character attachedCharacter = ball.GetAttachedCharacter();
-			if ((bool)attachedCharacter)
+			if (attachedCharacter)
 			{
 				attachedCharacter.DetachBall();
 			}

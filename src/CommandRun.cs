@@ -44,8 +44,7 @@ public class CommandRun : CommandTarget
 	{
 		// Every command made here lives on its own new GameObject.
 		GameObject gameObject = new GameObject("temp");
-		T val = gameObject.AddComponent<T>();
-		return val;
+		return gameObject.AddComponent<T>();
 	}
 
 	protected void Setup(Player start, Vector3 stop, float time, Transform facingTarget = null)
@@ -72,14 +71,14 @@ public class CommandRun : CommandTarget
 	public override void StartExecute()
 	{
 		// Speed = horizontal distance / time. For example, 10 units over 2 s gives 5.
-		float num = ((!(m_OverrideTime > 0f)) ? m_Time : m_OverrideTime);
-		float num2 = FZMath.HorizontalDistance(m_TargetPosition, player.transform.position);
-		m_Speed = num2 / num;
+		float time = ((m_OverrideTime > 0f) ? m_OverrideTime : m_Time);
+		float distance = FZMath.HorizontalDistance(m_TargetPosition, player.transform.position);
+		m_Speed = distance / time;
 		if (player.m_ParticleTrail != null)
 		{
 			player.m_ParticleTrail.emit = true;
 		}
-		if ((bool)audio)
+		if (audio)
 		{
 			audio.Play();
 		}
@@ -87,18 +86,18 @@ public class CommandRun : CommandTarget
 		FBGameManager.instance.events.OnRunMade(player);
 		if (player.hasBall)
 		{
-			Vector3 vector = m_TargetPosition - player.transform.position;
-			vector.y = 0f;
-			vector.Normalize();
+			Vector3 direction = m_TargetPosition - player.transform.position;
+			direction.y = 0f;
+			direction.Normalize();
 			// The ball carrier plays a turn first only when the new direction is more than 45° off
 			// its facing.
-			float num3 = Vector3.Angle(player.transform.forward, vector);
-			if (num3 > 45f)
+			float angle = Vector3.Angle(player.transform.forward, direction);
+			if (angle > 45f)
 			{
 				AnimStateTurn animStateTurn = player.GetState(Character.AnimStateID.Turn) as AnimStateTurn;
 				if (animStateTurn != null)
 				{
-					animStateTurn.moveDirection = vector;
+					animStateTurn.moveDirection = direction;
 				}
 				player.TrySetState(Character.AnimStateID.Turn);
 			}
@@ -114,7 +113,7 @@ public class CommandRun : CommandTarget
 
 	public override void EndExecute()
 	{
-		if ((bool)audio)
+		if (audio)
 		{
 			audio.Stop();
 		}
@@ -129,30 +128,30 @@ public class CommandRun : CommandTarget
 	protected override Vector3 ConstrainTargetPosition(Vector3 targetPos)
 	{
 		targetPos = base.ConstrainTargetPosition(targetPos);
-		Player player = Ball.instance.GetAttachedCharacter() as Player;
+		Player carrier = Ball.instance.GetAttachedCharacter() as Player;
 		// While another player holds the ball and their last command is a pass, this run becomes
 		// the receiver if it ends within ball reach of the pass target. Running away clears the
 		// receiver only if it was this player.
-		if (player != null && player != this.player)
+		if (carrier != null && carrier != player)
 		{
-			CommandPass commandPass = player.LastCommand() as CommandPass;
+			CommandPass commandPass = carrier.LastCommand() as CommandPass;
 			if (commandPass != null)
 			{
-				bool flag = false;
-				Vector3 targetPosition = commandPass.targetPosition;
-				if (FZMath.HorizontalDistance(targetPosition, base.transform.position) <= totalMaxDistance + this.player.m_BallReachHorizontal)
+				bool receives = false;
+				Vector3 passTargetPosition = commandPass.targetPosition;
+				if (FZMath.HorizontalDistance(passTargetPosition, base.transform.position) <= totalMaxDistance + player.m_BallReachHorizontal)
 				{
-					float num = FZMath.HorizontalDistance(targetPosition, targetPos);
-					if (num < this.player.m_BallReachHorizontal)
+					float distance = FZMath.HorizontalDistance(passTargetPosition, targetPos);
+					if (distance < player.m_BallReachHorizontal)
 					{
-						flag = true;
+						receives = true;
 					}
 				}
-				if (flag)
+				if (receives)
 				{
-					commandPass.passTarget = this.player;
+					commandPass.passTarget = player;
 				}
-				else if (commandPass.passTarget == this.player)
+				else if (commandPass.passTarget == player)
 				{
 					commandPass.passTarget = null;
 				}
@@ -163,14 +162,14 @@ public class CommandRun : CommandTarget
 
 	protected virtual bool PerformRun()
 	{
-		float num = m_Timer;
+		float timeLeft = m_Timer;
 		// With an override, the remaining time is override minus elapsed. For override 1.5, m_Time
 		// 2 and m_Timer 1.2, 0.7 s remain. At zero or below the run is done.
 		if (m_OverrideTime > 0f)
 		{
-			num = m_OverrideTime - (m_Time - m_Timer);
+			timeLeft = m_OverrideTime - (m_Time - m_Timer);
 		}
-		if (num <= 0f)
+		if (timeLeft <= 0f)
 		{
 			return true;
 		}
@@ -180,43 +179,43 @@ public class CommandRun : CommandTarget
 			m_BallPosition = Ball.instance.transform.position;
 			return false;
 		}
-		bool flag = m_Speed > 3f;
-		bool flag2 = !player.forcedFacing.Equals(Vector3.zero);
-		float num2 = FZMath.HorizontalDistance(player.position, m_TargetPosition);
+		bool fast = m_Speed > 3f;
+		bool hasForcedFacing = !player.forcedFacing.Equals(Vector3.zero);
+		float distance = FZMath.HorizontalDistance(player.position, m_TargetPosition);
 		// Speed is recomputed every frame from the remaining distance and time, so the player
 		// arrives on time.
-		float speed = (m_Speed = num2 / num);
-		bool flag3 = num2 < 3f;
+		float speed = (m_Speed = distance / timeLeft);
+		bool nearTarget = distance < 3f;
 		// The player strafes when facing is forced, when within 3 units of the target, or when
 		// slow (speed ≤ 3) without the ball. Facing priority is forced facing, facing target, move
 		// target with the ball, then the ball.
-		if (flag2 || flag3 || (!flag && !player.hasBall))
+		if (hasForcedFacing || nearTarget || (!fast && !player.hasBall))
 		{
 			Vector3 facing;
-			if (flag2)
+			if (hasForcedFacing)
 			{
 				facing = player.forcedFacing;
 			}
 			else
 			{
-				Vector3 vector;
+				Vector3 lookAt;
 				if (m_FacingTarget != null)
 				{
-					vector = m_FacingTarget.position;
+					lookAt = m_FacingTarget.position;
 				}
 				else if (player.hasBall)
 				{
-					vector = m_TargetPosition;
+					lookAt = m_TargetPosition;
 				}
 				else
 				{
-					vector = Ball.instance.transform.position;
+					lookAt = Ball.instance.transform.position;
 				}
-				facing = vector - player.position;
+				facing = lookAt - player.position;
 				facing.y = 0f;
 				facing.Normalize();
 			}
-			if (flag3)
+			if (nearTarget)
 			{
 				player.StrafeToTarget(m_TargetPosition, facing, speed, 480f);
 			}
@@ -241,8 +240,8 @@ public class CommandRun : CommandTarget
 				float magnitude = toTarget.magnitude;
 				m_BallPosition = position + Mathf.Min(magnitude, speed * 0.5f) * (toTarget / magnitude);
 			}
-			Vector3 vector2 = m_BallPosition - position;
-			ball.additionalOffset = Vector3.Dot(vector2, player.transform.forward);
+			Vector3 toBall = m_BallPosition - position;
+			ball.additionalOffset = Vector3.Dot(toBall, player.transform.forward);
 		}
 		return false;
 	}
@@ -272,7 +271,7 @@ public class CommandRun : CommandTarget
 		if (!m_RunWithBall && player.hasBall)
 		{
 			Ball ball = Ball.instance;
-			if ((bool)ball && (bool)ball.lastBallCarier)
+			if (ball && ball.lastBallCarier)
 			{
 				Player prevPlayer = ball.lastBallCarier;
 				player.DetachBall();

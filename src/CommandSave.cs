@@ -31,7 +31,7 @@ public class CommandSave : CommandTakeBall
 		}
 	}
 
-	public static CommandSave InterceptAt(Player start, Vector3 stop, float time, GridMove.Type moveType, float startAnimDistance, Outcome outCome, float changeDirectionEvery, CommandSave templateCommand)
+	public static CommandSave InterceptAt(Player start, Vector3 stop, float time, GridMove.Type moveType, float startAnimDistance, Outcome outcome, float changeDirectionEvery, CommandSave templateCommand)
 	{
 		CommandSave commandSave = templateCommand;
 		if (commandSave == null)
@@ -40,35 +40,35 @@ public class CommandSave : CommandTakeBall
 		}
 		commandSave.Setup(start, stop, time);
 		commandSave.m_GridMoveType = moveType;
-		commandSave.m_Outcome = outCome;
+		commandSave.m_Outcome = outcome;
 		Direction direction;
 		// Classifies the shot relative to the keeper: more than 1 higher is Up, and beyond ±1 in z
 		// is Right or Left.
-		float num = stop.y - start.position.y;
-		float num2 = stop.z - start.position.z;
-		bool flag = num > 1f;
-		if (num2 > 1f)
+		float height = stop.y - start.position.y;
+		float side = stop.z - start.position.z;
+		bool high = height > 1f;
+		if (side > 1f)
 		{
-			direction = ((!flag) ? Direction.Right : Direction.RightUp);
+			direction = (high ? Direction.RightUp : Direction.Right);
 		}
-		else if (num2 < -1f)
+		else if (side < -1f)
 		{
-			direction = ((!flag) ? Direction.Left : Direction.LeftUp);
+			direction = (high ? Direction.LeftUp : Direction.Left);
 		}
 		else
 		{
-			direction = ((!flag) ? Direction.Down : Direction.Up);
+			direction = (high ? Direction.Up : Direction.Down);
 		}
 		// A negative interval forces a fail. The shot direction becomes the open direction and the
 		// keeper dives any other way.
 		if (changeDirectionEvery < 0f)
 		{
-			Direction direction2;
-			for (direction2 = direction; direction2 == direction; direction2 = (Direction)Random.Range(0, 6))
+			Direction diveDirection;
+			for (diveDirection = direction; diveDirection == direction; diveDirection = (Direction)Random.Range(0, 6))
 			{
 			}
 			m_OpenDirection = direction;
-			commandSave.m_Direction = direction2;
+			commandSave.m_Direction = diveDirection;
 			commandSave.fail = true;
 		}
 		else
@@ -77,11 +77,11 @@ public class CommandSave : CommandTakeBall
 			// the previous one or the shot direction.
 			if (Time.time - m_TimeDirectionChosen > changeDirectionEvery)
 			{
-				Direction direction3;
-				for (direction3 = m_OpenDirection; direction3 == m_OpenDirection || direction3 == direction; direction3 = (Direction)Random.Range(0, 6))
+				Direction newOpenDirection;
+				for (newOpenDirection = m_OpenDirection; newOpenDirection == m_OpenDirection || newOpenDirection == direction; newOpenDirection = (Direction)Random.Range(0, 6))
 				{
 				}
-				m_OpenDirection = direction3;
+				m_OpenDirection = newOpenDirection;
 				m_TimeDirectionChosen = Time.time;
 			}
 			if (m_OpenDirection == direction)
@@ -101,7 +101,7 @@ public class CommandSave : CommandTakeBall
 			}
 		}
 		// A failing save starts its animation farther out, at 6.5 instead of 5.
-		commandSave.m_StartDistance = ((!commandSave.fail) ? 5f : 6.5f);
+		commandSave.m_StartDistance = (commandSave.fail ? 6.5f : 5f);
 		return commandSave;
 	}
 
@@ -114,7 +114,7 @@ public class CommandSave : CommandTakeBall
 
 	public override void StartExecute()
 	{
-		m_AnimState = ((!fail) ? Character.AnimStateID.Save : Character.AnimStateID.SaveFailed);
+		m_AnimState = (fail ? Character.AnimStateID.SaveFailed : Character.AnimStateID.Save);
 		base.StartExecute();
 	}
 

@@ -9,7 +9,7 @@ public class CommandTackle : CommandTakeBall
 	protected override Vector3 takePosition { get { return m_Outcome == Outcome.Fail ? m_FailTargetPosition : Ball.instance.transform.position; } }
 
 
-	public static CommandTackle TackleAt(Player start, Vector3 stop, float time, float tackleDistance, Outcome outCome, Vector3 failTargetPosition, CommandTackle templateCommand)
+	public static CommandTackle TackleAt(Player start, Vector3 stop, float time, float tackleDistance, Outcome outcome, Vector3 failTargetPosition, CommandTackle templateCommand)
 	{
 		// Setup the command for the player
 		CommandTackle command = templateCommand;
@@ -17,10 +17,10 @@ public class CommandTackle : CommandTakeBall
 
 		command.Setup(start, stop, time);
 		command.m_StartDistance = tackleDistance;
-		command.m_Outcome = outCome;
+		command.m_Outcome = outcome;
 		command.m_FailTargetPosition = failTargetPosition;
 		// A reused template has had its Start already, so its animation follows the new outcome here.
-		command.m_AnimState = outCome == Outcome.Fail ? Character.AnimStateID.TackleFailed : Character.AnimStateID.Tackle;
+		command.m_AnimState = outcome == Outcome.Fail ? Character.AnimStateID.TackleFailed : Character.AnimStateID.Tackle;
 
 		// Return the command to interested parties
 		return command;
