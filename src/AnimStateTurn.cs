@@ -10,7 +10,7 @@ public class AnimStateTurn : AnimStateOneShot
 	
 	public AnimStateTurn()
 	{
-		m_ID = 21;
+		m_ID = (int)Character.AnimStateID.Turn;
 		m_AnimName = "Turn_Back";
 		m_StripAnimMotion = true;
 		m_BlendTime = 0.1f;
@@ -52,9 +52,7 @@ public class AnimStateTurn : AnimStateOneShot
 		animSystem.character.transform.Rotate(new Vector3(0, m_TurnCompensation * Time.deltaTime, 0));
 		if(!animation.isPlaying)
 		{
-			int moveState = (int)Character.AnimStateID.Move;
-			
-			var state = (animSystem.GetState(moveState) as AnimStateMove);
+			var state = animSystem.GetState((int)Character.AnimStateID.Move) as AnimStateMove;
 			if(state != null)
 				state.ForcePreviousSpeedPercentage(1.0f);
 			return (int)Character.AnimStateID.Move;

@@ -227,7 +227,7 @@ public class Ball : MonoBehaviour
 			
 			// Latches once the ball touches a goal box part or the pitch. A later hit on anything
 			// else, with no goal scored, is logged as a miss.
-			m_HitCrossBar |= !(System.Array.IndexOf(ignoreList, collision.gameObject.name) == -1);
+			m_HitCrossBar |= System.Array.IndexOf(ignoreList, collision.gameObject.name) != -1;
 			
 			if(!m_InGoal && m_HitCrossBar && System.Array.IndexOf(ignoreList, collision.gameObject.name) == -1)
 			{

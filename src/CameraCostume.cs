@@ -52,8 +52,6 @@ public class CameraCostume : CameraAnimate
 	{
 		m_TimeTaken += Time.deltaTime;
 		
-		float fractionDone = m_TimeTaken/m_AnimationLength;
-		
 		if(m_Intro)  
 		{
 			AnimateIntro();

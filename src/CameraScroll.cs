@@ -86,7 +86,7 @@ public class CameraScroll : CameraAnimate
 		var halfFOV = Camera.main.fieldOfView / 2f;
 		// Half the visible span at lookDist; for example, 20 units at 60° gives 20 * tan(30°) ≈
 		// 11.5.
-		var pruneOffset = lookDist * Mathf.Tan(halfFOV / 180f * 3.1415927f);
+		var pruneOffset = lookDist * Mathf.Tan(halfFOV / 180f * Mathf.PI);
 
 		// backOffset is subtracted here as in m_EndX, so the clamp and target share one frame.
 		m_LeftClamp = leftMost + pruneOffset - clampOffset - backOffset;

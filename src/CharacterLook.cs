@@ -60,7 +60,7 @@ public class CharacterLook : MonoBehaviour
 				else
 				{
 					// The yaw is held at ±90° while the influence fades out.
-					angle = Mathf.Clamp(angle, -90, m_FOV);
+					angle = Mathf.Clamp(angle, -m_FOV, m_FOV);
 				}
 			}
 

@@ -443,8 +443,8 @@ public class CommandShoot : CommandTarget
 	{
 		float gap;	// Gap between goal and player
 		{
-            Goal iGoal = player.goal;
-			float xGoal = iGoal.transform.position.x;
+            Goal goal = player.goal;
+			float xGoal = goal.transform.position.x;
 			float xPlayer = player.transform.position.x;
 			// Only the x distance to the goal counts.
 			gap = xGoal - xPlayer;

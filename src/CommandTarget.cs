@@ -116,17 +116,17 @@ public class CommandTarget : Command
         m_RaycastLayerMask                                  = 1 << LayerMask.NameToLayer("Pitch");
 
 
-        GameObject go                                       = GameObject.FindWithTag("Pitch");
+        GameObject pitch                                    = GameObject.FindWithTag("Pitch");
 
-        if (go == null)
+        if (pitch == null)
         {
             Debug.LogError("Could not find the pitch");
         }
-        else if (go.layer != LayerMask.NameToLayer("Pitch"))
+        else if (pitch.layer != LayerMask.NameToLayer("Pitch"))
         {
             Debug.LogError("GameObject with tag \"Pitch\" does not have layer \"Pitch\"");
         }
-        else if (go.collider == null)
+        else if (pitch.collider == null)
         {
             Debug.LogError("The pitch does not have a collider attached");
         }
@@ -134,7 +134,7 @@ public class CommandTarget : Command
         {
             // ConstrainedTouchPoint falls back to pitch.bounds when the ray misses, so that path
             // depends on this being set.
-            m_Pitch                                         = go.collider;
+            m_Pitch                                         = pitch.collider;
         }
 
 		m_InAccuracy 										= 0.0f;
@@ -266,8 +266,8 @@ public class CommandTarget : Command
     
 	public bool WithinCancelRadius()
 	{ 
-		// Height is ignored. The threshold 1.0 is the same value as m_CancelRadius.
-		return FZMath.HorizontalDistance(m_TargetPosition, player.transform.position) < 1.0f; 
+		// Height is ignored.
+		return FZMath.HorizontalDistance(m_TargetPosition, player.transform.position) < m_CancelRadius; 
 	}
 
 	public static Vector3 ConstrainedTouchPoint(int rayCastLayerMask, Collider pitch)
@@ -351,7 +351,7 @@ public class CommandTarget : Command
 	/// </summary>
 	protected float OnWhichSideOfOpponent()
 	{
-		Vector3 part1Start 									= player.transform.position;		
+		Vector3 start 										= player.transform.position;		
 		
         // Keys are distances; of opponents at exactly the same distance, the first is kept.
         SortedList<float, GridOpponent> opponents           = new SortedList<float, GridOpponent>();
@@ -360,20 +360,20 @@ public class CommandTarget : Command
         {
             if (character is GridOpponent)
             {
-                float newSortedDistance                     = FZMath.DistanceToLineSegment(character.transform.position, part1Start, m_TargetPosition);
+                float newSortedDistance                     = FZMath.DistanceToLineSegment(character.transform.position, start, m_TargetPosition);
                 if (!opponents.ContainsKey(newSortedDistance))
                     opponents.Add(newSortedDistance, character as GridOpponent);
             }
         }
 		
         // This picks the opponent closest to the segment from the player to the target.
-        GridOpponent go                                     = opponents.Count > 0 ? opponents.Values[0] : null;
-        if (go)
+        GridOpponent nearest                                = opponents.Count > 0 ? opponents.Values[0] : null;
+        if (nearest)
 		{
-			Vector3 fromTargetToStart 						= m_TargetPosition - part1Start;
+			Vector3 fromTargetToStart 						= m_TargetPosition - start;
 			fromTargetToStart.y 							= 0.0f;
 
-			Vector3 fromOpponentToStart 					= go.transform.position - part1Start;
+			Vector3 fromOpponentToStart 					= nearest.transform.position - start;
 			fromOpponentToStart.y 							= 0.0f;
 			
 			// A negative signed angle means left. With no opponent, the method returns +1.

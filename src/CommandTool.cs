@@ -108,11 +108,11 @@ public class CommandTool : MonoBehaviour
 		}
 	}
 	
-	private void Highlight(bool State)
+	private void Highlight(bool state)
 	{
 		if(m_Icon)
 		{
-			if (State)
+			if (state)
 			{
 				// Highlight(true) stores the current colour, so a second call without a false in
 				// between would store the selected colour.

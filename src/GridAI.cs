@@ -196,8 +196,8 @@ public class GridAI : MonoBehaviour
                 if (targetCmd)
                 {
                     // Only show reactions of opponents on the target line.
-                    bool on = gridOpponent.CheckBounds(targetCmd.transform.position, targetCmd.targetPosition);
-                    if (!on)
+                    bool linedUp = gridOpponent.CheckBounds(targetCmd.transform.position, targetCmd.targetPosition);
+                    if (!linedUp)
                     {
                         // Skip opponents that don't line up.
                         continue;
@@ -439,10 +439,10 @@ public class GridAI : MonoBehaviour
         actualTrajPose.y = shot.targetPosition.y;
         
         // Determine time left before shot gets to goal.
-        float timeShot = Vector3.Distance(shooter.transform.position, shot.targetPosition) / turnTime;
+        float shotSpeed = Vector3.Distance(shooter.transform.position, shot.targetPosition) / turnTime;
         
         // Determineg time before shot gets to our position on its trajectory.
-        float timeSave = Vector3.Distance(shooter.transform.position, actualTrajPose) / timeShot;
+        float timeSave = Vector3.Distance(shooter.transform.position, actualTrajPose) / shotSpeed;
         
         // timeSave above is the distance to the save point over the shot's speed: a 10-unit shot
         // in a 2-second turn moves 5 units per second, so a save point 4 units out is reached
@@ -477,20 +477,20 @@ public class GridAI : MonoBehaviour
         where CommandType : CommandTarget
     {
         // If there's a shot coming.
-        IEnumerable<Player> _passers =
+        IEnumerable<Player> passers =
             players.Where<Player>(
                 (Player player) => {
                     return player.LastCommand() is CommandType;
                 }
             );
         
-        if (_passers.Count() == 0)
+        if (passers.Count() == 0)
         {
             return null;
         }
         
         // Take the first of the passers (hoping that there's only one passer).
-        Player passer = _passers.First();
+        Player passer = passers.First();
         CommandType pass = passer.LastCommand() as CommandType;
         
         // Determine the locations the opponent can be at when taking the ball.

@@ -230,11 +230,11 @@ public class Recorder : MonoBehaviour
 				CancelCommand(m_SelectedCommand);
 				m_SelectedCommand = null;
 			} else {
-				Vector3 pitchPos;
+				Vector3 goalPoint;
 				// Holding a ball carrier's run or pass over the goal turns it into a shot after
 				// 0.3 s, but not within 1.5 s of a cancelled shot. A press at 10.0 s converts
 				// after 10.3 s. A value of 0 means the pointer is not over the goal.
-				if (m_SelectedPlayer.hasBall && !(m_SelectedCommand is CommandShoot) && CommandTarget.TouchPoint(1 << LayerMask.NameToLayer("Goal"), out pitchPos)) {
+				if (m_SelectedPlayer.hasBall && !(m_SelectedCommand is CommandShoot) && CommandTarget.TouchPoint(1 << LayerMask.NameToLayer("Goal"), out goalPoint)) {
 					// entering shoot state
 					if (m_OverGoalStart <= 0.0f) {
 						m_OverGoalStart = Time.realtimeSinceStartup;
@@ -334,9 +334,9 @@ public class Recorder : MonoBehaviour
 		SelectPlayer(Ball.instance.GetAttachedCharacter() as Player);
 		if (startOpponentTurn) {
 			StartOpponentTurn();
-			foreach (Character cha in Character.instances){
-				if (cha is Player){
-					Player player = cha as Player;
+			foreach (Character character in Character.instances){
+				if (character is Player){
+					Player player = character as Player;
 					player.PreviewLastCommand();
 				}
 			}
@@ -818,9 +818,9 @@ public class Recorder : MonoBehaviour
 	private void DebugLogUndoStack() {
 		// debug out the stack
 		string debug = "UndoStack: ";
-		foreach (Player pp in m_UndoStack) {
-			Command pc = pp.LastCommand();
-			debug += pp.name + "(" + pc.name + ")";
+		foreach (Player player in m_UndoStack) {
+			Command command = player.LastCommand();
+			debug += player.name + "(" + command.name + ")";
 			debug += ", ";
 		}
 		Debug.Log(debug);
