@@ -48,9 +48,9 @@ public class AnimStateTakeBall : AnimStateOneShot
 	                Vector3 offsetRoot = propBone.position - animSystem.character.position;
 	                // Aims the character so the prop bone lands on the ball, moving at most 5
 	                // units per second and keeping its own height.
-	                Vector3 targetDir = ballPosition - offsetRoot;
-	                targetDir.y = animSystem.character.position.y;
-	                animSystem.character.transform.position = Vector3.MoveTowards(animSystem.character.position, targetDir, 5 * Time.deltaTime);
+	                Vector3 targetPosition = ballPosition - offsetRoot;
+	                targetPosition.y = animSystem.character.position.y;
+	                animSystem.character.transform.position = Vector3.MoveTowards(animSystem.character.position, targetPosition, 5 * Time.deltaTime);
 				}
 				
 				if(m_RotateToBall)

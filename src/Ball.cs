@@ -116,8 +116,8 @@ public class Ball : MonoBehaviour
             Vector3 axis = Vector3.Cross(Vector3.up, m_Velocity.normalized);
             // Spin rate is speed divided by 0.64, around the horizontal axis across the direction
             // of travel. Example: 6.4 units/s gives 10 per second.
-            float fraction = forwardSpeed/0.64f;
-            transform.RotateAround(axis, fraction * Time.deltaTime);
+            float spinRate = forwardSpeed/0.64f;
+            transform.RotateAround(axis, spinRate * Time.deltaTime);
         }
 	}
 	
@@ -125,8 +125,8 @@ public class Ball : MonoBehaviour
 	{
         // At 30 fps, 50 * dt is above 1, so the Lerp reaches the target and the 20 units per
         // second cap in MoveTowards sets the step.
-        float dt1 = 50.0f * Time.deltaTime;
-        float dt2 = 20.0f * Time.deltaTime;
+        float lerpFactor = 50.0f * Time.deltaTime;
+        float maxStep = 20.0f * Time.deltaTime;
         Vector3 position = m_CurrentCharacter.transform.position + m_CurrentCharacter.transform.forward * ballOffset;
         Transform propBone = m_CurrentCharacter.m_AnimPropBone;
         if(propBone != null)
@@ -140,12 +140,12 @@ public class Ball : MonoBehaviour
         {
             position += m_CurrentCharacter.transform.forward * additionalOffset;
             additionalOffset = 0;
-            dt1 = 8.0f * Time.deltaTime;
-            dt2 = 10.0f * Time.deltaTime;
+            lerpFactor = 8.0f * Time.deltaTime;
+            maxStep = 10.0f * Time.deltaTime;
         }
 
-		Vector3 toMove = Vector3.Lerp(transform.position, position, dt1);
-		transform.position = Vector3.MoveTowards(transform.position, toMove, dt2);
+		Vector3 toMove = Vector3.Lerp(transform.position, position, lerpFactor);
+		transform.position = Vector3.MoveTowards(transform.position, toMove, maxStep);
 	}
 	
 	void FixedUpdate()

@@ -145,12 +145,12 @@ public class CameraScroll : CameraAnimate
 		case ScrollMode.CommandTarget:
 			{
 				var mousePos = Input.mousePosition;
-				var scrollVec = mousePos.x / Camera.main.pixelWidth;
+				var screenFraction = mousePos.x / Camera.main.pixelWidth;
 				// Edge scrolling only; the step grows toward the edge, for example (0.05 - 0.5) *
 				// 1 = -0.45 per call.
-				if (scrollVec < scrollZone || scrollVec > 1 - scrollZone)
+				if (screenFraction < scrollZone || screenFraction > 1 - scrollZone)
 				{
-					m_EndX += (scrollVec - 0.5f) * scrollSpeed;
+					m_EndX += (screenFraction - 0.5f) * scrollSpeed;
 				}
 			}
 			break;

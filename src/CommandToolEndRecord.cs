@@ -58,8 +58,7 @@ public class CommandToolEndRecord : MonoBehaviour
 				if (recordResult == Command.RecordResult.Done)
 				{
 					// The label sits 2 units above the target.
-					Vector3 commandPos 				= commandTarget.targetPosition + 2.0f * Vector3.up;
-					m_CommandPosition 				= commandPos;
+					m_CommandPosition 				= commandTarget.targetPosition + 2.0f * Vector3.up;
 					
 					UpdatePosition();
 					

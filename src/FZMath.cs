@@ -6,8 +6,8 @@ public class FZMath {
 	/// The sign says which side of dirA dirB lies on around world up; the result is in [-180, 180].
 	/// </summary>
 	public static float SignedAngle(Vector3 dirA, Vector3 dirB) {
-		Vector3 tempVector = Vector3.Cross(Vector3.up, dirA);
-		float direction = Vector3.Dot(dirB, tempVector) >= 0 ? 1.0f: -1.0f;
+		Vector3 right = Vector3.Cross(Vector3.up, dirA);
+		float direction = Vector3.Dot(dirB, right) >= 0 ? 1.0f: -1.0f;
 		return direction*Vector3.Angle(dirA, dirB);
 	}
 	
@@ -19,9 +19,9 @@ public class FZMath {
 	}
 	
 	public static float HorizontalDistance(Vector3 positionA, Vector3 positionB) {
-		Vector3 temp = positionB - positionA;
-		temp.y = 0.0f;
-		return temp.magnitude;
+		Vector3 offset = positionB - positionA;
+		offset.y = 0.0f;
+		return offset.magnitude;
 	}
 	
 	public static float DistanceSquared(Vector3 positionA, Vector3 positionB) {

@@ -157,7 +157,7 @@ public class GridOpponent : Player
 	void CalculateMoveBounds()
 	{
 		float halfGrid = 0.5f * Grid.instance.m_GridSize;
-		Vector3 centre = new Vector3(halfGrid, m_BallReachVertical, halfGrid);
+		Vector3 halfExtents = new Vector3(halfGrid, m_BallReachVertical, halfGrid);
 		
 		// encapsulate the parent and surrounding nodes
 		m_Bounds = new Bounds(transform.position, Vector3.zero);
@@ -165,8 +165,8 @@ public class GridOpponent : Player
 		foreach(GridMove move in moves)
 		{
 			Vector3 pos  = move.transform.position;
-			Vector3 min = pos - centre;
-			Vector3 max = pos + centre;
+			Vector3 min = pos - halfExtents;
+			Vector3 max = pos + halfExtents;
 			
 			m_Bounds.Encapsulate(min);
 			m_Bounds.Encapsulate(max);

@@ -141,14 +141,14 @@ public class Recorder : MonoBehaviour
 		// previewing. Only the timer's sign is checked; the 1.5 it is set to goes to
 		// GridAI.GetCommand.
 		if (m_OpponentTurnTimer > 0.0f) {
-			bool hasAnyOpponentsBeenSet = true;
+			bool noOpponentPreviewing = true;
 			foreach (Character opp in Character.opponents) {
 				if (opp is GridOpponent && ((GridOpponent)opp).previewing) {
-					hasAnyOpponentsBeenSet = false;
+					noOpponentPreviewing = false;
 					break;
 				}
 			}
-			if (hasAnyOpponentsBeenSet) {
+			if (noOpponentPreviewing) {
 				EndOpponentTurn();
 			} else {
 				return;
@@ -348,7 +348,7 @@ public class Recorder : MonoBehaviour
 	private void StartOpponentTurn(bool previewCommands = true) {
 		m_OpponentTurnTimer = 1.5f;
 		IList<Player> players = Character.players.Select(player => player as Player).ToList();
-		bool singleOpponent = false;
+		bool takeSucceeded = false;
 		foreach (Character character in Character.opponents) {
 			if (character is GridOpponent) {
 				GridOpponent opponent = character as GridOpponent;
@@ -359,12 +359,12 @@ public class Recorder : MonoBehaviour
 				CommandTakeBall takeAttemptCommand = command as CommandTakeBall;
 				// Once one opponent's take-ball attempt succeeds, later opponents get no command,
 				// undo entry or preview.
-				if (!singleOpponent) {
+				if (!takeSucceeded) {
 					opponent.AddCommand(command);
 					m_UndoStack.Push(opponent);
 					
 					if (takeAttemptCommand && takeAttemptCommand.succeed) {
-						singleOpponent = true;
+						takeSucceeded = true;
 					}
 
 					if (previewCommands) {
