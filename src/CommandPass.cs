@@ -163,7 +163,7 @@ public class CommandPass : CommandTarget
 				if (receiver != player)
 				{
 					Vector3 position = receiver.PositionAfterRound();
-					if (FZMath.HorizontalDistance(position, base.transform.position) <= totalMaxDistance + player.m_BallReachHorizontal)
+					if (FZMath.HorizontalDistance(position, transform.position) <= totalMaxDistance + player.m_BallReachHorizontal)
 					{
 						float distance = FZMath.HorizontalDistance(position, targetPos);
 						if (distance < receiver.m_BallReachHorizontal && distance < closestDistance)

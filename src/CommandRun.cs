@@ -139,7 +139,7 @@ public class CommandRun : CommandTarget
 			{
 				bool receives = false;
 				Vector3 passTargetPosition = commandPass.targetPosition;
-				if (FZMath.HorizontalDistance(passTargetPosition, base.transform.position) <= totalMaxDistance + player.m_BallReachHorizontal)
+				if (FZMath.HorizontalDistance(passTargetPosition, transform.position) <= totalMaxDistance + player.m_BallReachHorizontal)
 				{
 					float distance = FZMath.HorizontalDistance(passTargetPosition, targetPos);
 					if (distance < player.m_BallReachHorizontal)
@@ -261,12 +261,12 @@ public class CommandRun : CommandTarget
 			// snaps.
 			do
 			{
-				player.transform.position = Vector3.MoveTowards(player.transform.position, base.transform.position, 25f * timeStep);
+				player.transform.position = Vector3.MoveTowards(player.transform.position, transform.position, 25f * timeStep);
 				yield return new WaitForSeconds(timeStep);
 			}
-			while (Vector3.Distance(player.transform.position, base.transform.position) > 0.5f);
+			while (Vector3.Distance(player.transform.position, transform.position) > 0.5f);
 		}
-		player.transform.position = base.transform.position;
+		player.transform.position = transform.position;
 		// A ball picked up during this run goes back to its last carrier.
 		if (!m_RunWithBall && player.hasBall)
 		{

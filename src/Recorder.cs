@@ -542,10 +542,10 @@ public class Recorder : MonoBehaviour
 		int rayCastMask = 1 << LayerMask.NameToLayer("Characters");
 		RaycastHit[] hits = GetOverHits(rayCastMask);
 		foreach (RaycastHit hit in hits) {
-			GameObject obj = hit.collider.gameObject;
-			if (obj) {
-				Player player = obj.GetComponent<Player>();
-				if (player && obj.tag == "Player") {
+			GameObject hitObject = hit.collider.gameObject;
+			if (hitObject) {
+				Player player = hitObject.GetComponent<Player>();
+				if (player && hitObject.tag == "Player") {
 					return player;
 				}
 			}
