@@ -157,11 +157,11 @@ public class FBMenu : MonoBehaviour {
 				}
 				else if (xmlReader.Name == "SettingItem")
 				{
-					FBMenuStateSettings p = parent as FBMenuStateSettings;
-					if(p == null)
+					FBMenuStateSettings settingsPage = parent as FBMenuStateSettings;
+					if(settingsPage == null)
 						Debug.LogError("Menu: Bad XML input: SettingItems tags must always be inside a SettingsPage tag.");
 						
-					p.settings.Add(label);
+					settingsPage.settings.Add(label);
 				}
 
 				break;

@@ -64,8 +64,8 @@ public class FBMenuState : FBState{
 		{ 
 			// The key is copied so each lambda captures its own label. Older C# compilers share
 			// the foreach variable across iterations.
-			string _key = childLabel;
-			m_Buttons.AddNextButton(childLabel, ()=>{m_StateMachine.SetState(children[_key].ID);}	, children[childLabel].m_Active); 
+			string key = childLabel;
+			m_Buttons.AddNextButton(childLabel, ()=>{m_StateMachine.SetState(children[key].ID);}	, children[childLabel].m_Active); 
 		}
 		UpdateBackButton();
 	}

@@ -13,8 +13,8 @@ public class FBMenuStateLevel : FBMenuState {
 				select l;
 	
 		//Grid-size is number of levels, width is specified level-width
-		int rowsCols = levels.Count()/m_Columns + 1;
-	 	m_Buttons.Reset(rowsCols, m_Columns, 0.5f);
+		int rows = levels.Count()/m_Columns + 1;
+	 	m_Buttons.Reset(rows, m_Columns, 0.5f);
 			
 		//Add Level Buttons
 		foreach (FBGameManager.Level lvl in levels)
@@ -22,9 +22,9 @@ public class FBMenuStateLevel : FBMenuState {
 			bool buttonActive = lvl.progress != FBGameManager.LevelProgress.Locked;
 			
 			// This copy gives each lambda its own level.
-			FBGameManager.Level lvl_ = lvl;
+			FBGameManager.Level levelToLoad = lvl;
 			m_Buttons.AddNextButton(lvl.displayName, 
-				                    ()=>{FBGameManager.instance.LoadLevel(lvl_);}, buttonActive);
+				                    ()=>{FBGameManager.instance.LoadLevel(levelToLoad);}, buttonActive);
 
 			if (lvl.progress == FBGameManager.LevelProgress.Rewarded)
 			{

@@ -27,16 +27,16 @@ public class FBMenuStateSettings : FBMenuState
 		int rows = 3;
 		m_Buttons.Reset(rows, m_Columns, 0.9f);
 
-		foreach (string b in settings)
+		foreach (string setting in settings)
 		{
-			if (b == "Vibration")
+			if (setting == "Vibration")
 			{
-				string label = (Hardware.vibrateOn)? b+" (on)" : b+" (off)";
+				string label = (Hardware.vibrateOn)? setting+" (on)" : setting+" (off)";
 				m_Buttons.AddNextButton(label, RefreshAfter(() =>{Hardware.ToggleVibrate();}), true);
 			}
 			else
 			{
-				m_Buttons.AddNextButton(b, null, false);
+				m_Buttons.AddNextButton(setting, null, false);
 			}
 		}
 		UpdateBackButton();

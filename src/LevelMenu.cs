@@ -36,16 +36,16 @@ public class LevelMenu : MonoBehaviour
 		
 		string area    = "Park";
 		
-		foreach (string _l in lines)
+		foreach (string rawLine in lines)
 		{
-			string l = _l;
-			l = l.Replace(" ", string.Empty);
+			string line = rawLine;
+			line = line.Replace(" ", string.Empty);
 			
-			if (l.Length == 0) continue;
+			if (line.Length == 0) continue;
 			
-			if (l[0]=='#') continue;
+			if (line[0]=='#') continue;
 			
-			string[] entries = l.Split(':');
+			string[] entries = line.Split(':');
 			
 			if (entries[0].ToUpper() == "AREA")
 			{

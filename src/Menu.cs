@@ -40,13 +40,13 @@ public class Menu : StateMachine
 		MenuState state;
 
 		// order by name.
-		IList<GameObject> childNames = new List<GameObject>();
+		IList<GameObject> childObjects = new List<GameObject>();
 		foreach ( Transform child in parent.transform ) { 
-			childNames.Add(child.gameObject);
+			childObjects.Add(child.gameObject);
 		}
-		childNames = childNames.OrderBy(go => go.name).ToList();
+		childObjects = childObjects.OrderBy(go => go.name).ToList();
 	
-		foreach (GameObject child in childNames) {
+		foreach (GameObject child in childObjects) {
 			state = child.GetComponent<MenuState>();
 			if ( state ) {
 				AddNode(ref state, ref parent);

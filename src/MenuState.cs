@@ -32,16 +32,16 @@ public class MenuState : State
 		children = new Dictionary<string, MenuState>();
 	}
 
-	public override void Begin (int a) {
+	public override void Begin (int prevState) {
 		// Rows are one more than children to leave room for the back button.
 		m_Buttons.Reset(children.Count + 1, m_Columns, 0.9f);  // Add 1 for the BACK button
 
 		foreach ( string label in children.Keys ) {
 			// Copy taken so each button's callback keeps its own key rather than the loop
 			// variable.
-			string _key = label;
+			string key = label;
 			m_Buttons.AddNextButton(label, () => { 
-				m_StateMachine.SetState(children[_key].ID);
+				m_StateMachine.SetState(children[key].ID);
 			}, children[label].m_Active);
 		}
 
@@ -62,8 +62,6 @@ public class MenuState : State
 	}	
 
 	public override int UpdateState() {
- 		int result_id = base.UpdateState();
-
-		return result_id;
+ 		return base.UpdateState();
 	}
 }

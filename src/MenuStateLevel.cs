@@ -21,7 +21,7 @@ public class MenuStateLevel : MenuState
 	  }
 	}
 
-  public override void Begin(int a)
+  public override void Begin(int prevState)
   {
   	// Levels whose displayName is "!" are left out of both the grid and the row count.
   	var levels = App.instance.levels.Where(l => l.area == m_Area && l.displayName != "!");
@@ -34,16 +34,16 @@ public class MenuStateLevel : MenuState
   	{
 	  bool isValid        = (lvl.progress != Progress.Locked);
   	  // Each button's closure needs its own Scene reference rather than the loop variable.
-  	  Scene lvl_          = lvl;
+  	  Scene sceneToLoad   = lvl;
 	  ButtonAction.Action action;
 
 	  if (m_LoadDisplay)
 	  {
-		  action = DisplayLoadBefore(() => App.instance.level.Load(lvl_));
+		  action = DisplayLoadBefore(() => App.instance.level.Load(sceneToLoad));
 		}
 		else
 		{
-		  action = () => App.instance.level.Load(lvl_);
+		  action = () => App.instance.level.Load(sceneToLoad);
 		}
 
   	  m_Buttons.AddNextButton(lvl.displayName, action, isValid);

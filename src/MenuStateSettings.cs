@@ -17,7 +17,7 @@ public class MenuStateSettings : MenuState
 	base.Awake();
   }
 
-  public override void Begin(int a)
+  public override void Begin(int prevState)
   {
 	// The row count stays at 3 however many settings are listed.
 	int rows = 3;

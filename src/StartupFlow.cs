@@ -14,7 +14,7 @@ public class StartupFlow : StateMachine
 	{
 		base.Start();
 		// Enters State.Start (0), whose handler picks the next state.
-		SetState(0);
+		SetState((int)State.Start);
 	}
 
 }
