@@ -71,8 +71,8 @@ public class Buttonator : MonoBehaviour
 		} else {
         	text.text = label;
 		}
-        ButtonAction b = button.GetComponent<ButtonAction>();
-        b.action = action;
+        ButtonAction buttonAction = button.GetComponent<ButtonAction>();
+        buttonAction.action = action;
 
         sprite.color = active ? m_EnabledColor : m_DisabledColor;
 

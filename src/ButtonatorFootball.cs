@@ -117,7 +117,7 @@ public class ButtonatorFootball : Buttonator
 	/// Slots fill rows left to right: with 3 columns, slot 4 is column 1, row 1. Example: scaled
 	/// width 2, padding 0.4, 3 columns gives w 4.8 and centres at -2.4, 0, 2.4 around the panel.
 	/// </summary>
-	private Vector3 GetPosition(GameObject go, GameObject panel, int level, int rows, int cols) {
+	private Vector3 GetPosition(GameObject go, GameObject panel, int slot, int rows, int cols) {
 		// Template is active only while measured and hidden again before returning.
 		m_TemplateButton.SetActiveRecursively(true);
 		
@@ -126,8 +126,8 @@ public class ButtonatorFootball : Buttonator
 		point = new Vector3();
 
 		// row, col
-		int i = level % cols;
-		int j = level / cols;
+		int i = slot % cols;
+		int j = slot / cols;
 
 		// size of the button
 		float x;

@@ -48,11 +48,11 @@ public class ChinaMobileProductLoader : ProductLoader
             IDictionary products = (IDictionary)AmazonCommon.MiniJSON.jsonDecode( www.text );
             www.Dispose();
             
-            foreach ( DictionaryEntry p in products )
+            foreach ( DictionaryEntry entry in products )
             {
-                IDictionary details = (IDictionary)products[p.Key];
+                IDictionary details = (IDictionary)products[entry.Key];
                 
-                string productId = (((string)p.Key).Remove(0, removeString.Length));                
+                string productId = (((string)entry.Key).Remove(0, removeString.Length));                
                 string chinaId = details["id"].ToString();
                 string title = details["title"].ToString();
                 string description = details["description"].ToString();

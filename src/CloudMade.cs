@@ -60,8 +60,8 @@ public class CloudMade : MonoBehaviour
     // On a cache hit the texture is loaded and show runs before GetTile returns.
     if (File.Exists(fileName))
     {
-      var b = File.ReadAllBytes(fileName);
-      tex.LoadImage(b);
+      var bytes = File.ReadAllBytes(fileName);
+      tex.LoadImage(bytes);
       show();
       return;
     }

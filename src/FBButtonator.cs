@@ -142,15 +142,15 @@ public class FBButtonator : MonoBehaviour
 		m_AddedItems.Clear();
 	}
 	   
-	private Vector3 GetPosition(GameObject go, GameObject panel, int level, int rows, int cols)
+	private Vector3 GetPosition(GameObject go, GameObject panel, int slot, int rows, int cols)
 	{
 		m_TemplateButton.SetActiveRecursively(true);
 		Vector3 position; 
 		position = new Vector3();
 
 		// Slots fill row by row, so with 5 columns slot 7 is row 1, column 2.
-		int col = (level) % (cols);
-		int row = (level) / (cols);	      
+		int col = (slot) % (cols);
+		int row = (slot) / (cols);	      
 
 		float width;
 		float height;
@@ -212,7 +212,7 @@ public class FBButtonator : MonoBehaviour
 		// 1.8 times at 0.5, offsetting the narrower button.
 		label.localScale = RescaleX(label.localScale, 1/(m_ButtonWidth/0.9f) * label.localScale.x);
 				
-		UISlicedSprite sprite = background.gameObject.GetComponent<UISlicedSprite>() as UISlicedSprite;
+		UISlicedSprite sprite = background.gameObject.GetComponent<UISlicedSprite>();
 		sprite.MakePixelPerfect ();
 	}
 

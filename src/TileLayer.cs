@@ -90,24 +90,24 @@ public class TileLayer : MonoBehaviour
 
     float dist = 0.0f;
     Vector2 lastPoint = Vector2.zero;
-    foreach (var i in Input.touches)
+    foreach (var touch in Input.touches)
     {
-      if ((i.phase != TouchPhase.Ended) &&
-          (i.phase != TouchPhase.Canceled))
+      if ((touch.phase != TouchPhase.Ended) &&
+          (touch.phase != TouchPhase.Canceled))
       {
         if (fingerCount > 0)
         {
           // This sums the distances between consecutive active touches. With two fingers it is
           // their separation.
-          dist += Vector2.Distance(i.position, lastPoint);
+          dist += Vector2.Distance(touch.position, lastPoint);
         }
 
-        lastPoint = i.position;
+        lastPoint = touch.position;
 
         fingerCount++;
       }
 
-      if (i.phase == TouchPhase.Began)
+      if (touch.phase == TouchPhase.Began)
       {
         fingersDown++;
       }
@@ -131,8 +131,8 @@ public class TileLayer : MonoBehaviour
 
   private void OnScroll(float delta)
   {
-    var s = (delta / 10 + 1);
-    m_TileScale *= s;
+    var factor = (delta / 10 + 1);
+    m_TileScale *= factor;
     // The clamp range of 63 to 257 lets the scale pass the 64 and 256 thresholds by one, so a zoom
     // step can trigger.
     m_TileScale = Mathf.Clamp(m_TileScale, m_InitialTileSize / 2 - 1, 2 * m_InitialTileSize + 1);
@@ -170,18 +170,18 @@ public class TileLayer : MonoBehaviour
   {
     Vector3 d = delta;
 
-    Vector3 tile = WorldToTilePos(m_CenterCoords.x, m_CenterCoords.y, m_Zoom);
+    Vector3 centreTile = WorldToTilePos(m_CenterCoords.x, m_CenterCoords.y, m_Zoom);
     // Screen pixels divided by the scale give tile units. y is added because tile y grows
     // southward.
-    tile.x -= d.x / m_TileScale;
-    tile.y += d.y / m_TileScale;
+    centreTile.x -= d.x / m_TileScale;
+    centreTile.y += d.y / m_TileScale;
 
-    m_CenterCoords = TileToWorldPos(tile.x, tile.y, m_Zoom);
+    m_CenterCoords = TileToWorldPos(centreTile.x, centreTile.y, m_Zoom);
     
-    foreach (var tile_ in GetComponentsInChildren<Tile>())
+    foreach (var tile in GetComponentsInChildren<Tile>())
     {
-      tile_.transform.localScale = new Vector3(m_TileScale, m_TileScale, 1);
-      tile_.transform.localPosition = TileToScreenPos(tile_.x, tile_.y, m_Zoom);
+      tile.transform.localScale = new Vector3(m_TileScale, m_TileScale, 1);
+      tile.transform.localPosition = TileToScreenPos(tile.x, tile.y, m_Zoom);
     }
 
     UpdateMapItems();
@@ -190,9 +190,9 @@ public class TileLayer : MonoBehaviour
 
   private void UpdateMapItems()
   {
-    foreach (var i in m_MapElements)
+    foreach (var element in m_MapElements)
     {
-      i.UpdateMap(this);
+      element.UpdateMap(this);
     }
   }
 
