@@ -7,6 +7,6 @@ public class StartupFlowMenu : StartupFlowState
 		base.Begin(prevState);
 		GameObject.FindWithTag("Music").audio.Play();
 		// Restores the system sleep timeout so the screen can dim again in the menu.
-		Screen.sleepTimeout = (int)SleepTimeout.SystemSetting;
+		Screen.sleepTimeout = SleepTimeout.SystemSetting;
 	}
 }
