@@ -154,7 +154,7 @@ public class CommandPass : CommandTarget
 		// target. Candidates are limited to those within range of the passer.
 		passTarget = null;
 		targetPos = base.ConstrainTargetPosition(targetPos);
-		IEnumerable<Player> players = Enumerable.Select(Character.players, (Character p) => p as Player);
+		IEnumerable<Player> players = Character.players.Select(p => p as Player);
 		if (players != null)
 		{
 			float closestDistance = float.PositiveInfinity;

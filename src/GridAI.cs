@@ -438,7 +438,7 @@ public class GridAI : MonoBehaviour
         // But arced shots won't go low enough for the opponent to be able to intercept.
         actualTrajPose.y = shot.targetPosition.y;
         
-        // Determine time left before shot gets to goal.
+        // Determine the shot's speed to the goal.
         float shotSpeed = Vector3.Distance(shooter.transform.position, shot.targetPosition) / turnTime;
         
         // Determineg time before shot gets to our position on its trajectory.
