@@ -421,7 +421,7 @@ public class FBGameManager
 	/// <summary>
 	/// Force current level for progress unlock, used by levels selector since screen is actually menu screen
 	/// </summary>
-	/// <param name="sceneName">Level index.</param>
+	/// <param name="sceneName">The level's scene name.</param>
 	public void ForceLastLevel(string sceneName)
 	{
 		m_Level = LevelIndex(sceneName);
